@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses WeaponMove's behaviour unchanged.
+/// </summary>
+public class TankMove : WeaponMove
+{
+}
