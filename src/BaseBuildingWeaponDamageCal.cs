@@ -155,8 +155,8 @@ public class BaseBuildingWeaponDamageCal : WeaponDamageCal {
 				float Attrivalue = SkillData.Instance.GetAttriValue(skilllist[6]);
 			
 				this.HpIncreaseDetal = Attrivalue;
-				// Starts immediately with 5-second repeats; calling SetData again stacks another
-				// repeating invoke.
+				// Starts immediately with 5-second repeats; calling SetData again replaces the last one.
+				CancelInvoke("IncreaseHp");
 				InvokeRepeating("IncreaseHp", 0, 5);
 			}
 		}

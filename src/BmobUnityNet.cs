@@ -74,7 +74,7 @@ public class BmobUnityNet : MonoBehaviour
             output.Put("APPCurrentVer", this.APPVersion);
             output.Put("PlayerDataModel", this.PlayerDataModel);
             output.Put("SignInType", this.SignInType);
-            output.Put("SigInCount", this.SignInCount);
+            output.Put("SignInCount", this.SignInCount);
             output.Put("SecSignInType", this.SecSignInType);
             output.Put("SecSignInCount", this.SecSignInCount);
         }

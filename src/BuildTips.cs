@@ -31,7 +31,7 @@ public class BuildTips : Tutorial
         // The camera tween takes 0.5 s and guidance starts at 1.5 s, so focusing happens after the
         // camera has settled at the origin.
         HOTween.To(CanmreObject.transform, 0.5f, new TweenParms().Prop("position", Vector3.zero));
-        SetBuildPos(PosIndex);
+        SetBuildPos(this.PosIndex);
         //自设Layer
         SetLayer();
         //延迟指导

@@ -40,7 +40,7 @@ public class CannonExplosionDamage : MonoBehaviour {
 			     Damage  = 0.6f*Damage;
 	   		else
 	  		   Damage  = (DamageRadius -Distance)/DamageRadius*Damage*0.4f+0.6f*Damage;
-			DamageCal.CalculateHp (Damage,Id); 
+			DamageCal.CalculateHp (Damage,Id,transform); 
 		} 
 		transform.collider.enabled = false;  
 	}

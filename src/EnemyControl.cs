@@ -235,10 +235,9 @@ public class EnemyControl : MonoBehaviour
         else
         {
             if(PointCount < 0){
-				// For reverse paths, AbsCounter becomes the finishing ring index. The next line
-				// adds PosIndex again, so the exit uses (PosIndex + that) % 8. For example,
-				// PosIndex 1 with count -3 gives 6, then exit 7.
-				AbsCounter = (PosIndex - AbsCounter + 8) % 8;
+				// For reverse paths, AbsCounter becomes the same steps taken forward, so the exit is
+				// the finishing ring index. For example, PosIndex 1 with count -3 exits at 6.
+				AbsCounter = (8 - AbsCounter % 8) % 8;
 			}
             int Index = (PosIndex + AbsCounter) % 8;
             Path.Add(PositionSet.StartPosition[Index].position);

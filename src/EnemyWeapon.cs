@@ -107,7 +107,12 @@ public class EnemyWeapon : Weapon
                 GameControl.Instance.KillBossEnemyCount++;
             }
             // Self-exploding (type 4) and bomber (type 9) units hand this object to BulletPool and
-            // are not despawned here. Transports (2191) are only counted.
+            // are not despawned here. Transports (2171) are counted, then recycled like the rest.
+            if (IDTool.GetTotalType(Id) == 2171)
+            {
+                //运输机杀敌数
+                GameControl.Instance.KillTransportEnemyCount++;
+            }
             if (IDTool.GetWeaponType(Id) == 4)
             {
                 SelfExplosionRecycle();
@@ -115,11 +120,6 @@ public class EnemyWeapon : Weapon
             else if (IDTool.GetWeaponType(Id) == 9)
             {
                 BomberExplosionRecycle();
-            }
-            else if (IDTool.GetTotalType(Id) == 2191)
-            {
-                //运输机杀敌数
-                GameControl.Instance.KillTransportEnemyCount++;
             }
             else
             {
@@ -131,6 +131,9 @@ public class EnemyWeapon : Weapon
 
                 string awardType = AttackerData.Instance.GetEnemyRecycleAwardType(Id);
                 string awardCount = AttackerData.Instance.GetEnemyRecycleAwardNum(Id);
+                //金币奖励 (0 = gold)
+                if (awardType == "0")
+                    GameControl.Instance.AddGameGolden(int.Parse(awardCount));
             }
         }
     }

@@ -32,7 +32,7 @@ public class GameTutorial : MonoBehaviour
     public void WaveLaunch()
     {
         // Tutorials run only in Normal mode.
-        if (PlayerData.Instance.GameModel != GameModelType.Normal)
+        if (PlayerData.Instance.GameModel != PlayerData.PlayGameModel.Normal)
         {
             return;
         }
@@ -50,7 +50,7 @@ public class GameTutorial : MonoBehaviour
             return;
         }
         // Skipped while the loading door is closed.
-        if (LoadingDor.CurDoorState == DoorState.Close)
+        if (LoadingDor.CurDoorState == DoorState.Closed)
         {
             return;
         }

@@ -226,9 +226,10 @@ public class GameUIDataManage : MonoBehaviour
         AudioManger.Instance.Play("ButtonClick");
         int allKillPrice = GameControl.Instance.GetExplosionCostJewel();
         // Not enough jewels, so open the shop and wait. ChangeJewelForAllKill stays subscribed
-        // until the balance covers the price. Closing the shop removes only the close handler.
+        // until the balance covers the price or the shop closes.
         if (allKillPrice > GameControl.Instance.GetPlayerJewel())
         {
+            GameControl.ChangePlayerJewel -= ChangeJewelForAllKill;
             GameControl.ChangePlayerJewel += ChangeJewelForAllKill;
             GameControl.JewelShopClose += AllKillCloseJewelShop;
 
@@ -248,6 +249,7 @@ public class GameUIDataManage : MonoBehaviour
     void AllKillCloseJewelShop()
     {
         GameControl.JewelShopClose -= AllKillCloseJewelShop;
+        GameControl.ChangePlayerJewel -= ChangeJewelForAllKill;
 
         GameUIControlScript.HideJewelShop();
     }

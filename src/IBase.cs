@@ -172,7 +172,7 @@ public abstract class IBase : MonoBehaviour
                                                 // to 30% at the 200 radius; with a value of 100, an
                                                 // enemy 100 units away takes 0.5*70 + 30 = 65.
                                                 float damageValue = (1 - Mathf.Clamp01(distance / statisticsRadius)) * DestoryDamageEnemy * 0.7f + DestoryDamageEnemy * 0.3f;
-                                                weapon.DamageCal.CalculateHp(damageValue, BaseId);
+                                                weapon.DamageCal.CalculateHp(damageValue, BaseId, transform);
                                         }
                                 }
                         }

@@ -7,6 +7,14 @@ using UnityEngine;
 public class IDTool
 {
     /// <summary>
+    /// Base weapon types (thousands digit); 6 is the laser base, which lights only Guns child 4.
+    /// </summary>
+    public static class WEAPONTYPE
+    {
+        public const int AntiAircraftBaseID = 6;
+    }
+
+    /// <summary>
     /// 判断是否是敌方ID
     /// </summary>
     public static bool IsEnemy(int ID)

@@ -240,9 +240,9 @@ public class LinesGL : MonoBehaviour
     {
 		if (is_select) {
 
-            if (type < 0 || type > 4)
+            if (type < 1 || type > 4)
             {
-                type = 0;
+                type = 1;
             }
             // In select mode the type is 1-based, so a valid type from 1 to 4 maps to
             // SelectMaterial[0..3].

@@ -45,6 +45,7 @@ public class LoadingPage : MonoBehaviour {
 	
 	private void LoadGameLocal()
 	{
+		PlayerData.Instance.RefreshNowGameDataToBeRead();
 		GameObject.Find("InitPlayerData").SetActive(false);
 		
 		// A stored limit flag blocks the game with the LimitApp dialog and dialog-only input.

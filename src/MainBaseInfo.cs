@@ -562,7 +562,7 @@ public class MainBaseInfo : MonoBehaviour {
         {
             if (PlayerData.Instance.GetJewel() < CostInt)
             {
-                UpgradeNeedTips.Instance.Show(UpgradeNeedTips.NeedType.Golden);
+                UpgradeNeedTips.Instance.Show(UpgradeNeedTips.NeedType.Jewel);
                 return;
             }
             PlayerData.Instance.ReduceJewel(CostInt);

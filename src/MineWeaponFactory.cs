@@ -158,7 +158,7 @@ public class MineWeaponFactory : IWeaponFactory
     {
         if (!MineSup.gameObject.activeSelf)
         {
-            if (GetComponent<Mine>() != null || GetComponent<Supply>() != null)
+            if (MineSup.GetComponent<Mine>() != null || MineSup.GetComponent<Supply>() != null)
             {
                 return;
             }

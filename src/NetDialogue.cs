@@ -57,7 +57,7 @@ public class NetDialogue : MonoBehaviour
               yield break;
         }
 
-        if (LoadingDor.CurDoorState == LoadingDor.DoorState.CLOSE)
+        if (LoadingDor.CurDoorState == DoorState.Closed)
         {
             yield break;
         }
@@ -109,7 +109,7 @@ public class NetDialogue : MonoBehaviour
             return;
         }
 
-        if (LoadingDor.CurDoorState == LoadingDor.DoorState.CLOSE)
+        if (LoadingDor.CurDoorState == DoorState.Closed)
         {
             return;
         }

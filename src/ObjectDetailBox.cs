@@ -982,9 +982,9 @@ public class ObjectDetailBox : MonoBehaviour
             }
             else
             {
-                nextFighterHpum = BaseData.Instance.GetStepTopLevelHP(BaseId+1);
+                nextFighterHpum = BaseData.Instance.GetHP(BaseId + 1);
                 nextPower = BaseData.Instance.GetAttack(BaseId + 1);
-                nextCDTime = BaseData.Instance.GetNextLevelCDTime(BaseId + 1);
+                nextCDTime = BaseData.Instance.GetCDTime(BaseId + 1);
                 if (WeaponType == 5)
                 {
                     nextPower = AddSkillAttribute(nextPower);
@@ -1269,7 +1269,7 @@ public class ObjectDetailBox : MonoBehaviour
         {
             if (!IsCostEnough)
             {
-                UpgradeNeedTips.Instance.Show(UpgradeNeedTips.NeedType.Golden);
+                UpgradeNeedTips.Instance.Show(costType == 0 ? UpgradeNeedTips.NeedType.Golden : UpgradeNeedTips.NeedType.Jewel);
             } 
             else if (!IsEnergyEnough)
             {

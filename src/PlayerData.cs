@@ -36,7 +36,7 @@ public class PlayerData:PlayerJsonData{
 
     public PlayGameModel GameModel = PlayGameModel.Normal;//游戏模式
 
-    public UIControl.BoxType UIBoxType = UIControl.BoxType.MenuBox;//最初游戏模式状态
+    public UIControl.BoxType UIBoxType = UIControl.BoxType.LevelSelectBox;//最初游戏模式状态
 
     #region 金币改变事件
     public delegate void ChangeGoldenJewelHandler(int goldenNum, int jewelNum);

@@ -34,6 +34,7 @@ public class PublicSceneObject : MonoBehaviour {
 		
 	// 更新
    	void Update(){
-
+		if (Input.GetKeyDown(KeyCode.Escape) && IsReceiveAndroidBackKeyEvent && AndroidBackKeyEvent != null)
+			AndroidBackKeyEvent();
 	}
 }

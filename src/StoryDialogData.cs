@@ -48,7 +48,7 @@ public class StoryDialogData : IData
     {
         // A missing DelayTime cell gives 0 and leaves DelayTime as it was. Otherwise the parsed
         // value is also stored in DelayTime.
-        if (GetProperty("DelayTime", id) == null)
+        if (string.IsNullOrEmpty(GetProperty("DelayTime", id)))
         {
             return 0;
         }

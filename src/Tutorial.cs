@@ -47,6 +47,7 @@ public class Tutorial : MonoBehaviour
 
         Finger = prefab.Finger;
         ClickBox = prefab.ClickBox;
+        ClickBox.GetComponent<TutorialClickBox>().Tutor = this;
         BackBox = prefab.BackBox;
         FocusBox = prefab.FocusBox;
         Dialogue = prefab.Dialogue;

@@ -651,9 +651,9 @@ public class UpgradeInfo : MonoBehaviour
             {
                 return;
             }
-            nextMBH = BaseData.Instance.GetStepTopLevelHP(ShowBaseId + 1);
+            nextMBH = BaseData.Instance.GetHP(ShowBaseId + 1);
             nextMBA = BaseData.Instance.GetAttack(ShowBaseId + 1);
-            nextMBC = BaseData.Instance.GetNextLevelCDTime(ShowBaseId + 1);
+            nextMBC = BaseData.Instance.GetCDTime(ShowBaseId + 1);
             if (WeaponType == 5)
             {
                 nextMBA = AddSkillAttribute(nextMBA);
@@ -1356,7 +1356,7 @@ public class UpgradeInfo : MonoBehaviour
         }
         if (!IsCostEnough)
         {
-            UpgradeNeedTips.Instance.Show(UpgradeNeedTips.NeedType.Golden);
+            UpgradeNeedTips.Instance.Show(costType == 0 ? UpgradeNeedTips.NeedType.Golden : UpgradeNeedTips.NeedType.Jewel);
             return;
         }
         if (!IsEnergyEnough)

@@ -12,8 +12,7 @@ public class UpgradeTips : Tutorial
 		{
 			return;
 		}
-		// Clears the speed-up tutorial flag, not the upgrade flag this method checks.
-		PlayerData.Instance.SetNeedSpeedupTutorial(false);
+		PlayerData.Instance.SetNeedUpgradeTutorial(false);
 		SetLayer();
 		// Starts 2 seconds later so the battle scene is loaded before the camera moves.
 		Invoke("StartToturial", 2f);

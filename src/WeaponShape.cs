@@ -1,4 +1,5 @@
 using UnityEngine;
+using PathologicalGames;
 
 public class WeaponShape : MonoBehaviour {
 

@@ -68,8 +68,8 @@ public class WeaponTransportMove : EnemyWeaponMove
         // shrinks back to 0.4 over 2 seconds, matching the wait below.
         HOTween.To(transform, 2, new TweenParms().Prop("position", transform.position + new Vector3(-40, 40, 0)));
         HOTween.To(Shape.ShadowTrans, 2, new TweenParms().Prop("localScale", new Vector3(0.4f, 0.4f, 0)));
-        HOTween.To(transform, 2, new TweenParms().Prop("rotation", new Quaternion(0, 0, -20, 0)));
-        HOTween.To(Shape.ShadowTrans, 2, new TweenParms().Prop("rotation", new Quaternion(0, 0, -20, 0)));
+        HOTween.To(transform, 2, new TweenParms().Prop("rotation", Quaternion.Euler(0, 0, -20)));
+        HOTween.To(Shape.ShadowTrans, 2, new TweenParms().Prop("rotation", Quaternion.Euler(0, 0, -20)));
 
         yield return new WaitForSeconds(2);
         Shape.ShowShadow(0.4f, 40);
@@ -105,8 +105,8 @@ public class WeaponTransportMove : EnemyWeaponMove
         yield return new WaitForSeconds(0.5f);
         HOTween.To(transform, 2, new TweenParms().Prop("position", transform.position + new Vector3(40, -40, 0)));
         HOTween.To(Shape.ShadowTrans, 2, new TweenParms().Prop("localScale", new Vector3(0.8f, 0.8f, 0)));
-        HOTween.To(transform, 2, new TweenParms().Prop("rotation", new Quaternion(0, 0, 20, 0)));
-        HOTween.To(Shape.ShadowTrans, 2, new TweenParms().Prop("rotation", new Quaternion(0, 0, 20, 0)));
+        HOTween.To(transform, 2, new TweenParms().Prop("rotation", Quaternion.Euler(0, 0, 20)));
+        HOTween.To(Shape.ShadowTrans, 2, new TweenParms().Prop("rotation", Quaternion.Euler(0, 0, 20)));
         // 2.5 seconds covers the 2-second tweens with 0.5 seconds to spare before the launch.
         yield return new WaitForSeconds(2.5f);
         StartCoroutine(LaunchEnemy());

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Holoville.HOTween;
 using System;
-using Bmob;
 
 /// <summary>
 /// Paged inventory of fragment slots laid out by a Grid inside a tk2d scroll area. The scroll value

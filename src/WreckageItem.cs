@@ -1,5 +1,4 @@
 using UnityEngine;
-using BaseData;
 
 /// <summary>
 /// One inventory slot: icon, have/target count, star rank and level text.

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine;
+
+// Plays the engine's part for the tests: a fresh process, a fresh device folder, a scene laid out by hand.
+public static class Host
+{
+	static int runs;
+
+	// A new start of the game: no objects, every static of the game's own code back to its initial value.
+	public static void Start(string device = "test-device")
+	{
+		EngineHost.Reset();
+		EngineHost.SceneLayout = null;
+		foreach (Type t in typeof(PlayerData).Assembly.GetTypes())
+		{
+			if (t.ContainsGenericParameters) continue;
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly)
+					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (t.TypeInitializer == null) continue;
+			// Runs the static initializers again, as a new process would.
+			DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+			ILGenerator il = init.GetILGenerator();
+			il.Emit(OpCodes.Call, t.TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			init.Invoke(null, null);
+		}
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId + "-" + runs++);
+		SystemInfo.deviceUniqueIdentifier = device;
+	}
+
+	// The player's record read from the bundled template, as the local mode does.
+	public static void LocalPlayer()
+	{
+		PlayerData.IsUsingLocal = true;
+		PlayerData.Instance.RefreshNowGameDataToBeRead();
+	}
+
+	// A scene object: built outside the scene, then placed so that Awake runs with its fields wired.
+	public static GameObject Obj(string name, Transform parent = null)
+	{
+		GameObject go = EngineHost.NewPrefab(name);
+		if (parent != null) go.transform.parent = parent;
+		return go;
+	}
+
+	public static T Add<T>(string name, Transform parent = null) where T : Component
+	{
+		return Obj(name, parent).AddComponent<T>();
+	}
+}
