@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Holoville.HOTween
 {
-	public enum EaseType { Linear, EaseInSine, EaseOutSine, EaseInOutSine, EaseInQuart, EaseOutQuart, EaseOutQuint, EaseInExpo, EaseOutExpo, EaseInBack, EaseOutBack, EaseInOutBack, EaseOutElastic, EaseInOutElastic, EaseOutBounce }
+	public enum EaseType { Linear, EaseOutSine, EaseInQuart, EaseOutQuart, EaseOutQuint, EaseInExpo, EaseOutExpo, EaseInBack, EaseOutBack, EaseInOutBack, EaseOutElastic, EaseInOutElastic, EaseOutBounce }
 	public enum LoopType { Restart, Yoyo, YoyoInverse }
 	public enum UpdateType { Update, TimeScaleIndependentUpdate }
 	public enum PathType { Linear, Curved }
@@ -17,7 +17,6 @@ namespace Holoville.HOTween
 		static Core.HOTweenComponent driver;
 
 		public static Tweener To(object target, float duration, TweenParms parms) { return Add(new Tweener(target, duration, parms, false)); }
-		public static Tweener To(object target, float duration, string propName, object endValue) { return To(target, duration, new TweenParms().Prop(propName, endValue)); }
 		public static Tweener From(object target, float duration, TweenParms parms) { return Add(new Tweener(target, duration, parms, true)); }
 
 		// Stops every tween (standalone or inside a sequence) of that target; no callbacks are raised.

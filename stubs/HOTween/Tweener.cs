@@ -28,7 +28,6 @@ namespace Holoville.HOTween
 		public TweenParms Prop(string propName, object endValue) { props.Add(new KeyValuePair<string, object>(propName, endValue)); return this; }
 		public TweenParms Ease(EaseType easeType) { return this; }
 		public TweenParms Delay(float delay) { this.delay = delay; return this; }
-		public TweenParms Loops(int loops) { this.loops = loops; return this; }
 		public TweenParms Loops(int loops, LoopType loopType) { this.loops = loops; this.loopType = loopType; return this; }
 		public TweenParms UpdateType(UpdateType updateType) { this.updateType = updateType; return this; }
 		public TweenParms OnUpdate(TweenCallback callback) { onUpdate = callback; return this; }
@@ -63,7 +62,7 @@ namespace Holoville.HOTween
 		double elapsed;
 		bool started, killed;
 
-		public bool isComplete { get; private set; }
+		bool isComplete;
 
 		internal float Length { get { return delay + (loops < 0 ? float.PositiveInfinity : duration * loops); } }
 
@@ -115,9 +114,7 @@ namespace Holoville.HOTween
 
 		UpdateType HOTween.ITween.UpdateKind { get { return updateType; } }
 
-		void HOTween.ITween.KillTarget(object t) { if (ReferenceEquals(t, target)) Kill(); }
-
-		public void Kill() { killed = true; HOTween.Unrun(this); }
+		void HOTween.ITween.KillTarget(object t) { if (ReferenceEquals(t, target)) { killed = true; HOTween.Unrun(this); } }
 
 		bool TargetGone { get { UnityEngine.Object uo = target as UnityEngine.Object; return ReferenceEquals(target, null) || (!ReferenceEquals(uo, null) && uo == null); } }
 
@@ -183,8 +180,6 @@ namespace Holoville.HOTween
 		readonly List<KeyValuePair<float, Tweener>> items = new List<KeyValuePair<float, Tweener>>();
 		float length;
 		double time;
-		bool killed;
-
 		public void Insert(float time, Tweener tweener)
 		{
 			HOTween.Unrun(tweener);
@@ -196,8 +191,6 @@ namespace Holoville.HOTween
 
 		public void Play() { HOTween.Run(this); }
 
-		public void Kill() { killed = true; HOTween.Unrun(this); }
-
 		UpdateType HOTween.ITween.UpdateKind { get { return UpdateType.Update; } }
 
 		void HOTween.ITween.KillTarget(object target)
@@ -208,7 +201,6 @@ namespace Holoville.HOTween
 
 		bool HOTween.ITween.Step(float dt)
 		{
-			if (killed) return true;
 			double prev = time;
 			time += dt;
 			bool done = true;

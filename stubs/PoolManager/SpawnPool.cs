@@ -9,7 +9,7 @@ namespace PathologicalGames
 		// Empty means the GameObject's name.
 		public string poolName = "";
 		// The prefabs this pool spawns, looked up by name; the host fills it with AddPrefab.
-		public List<Transform> prefabList = new List<Transform>();
+		readonly List<Transform> prefabList = new List<Transform>();
 
 		readonly Dictionary<string, List<Transform>> spawned = new Dictionary<string, List<Transform>>();
 		readonly Dictionary<string, List<Transform>> despawned = new Dictionary<string, List<Transform>>();

@@ -17,7 +17,7 @@ public static class FightScene
 	{
 		Host.Start();
 		Host.LocalPlayer();
-		EngineHost.AddPrefab("Audio/AudioController", EngineHost.NewPrefab("AudioController"));
+		EngineHost.AddPrefab("Audio/AudioController", EngineHost.NewPrefab("AudioController").AddComponent<AudioController>().gameObject);
 
 		GameObject cam = Host.Obj("tk2dCamera");
 		cam.transform.position = new Vector3(0, 0, -10);
@@ -156,6 +156,7 @@ public static class FightScene
 		w.Move.MyWeapon = w;
 		w.Shape = go.AddComponent<WeaponShape>();
 		w.Shape.WeaponSprite = go.AddComponent<tk2dSprite>();
+		w.Shape.AnimController = go.AddComponent<tk2dSpriteAnimator>();
 		w.WeaponBlood = Host.Obj("Blood", go.transform);
 		SelfWeaponDamageCal cal = go.AddComponent<SelfWeaponDamageCal>();
 		cal.MyWeapon = w;
@@ -163,7 +164,7 @@ public static class FightScene
 		w.DamageCal = cal;
 		if (plane)
 		{
-			w.Heads = Host.Obj("Heads", go.transform).transform;
+			w.Heads = w.Shape.Heads = Host.Obj("Heads", go.transform).transform;
 			GameObject head = Host.Obj("Head0", w.Heads);
 			Host.Obj("FirePos", head.transform);
 			head.AddComponent<SphereCollider>().isTrigger = true;

@@ -30,6 +30,8 @@ public static class Host
 		}
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId + "-" + runs++);
 		SystemInfo.deviceUniqueIdentifier = device;
+		// The prefab that AudioManger loads on first use.
+		EngineHost.AddPrefab("Audio/AudioController", EngineHost.NewPrefab("AudioController").AddComponent<AudioController>().gameObject);
 	}
 
 	// The player's record read from the bundled template, as the local mode does.

@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The fight's own classes at work: unit factories and formations, the HUD's unit buttons, the laser
+// base, the main base's gun and the planes' missiles.
+public class FightClassesTests
+{
+	static Base BuildBase(int baseId, int posIndex, Vector3 pos)
+	{
+		Base b = FightScene.Building<Base>("Base" + posIndex);
+		EngineHost.Place(b.gameObject);
+		b.InitBase(pos, posIndex, baseId);
+		return b;
+	}
+
+	[Fact]
+	public void UnitBaseLaunchesItsUnitsIntoTheirFormation()
+	{
+		FightScene.Lay();
+		Base carBase = BuildBase(101101, 2, new Vector3(0, -200, 0));
+
+		EngineHost.RunSeconds(12);
+
+		Vector3 spot = FightScene.Positions.InitFormationPos[2].position;
+		List<Weapon> units = carBase.GetComponent<WeaponFactory>().WeaponList;
+		for (int i = 0; i < units.Count; i++)
+		{
+			bool working = i < BaseData.Instance.GetAttackerNum(101101);
+			Assert.Equal(working, units[i].gameObject.activeSelf);
+			if (working)
+				Assert.True(Vector3.Distance(units[i].transform.position, spot) < 80, units[i].transform.position.ToString());
+		}
+	}
+
+	[Fact]
+	public void CarButtonChoosesOnlyTheCarFormations()
+	{
+		FightScene.Lay();
+		Base carBase = BuildBase(101101, 0, new Vector3(-100, -200, 0));
+		Base tankBase = BuildBase(102101, 1, new Vector3(100, -200, 0));
+		EngineHost.Place(Host.Obj("MapScaleCollider"));
+		GameObject box = Host.Obj("GameUIBox");
+		GameUIDataManage hud = box.AddComponent<GameUIDataManage>();
+		hud.SelfCar = Host.Obj("SelfCar", box.transform).transform;
+		Host.Obj("Chosen", hud.SelfCar).SetActive(false);
+		tk2dUIItem carButton = Host.Add<tk2dUIItem>("SelfCarBtn", box.transform);
+		carButton.sendMessageTarget = box;
+		carButton.SendMessageOnClickMethodName = "SelectSelfCar";
+		EngineHost.Place(box);
+
+		carButton.HostPress();
+
+		Assert.Equal(new List<BasePlatform> { carBase.GetComponent<BasePlatform>() }, FightScene.Map.DrawingBasePlatform);
+		Assert.True(hud.SelfCar.GetChild(0).gameObject.activeSelf);
+		Assert.True(carBase.GetComponent<WeaponFactory>().WeaponList[0].IsSelect);
+		Assert.False(tankBase.GetComponent<WeaponFactory>().WeaponList[0].IsSelect);
+	}
+
+	[Fact]
+	public void LaserBaseFiresWhereItIsDragged()
+	{
+		FightScene.Lay();
+		Base laserBase = BuildBase(106151, 5, new Vector3(150, -200, 0));
+		LaserPlatform platform = laserBase.GetComponent<LaserPlatform>();
+		bool launched = false;
+		platform.LaunchEventCall += () => launched = true;
+		Weapon enemy = FightScene.Enemy(218101, new Vector3(0, 10, 0));
+
+		Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(150, -200, 0));
+		Input.SetMouseButton(0, true);
+		laserBase.GetComponent<tk2dUIItem>().HostDown();
+		EngineHost.RunFrames(2);
+		Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(0, 10, 0));
+		EngineHost.RunFrames(2);
+		Input.SetMouseButton(0, false);
+		EngineHost.RunFrames(1);
+
+		Assert.Same(platform, FightScene.Map.LaserPlatformScript);
+		Assert.True(launched);
+		Laser laser = Object.FindObjectOfType<Laser>();
+		Assert.True(Vector3.Distance(laser.transform.up, new Vector3(-150, 210, 0).normalized) < 0.01f);
+		laser.gameObject.SendMessage("OnTriggerEnter", enemy.collider);
+		Assert.Equal(enemy.DamageCal.Maxhp - BaseData.Instance.GetAttack(106151), enemy.DamageCal.Hp);
+	}
+
+	[Fact]
+	public void MainBaseGunShootsAnEnemyInRange()
+	{
+		FightScene.Lay();
+		MainBase mainBase = FightScene.Building<MainBase>("MainBase");
+		mainBase.WeaponFactoryScript = mainBase.gameObject.AddComponent<WeaponFactory>();
+		mainBase.MineWeaponFactoryScript = mainBase.gameObject.AddComponent<MineWeaponFactory>();
+		GameObject head = mainBase.Guns.GetChild(0).gameObject;
+		WeaponMachieAttack gun = head.AddComponent<WeaponMachieAttack>();
+		head.AddComponent<BaseScope>();
+		head.AddComponent<SphereCollider>();
+		EngineHost.Place(mainBase.gameObject);
+		mainBase.InitBase(Vector3.zero, 0, 100001);
+		Weapon enemy = FightScene.Enemy(218101, new Vector3(100, 250, 0));
+
+		head.SendMessage("OnTriggerEnter", enemy.collider);
+		EngineHost.RunSeconds(0.3f);
+
+		MachineGun shot = Object.FindObjectOfType<MachineGun>();
+		Assert.True(Vector3.Distance(shot.transform.up, (enemy.transform.position - head.transform.position).normalized) < 0.01f);
+		shot.gameObject.SendMessage("OnTriggerEnter", enemy.collider);
+		Assert.Equal(enemy.DamageCal.Maxhp - gun.Damage, enemy.DamageCal.Hp);
+	}
+
+	[Fact]
+	public void PlaneFiresItsParkedMissileAtAnEnemy()
+	{
+		FightScene.Lay();
+		Base planeBase = BuildBase(103101, 2, new Vector3(0, -200, 0));
+		EngineHost.RunSeconds(1);
+		Weapon plane = planeBase.GetComponent<WeaponFactory>().WeaponList[0];
+		Weapon enemy = FightScene.Enemy(213101, plane.transform.position + new Vector3(0, 100, 0));
+		Transform firePos = plane.Heads.GetChild(0).GetChild(0);
+		MissileBullet missile = firePos.GetChild(0).GetComponent<MissileBullet>();
+
+		plane.Heads.GetChild(0).gameObject.SendMessage("OnTriggerEnter", enemy.collider);
+		EngineHost.RunFrames(1);
+
+		Assert.Equal(0, firePos.childCount);
+		missile.gameObject.SendMessage("OnTriggerEnter", enemy.collider);
+		float damage = plane.Heads.GetChild(0).GetComponent<WeaponMissieAttack>().Damage;
+		Assert.Equal(enemy.DamageCal.Maxhp - damage, enemy.DamageCal.Hp);
+	}
+}

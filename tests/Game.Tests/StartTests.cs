@@ -1,0 +1,78 @@
+using cn.bmob.tools;
+using UnityEngine;
+using Xunit;
+
+// The start in the LoadingScene (laid out by example/LoadingScene.cs): the device's sign-up or
+// log-in through the cloud, the version and expiry gates, and the back key.
+public class StartTests
+{
+	// Loads the LoadingScene and runs it for five seconds, pressing the notice board's button when it shows.
+	static void Launch()
+	{
+		LoadingScene.Load();
+		for (int s = 0; s < 5; s++)
+		{
+			EngineHost.RunSeconds(1f);
+			if (LoadingScene.Notice.gameObject.activeSelf)
+				LoadingScene.NoticeButton.HostPress();
+		}
+	}
+
+	[Fact]
+	public void ANewDeviceSignsUpAndASecondLaunchLogsTheSameAccountInEndingWithStartGameShown()
+	{
+		Host.Start();
+		string device = Application.persistentDataPath;
+		Launch();
+		Assert.True(LoadingScene.Page.StartGame.gameObject.activeSelf);
+		Assert.Equal("test-device", BmobUnityNet.Instance.MyGameUser.username);
+		string account = BmobUnityNet.Instance.MyGameUser.objectId;
+		PlayerData.Instance.SetGolden(1500);
+		PlayerData.Instance.SaveNetData();
+
+		// A second launch of the game on the same device.
+		Host.Start();
+		Application.persistentDataPath = device;
+		Launch();
+		Assert.True(LoadingScene.Page.StartGame.gameObject.activeSelf);
+		Assert.Equal(account, BmobUnityNet.Instance.MyGameUser.objectId);
+		Assert.Equal(1500, PlayerData.Instance.GetGolden());
+		Assert.Single(BmobTables.Load().Rows("_User"));
+		Assert.Empty(Debug.Errors);
+	}
+
+	[Fact]
+	public void AServerVersionOfAnotherMajorMinorShowsLimitAppInsteadOfStartGame()
+	{
+		Host.Start();
+		BmobTables tables = BmobTables.Load();
+		tables.Row("APPData", "hXjH888c")["APPCurrentVer"] = "1.1.0";
+		tables.Save();
+		Launch();
+		Assert.NotNull(Object.FindObjectOfType<LimitApp>());
+		Assert.False(LoadingScene.Page.StartGame.gameObject.activeSelf);
+		Assert.Equal(1 << 10, (int)LoadingScene.Page.UICamera.raycastLayerMask);
+	}
+
+	[Fact]
+	public void InLocalModeThePassedExpiryDateShowsLimitAppAndIsKept()
+	{
+		Host.Start();
+		PlayerData.IsUsingLocal = true;
+		Launch();
+		Assert.NotNull(Object.FindObjectOfType<LimitApp>());
+		Assert.False(LoadingScene.Page.StartGame.gameObject.activeSelf);
+		Assert.Null(GameObject.Find("InitPlayerData"));
+		Assert.True(PlayerData.Instance.GetAppHasLimit());
+	}
+
+	[Fact]
+	public void TheBackKeyInTheLobbyAsksToQuit()
+	{
+		UIScene.Lay();
+		EngineHost.Place(Host.Add<PublicSceneObject>("PublicSceneObject").gameObject);
+		Input.SetKey(KeyCode.Escape, true);
+		EngineHost.RunSeconds(1f);
+		Assert.True(UIScene.UI.QuitGameBox.activeSelf);
+	}
+}

@@ -1,0 +1,336 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using cn.bmob.api;
+using UnityEngine;
+
+// The UIScene (lobby) as a scene file would lay it out: the "tk2dCamera" [tk2dUICamera, tk2dCamera]
+// and the "UIControl" with every box and the managers on them, so that UIControl.Awake runs the
+// lobby's own start (InitAllData). Fields a scene sets are filled by Wire with children named after
+// them (plain objects carry a TextMesh with TextLayer, as many are texts); what a script looks up
+// by child name or index, the buttons' wiring and the prefabs are built here or by the test.
+public static class UIScene
+{
+	public static UIControl UI;
+
+	// Components put on the child made for a GameObject/Transform field of this name.
+	static readonly Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>
+	{
+		{ "LevelSelectBox", new[] { typeof(FunctionDataManage) } },
+		{ "MoneyBox", new[] { typeof(MoneyBoxDataManage) } },
+		{ "JewelShop", new[] { typeof(JewelShopDataManage) } },
+		{ "GoldenShop", new[] { typeof(GoldenShopDataManage) } },
+		{ "Achievement", new[] { typeof(NewAchievementDataManage) } },
+		{ "SettingBox", new[] { typeof(SettingDataManage) } },
+		{ "AwardBox", new[] { typeof(EMailDataManage) } },
+		{ "SkillBox", new[] { typeof(SkillDataManage) } },
+		{ "SignInBox", new[] { typeof(SignInDataManage) } },
+		{ "UpgradeBox", new[] { typeof(UpgradeDataManage) } },
+		{ "StartGameBox", new[] { typeof(SelectLevelDataManage) } },
+		{ "LotteryBox", new[] { typeof(LotteryDataManage) } },
+		{ "PackageBox", new[] { typeof(PackageDataManage), typeof(WreckageDataManage), typeof(PackageWreckageDataManage) } },
+		{ "GiftBox", new[] { typeof(GiftDataManage) } },
+		{ "UpgradeNeedBox", new[] { typeof(UpgradeNeedTips) } },
+		{ "GiftEffectBox", new[] { typeof(GiftEffectDataManage) } },
+		{ "GameMap", new[] { typeof(LevelDataManage) } },
+		{ "LevelSelectBoxBoard", new[] { typeof(tk2dSprite) } },
+		{ "UIBoxBoard", new[] { typeof(tk2dSprite) } },
+		{ "DialogBoxBoard", new[] { typeof(tk2dSprite) } },
+		{ "NewDialogBoxBoard", new[] { typeof(tk2dSprite) } },
+		{ "MapScrollArea", new[] { typeof(BoxCollider) } },
+		{ "BackBtn", new[] { typeof(ButtonControl) } },
+		{ "ClickEffect", new[] { typeof(ParticleSystem) } },
+		{ "BodySprite", new[] { typeof(tk2dSpriteAnimator) } },
+		{ "BackBoard", new[] { typeof(tk2dSprite) } },
+		{ "HardBtn", new[] { typeof(tk2dSprite) } },
+		{ "CommonBtn", new[] { typeof(tk2dSprite) } },
+	};
+
+	// One object of these serves every field of its type (the lock board the panels share).
+	static readonly Type[] Shared = { typeof(LevelLockBoard), typeof(UpgradeInfo) };
+	static Dictionary<Type, Component> shared = new Dictionary<Type, Component>();
+
+	// Scene names that differ from the field that holds the object.
+	static readonly Dictionary<string, string> Names = new Dictionary<string, string>
+	{
+		{ "ObjectDetailScript", "ObjectDetailBox" },
+	};
+
+	// A fresh lobby as the game reaches it: the device signed in to the cloud by the LoadingScene's
+	// persistent BmobUnityNet, then the scene loaded. `before` may change the profile, the layout
+	// or the prefabs (EngineHost.AddPrefab again) before the scene is placed; one frame then runs.
+	public static void Lay(Action<UIControl> before = null)
+	{
+		Host.Start();
+		GameObject bmob = Host.Obj("BmobUnity");
+		bmob.AddComponent<BmobUnity>();
+		Wire(bmob.AddComponent<BmobUnityNet>());
+		EngineHost.Place(bmob);
+		UnityEngine.Object.DontDestroyOnLoad(bmob);
+		BmobUnityNet.Instance.EnterGame();
+		for (int i = 0; i < 100 && !BmobUnityNet.Instance.IsLogin; i++) EngineHost.RunFrames(1);
+
+		GameObject cam = Host.Obj("tk2dCamera");
+		cam.AddComponent<Camera>();
+		cam.AddComponent<tk2dCamera>();
+		cam.AddComponent<tk2dUICamera>();
+		EngineHost.Place(cam);
+
+		Prefabs();
+		shared.Clear();
+		UI = Wire(Host.Add<UIControl>("UIControl"));
+		Menus();
+		LevelMap();
+		StartGameBox();
+		UpgradeBox(UI.UpgradeBox.GetComponent<UpgradeDataManage>());
+		DetailBox(UI.ObjectDetailScript);
+		PackageDataManage package = UI.PackageBox.GetComponent<PackageDataManage>();
+		Host.Add<tk2dSprite>("GetEneryWord", package.GetEnergySprite.transform);
+		package.GetEnergySprite.gameObject.AddComponent<BoxCollider>();
+		package.PackageItemContainer.gameObject.AddComponent<Grid>();
+		UI.PackageBox.GetComponent<WreckageDataManage>().WreckageContainer.gameObject.AddComponent<Grid>();
+		NewAchievementDataManage achieve = UI.Achievement.GetComponent<NewAchievementDataManage>();
+		foreach (Transform list in new[] { achieve.XinShouItemContainer, achieve.TiaoZhanItemContainer, achieve.MeiriItemContainer })
+			Scroll(list);
+		Kids(UI.SignInBox.GetComponent<SignInDataManage>().SignInContain, 7, i => "SignInItem" + i, typeof(Shake), typeof(SignInItem));
+
+		// Only the level map is up when the scene opens; boxes, boards and the detail box wait.
+		foreach (GameObject box in new[] { UI.JewelShop, UI.GoldenShop, UI.Achievement, UI.SettingBox, UI.AwardBox,
+			UI.SkillBox, UI.SignInBox, UI.UpgradeBox, UI.QuitGameBox, UI.PleaseWaitBox, UI.StartGameBox, UI.LotteryBox,
+			UI.PackageBox, UI.GiftBox, UI.LockBox, UI.UpgradeNeedBox, UI.LevelSelectBoxBoard, UI.UIBoxBoard,
+			UI.DialogBoxBoard, UI.NewDialogBoxBoard, UI.ObjectDetailScript.gameObject, UI.GiftEffectBox,
+			shared[typeof(LevelLockBoard)].gameObject })
+			box.SetActive(false);
+		if (before != null) before(UI);
+		EngineHost.Place(UI.gameObject);
+		EngineHost.RunFrames(1);
+	}
+
+	// The prefabs the lobby loads: text copies and the list items.
+	static void Prefabs()
+	{
+		EngineHost.AddPrefab("Public/TextShadow", Text(EngineHost.NewPrefab("TextShadow")).gameObject);
+		EngineHost.AddPrefab("Public/TextOutline", Text(EngineHost.NewPrefab("TextOutline")).gameObject);
+		Prefab<JewelShopItem>("UIScene/JewelShop/JewelShopItem");
+		Prefab<GoldenShopItem>("UIScene/GoldenShop/GoldenShopItem");
+		Prefab<NewAchievementItem>("UIScene/NewAchievement/NewAchieveItem");
+		Prefab<WreckageItem>("UIScene/Package/WreckageItem");
+		SkillItem skill = Prefab<SkillItem>("UIScene/Skill/NewSkillItem");
+		Kids(skill.SkillLevelFront, 5, i => "Level" + i);
+		skill.Cost.AddComponent<tk2dTextMesh>();
+		GameObject upgradeBtn = Host.Obj("SkillUpgradeBtn", skill.transform);
+		upgradeBtn.AddComponent<tk2dUIItem>();
+		upgradeBtn.AddComponent<tk2dUITweenItem>();
+		skill.MaxLevelObj.transform.parent = upgradeBtn.transform;
+		PackageItem pack = Prefab<PackageItem>("UIScene/Package/PackageItem");
+		pack.SelfCollider = pack.gameObject.AddComponent<BoxCollider>();
+		Button(pack.gameObject, "PackageItemOnClick");
+		Kids(pack.Stars, 5, i => "Star" + i);
+	}
+
+	// The bottom bar's menu buttons, and the badges on the level box's menu buttons
+	// ("AchievementBtn" and so on, the button as child 0).
+	static void Menus()
+	{
+		Transform bar = UI.ButtomBox.transform;
+		Menu(bar, "Equitment", "UpgradeClick");
+		Menu(bar, "Package", "PackageClick");
+		Menu(bar, "Lottery", "LotteryClick");
+		Text(Host.Obj("Num", Host.Obj("LotteryNotePoint", bar.FindChild("Lottery")).transform));
+		FunctionDataManage badges = UI.LevelSelectBox.GetComponent<FunctionDataManage>();
+		badges.PackageNotePoint.transform.parent = bar.FindChild("Package");
+		foreach (var b in new[] { ("AchievementBtn", "AcheivementClick", badges.AchievementNotePoint),
+			("AwardBtn", "AwardClick", badges.AwardNotePoint), ("SkillBtn", "SkillClick", badges.SkillNotePoint) })
+		{
+			ButtonControl btn = Menu(Host.Obj(b.Item1, UI.LevelSelectBox.transform).transform, "Button", b.Item2);
+			btn.gameObject.AddComponent<PingPongEffect>();
+			b.Item3.transform.parent = btn.transform;
+		}
+	}
+
+	// The upgrade box: weapon buttons "WeaponItem01".."05", the main base panel with its button
+	// "MainBaseUpGradeBtn", the weapon panel with "UpGradeBtn"; heads, stars and shadowed gains.
+	static void UpgradeBox(UpgradeDataManage upgrade)
+	{
+		foreach (Transform t in Kids(upgrade.Weapon.ItemContainer, 5, i => "WeaponItem0" + (i + 1), typeof(BoxCollider), typeof(WeaponItem)))
+		{
+			Button(t.gameObject, "WeaponItemClick");
+			Kids(t.GetComponent<WeaponItem>().Heads, 3, i => "Head" + i, typeof(tk2dSprite));
+		}
+		MainBaseInfo main = upgrade.MainBaseInfoBox;
+		Kids(main.Heads, 3, i => "Head" + i, typeof(tk2dSprite));
+		Kids(main.StarsFont, 5, i => "Star" + i, typeof(tk2dSprite));
+		main.MainBase.gameObject.AddComponent<Shake>();
+		Button(Host.Obj("MainBaseUpGradeBtn", main.transform), "MainBaseUpgradeOnClick", main.gameObject);
+		UpgradeInfo info = upgrade.UpgradeInfoBox;
+		foreach (GameObject t in new[] { info.BaseHPEffectText, info.FighterPowerEffectText, info.FighterSpeedEffectText })
+			Shadow(t);
+		Kids(info.Heads, 3, i => "Head" + i, typeof(tk2dSprite));
+		Kids(info.StarsFont, 5, i => "Star" + i);
+		Kids(info.ShengjieWeaponStars, 5, i => "Star" + i);
+		info.Base.gameObject.AddComponent<Shake>();
+		Button(Host.Obj("UpGradeBtn", info.transform), "BaseUpgradeOnClick", info.gameObject);
+	}
+
+	// The level map: 40 level buttons "LevelItem01".. down the map content, 100 apart, and the four
+	// cloud groups.
+	static void LevelMap()
+	{
+		LevelDataManage map = UI.GameMap.GetComponent<LevelDataManage>();
+		map.LevelItemContainer.parent = map.MapContent;
+		Kids(map.Clouds, 4, i => "Cloud" + i);
+		for (int i = 0; i < 40; i++)
+		{
+			LevelItem item = Host.Add<LevelItem>("LevelItem0" + (i + 1), map.LevelItemContainer);
+			item.transform.localPosition = new Vector3(0, -100 * i, 0);
+			item.boxCollider = item.gameObject.AddComponent<BoxCollider>();
+			item.tk2duiItem = item.gameObject.AddComponent<tk2dUIItem>();
+			Kids(Wire(item).Star, 3, j => "Star" + j, typeof(tk2dSprite));
+		}
+	}
+
+	// The level box: three stars, boss slots "0" "1", enemy slots "0".."5", gifts GiftItem0..4
+	// with five stars each, the hard-mode tip and the Common/Hard buttons (sprite, label, light).
+	static void StartGameBox()
+	{
+		SelectLevelDataManage box = UI.StartGameBox.GetComponent<SelectLevelDataManage>();
+		Kids(box.StarsLight, 3, i => "Star" + i);
+		Kids(box.BossTypeTran, 2, i => i.ToString(), typeof(EnemyItem));
+		Kids(box.EnemyTypeTran, 6, i => i.ToString(), typeof(EnemyItem));
+		foreach (Transform gift in Kids(box.GiftTypeTran, 5, i => "GiftItem" + i, typeof(GiftItemData)))
+			Kids(gift.GetComponent<GiftItemData>().StarTran, 5, i => "Star" + i);
+		Text(Kids(box.HardModelTip, "Tip").gameObject);
+		foreach (GameObject btn in new[] { box.HardBtn, box.CommonBtn })
+		{
+			Host.Add<tk2dSprite>("Label", btn.transform);
+			Host.Obj("Light", btn.transform);
+		}
+		Button(box.HardBtn, "HardBtnOnClick", UI.StartGameBox);
+		Button(box.CommonBtn, "CommonBtnOnClick", UI.StartGameBox);
+	}
+
+	// The object detail box: its star rows and its buttons.
+	static void DetailBox(ObjectDetailBox box)
+	{
+		foreach (Transform stars in new[] { box.CurStars, box.ShengjieWeaponStars, box.WreckageStars, box.WreckageToBaseStars })
+			Kids(stars, 5, i => "Star" + i);
+		Button(box.UpgradeBtn, "UpgradeOnClick", box.gameObject);
+		Button(box.EquipBtn, "EquipOnClick", box.gameObject);
+		Button(box.GetEnergyBtn, "GetEnergyOnClick", box.gameObject);
+		Button(Host.Obj("BackBtn", box.Box), "BackOnClick", box.gameObject);
+	}
+
+	// A menu button: ButtonControl runs `click` when its tk2dUIItem is tapped.
+	public static ButtonControl Menu(Transform parent, string name, string click)
+	{
+		ButtonControl b = Kids(parent, name).gameObject.AddComponent<ButtonControl>();
+		b.ClickFuntionName = click;
+		Button(b.gameObject, "Click");
+		return b;
+	}
+
+	// Taps the active object of that name (its tk2dUIItem), as a finger would.
+	public static void Tap(string name)
+	{
+		GameObject.Find(name).GetComponent<tk2dUIItem>().HostPress();
+	}
+
+	// Fills each field a scene would set (public and shown in the inspector) that is still
+	// empty with a new child named after it carrying the field's component; children that are
+	// the project's own scripts are wired in turn.
+	public static T Wire<T>(T c) where T : Component
+	{
+		for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!f.IsPublic || f.IsDefined(typeof(HideInInspector)) || f.GetValue(c) != null || f.FieldType == typeof(UIControl)) continue;
+				object part = Part(c.transform, f.FieldType, Names.TryGetValue(f.Name, out string n) ? n : f.Name);
+				if (part != null) f.SetValue(c, part);
+			}
+		return c;
+	}
+
+	static object Part(Transform parent, Type type, string name)
+	{
+		if (type != typeof(GameObject) && type != typeof(Transform) && !typeof(Component).IsAssignableFrom(type)) return null;
+		if (type.IsAbstract) return null;
+		if (shared.ContainsKey(type)) return shared[type];
+		GameObject go = Host.Obj(name, parent);
+		// Plain objects may be texts (read through GetComponent<TextMesh>), so every one can be.
+		if (type == typeof(TextMesh) || type == typeof(GameObject) || type == typeof(Transform))
+			Text(go);
+		Component comp = null;
+		Type[] parts;
+		if (Parts.TryGetValue(name, out parts))
+			foreach (Type p in parts) comp = Wire(go.AddComponent(p));
+		if (type == typeof(GameObject)) return go;
+		if (type == typeof(Transform)) return go.transform;
+		if (type == typeof(TextMesh)) return go.GetComponent<TextMesh>();
+		if (comp == null || comp.GetType() != type) comp = go.AddComponent(type);
+		if (Array.IndexOf(Shared, type) >= 0) shared[type] = comp;
+		if (type.Assembly == typeof(UIControl).Assembly) Wire(comp);
+		return comp;
+	}
+
+	// A TextMesh as the project's texts are: with its renderer and TextLayer.
+	public static TextMesh Text(GameObject go)
+	{
+		if (go.GetComponent<TextMesh>() != null) return go.GetComponent<TextMesh>();
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<TextLayer>();
+		return go.AddComponent<TextMesh>();
+	}
+
+	// A text with its shadow copy as the editor leaves it: TextShadow and the child "TextShadow".
+	public static void Shadow(GameObject text)
+	{
+		Text(text);
+		text.AddComponent<TextShadow>();
+		Text(Host.Obj("TextShadow", text.transform).gameObject);
+	}
+
+	// The child of that name, made if missing.
+	public static Transform Kids(Transform parent, string name)
+	{
+		Transform t = parent.FindChild(name);
+		return t != null ? t : Host.Obj(name, parent).transform;
+	}
+
+	// Children named by `name(i)` for i below n, each with the components given (wired).
+	public static List<Transform> Kids(Transform parent, int n, Func<int, string> name, params Type[] parts)
+	{
+		List<Transform> list = new List<Transform>();
+		for (int i = 0; i < n; i++)
+		{
+			Transform t = Kids(parent, name(i));
+			foreach (Type p in parts) Wire(t.gameObject.AddComponent(p));
+			list.Add(t);
+		}
+		return list;
+	}
+
+	// A button as the scene wires it: a tap sends `method` to `target` (default: its own object).
+	public static tk2dUIItem Button(GameObject go, string method, GameObject target = null)
+	{
+		tk2dUIItem item = go.GetComponent<tk2dUIItem>() ?? go.AddComponent<tk2dUIItem>();
+		item.sendMessageTarget = target ?? go;
+		item.SendMessageOnClickMethodName = method;
+		return item;
+	}
+
+	// A scrolled list: the area with its content as child 0.
+	public static Transform Scroll(Transform list)
+	{
+		if (list.GetComponent<tk2dUIScrollableArea>() == null) list.gameObject.AddComponent<tk2dUIScrollableArea>();
+		return Kids(list, "Content");
+	}
+
+	// A prefab carrying T (wired) that Resources.Load(path) returns.
+	public static T Prefab<T>(string path) where T : Component
+	{
+		string[] parts = path.Split('/');
+		T c = Wire(EngineHost.NewPrefab(parts[parts.Length - 1]).AddComponent<T>());
+		EngineHost.AddPrefab(path, c.gameObject);
+		return c;
+	}
+}
