@@ -145,14 +145,13 @@ public static class FightScene
 		return go.transform;
 	}
 
-	// An own unit prefab. Planes carry one missile head, with the scope, launcher and reloader.
-	static Transform Unit(string name, bool plane)
+	// The parts every own unit has: its collider, weapon, move, shape, blood bar and damage table.
+	public static W Body<W, M>(GameObject go) where W : Weapon where M : WeaponMove
 	{
-		GameObject go = EngineHost.NewPrefab(name);
 		go.tag = "SelfWeapon";
 		go.AddComponent<SphereCollider>();
-		Weapon w = go.AddComponent<Weapon>();
-		w.Move = plane ? go.AddComponent<PlaneMove>() : go.AddComponent<WeaponMove>();
+		W w = go.AddComponent<W>();
+		w.Move = go.AddComponent<M>();
 		w.Move.MyWeapon = w;
 		w.Shape = go.AddComponent<WeaponShape>();
 		w.Shape.WeaponSprite = go.AddComponent<tk2dSprite>();
@@ -162,6 +161,14 @@ public static class FightScene
 		cal.MyWeapon = w;
 		cal.WeaponBlood = w.WeaponBlood;
 		w.DamageCal = cal;
+		return w;
+	}
+
+	// An own unit prefab. Planes carry one missile head, with the scope, launcher and reloader.
+	static Transform Unit(string name, bool plane)
+	{
+		GameObject go = EngineHost.NewPrefab(name);
+		Weapon w = plane ? Body<Weapon, PlaneMove>(go) : Body<Weapon, WeaponMove>(go);
 		if (plane)
 		{
 			w.Heads = w.Shape.Heads = Host.Obj("Heads", go.transform).transform;

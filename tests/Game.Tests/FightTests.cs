@@ -275,20 +275,8 @@ public static class FightField
 	public static Weapon Unit(int id, Vector3 pos)
 	{
 		GameObject go = Host.Obj("Unit");
-		go.tag = "SelfWeapon";
 		go.transform.position = pos;
-		go.AddComponent<SphereCollider>();
-		Weapon w = go.AddComponent<Weapon>();
-		w.Move = go.AddComponent<WeaponMove>();
-		w.Move.MyWeapon = w;
-		w.Shape = go.AddComponent<WeaponShape>();
-		w.Shape.WeaponSprite = go.AddComponent<tk2dSprite>();
-		w.Shape.AnimController = go.AddComponent<tk2dSpriteAnimator>();
-		w.WeaponBlood = Host.Obj("Blood", go.transform);
-		SelfWeaponDamageCal cal = go.AddComponent<SelfWeaponDamageCal>();
-		cal.MyWeapon = w;
-		cal.WeaponBlood = w.WeaponBlood;
-		w.DamageCal = cal;
+		Weapon w = FightScene.Body<Weapon, WeaponMove>(go);
 		w.Heads = Host.Obj("Heads", go.transform).transform;
 		Gun<SelfWeaponScope>(w, "Head0");
 		EngineHost.Place(go);
@@ -523,19 +511,7 @@ public static class FightField
 	static Transform Miner()
 	{
 		GameObject go = EngineHost.NewPrefab("MineWeapon");
-		go.tag = "SelfWeapon";
-		go.AddComponent<SphereCollider>();
-		MineWeapon w = go.AddComponent<MineWeapon>();
-		w.Move = go.AddComponent<MineWeaponMove>();
-		w.Move.MyWeapon = w;
-		w.Shape = go.AddComponent<WeaponShape>();
-		w.Shape.WeaponSprite = go.AddComponent<tk2dSprite>();
-		w.Shape.AnimController = go.AddComponent<tk2dSpriteAnimator>();
-		w.WeaponBlood = Host.Obj("Blood", go.transform);
-		SelfWeaponDamageCal cal = go.AddComponent<SelfWeaponDamageCal>();
-		cal.MyWeapon = w;
-		cal.WeaponBlood = w.WeaponBlood;
-		w.DamageCal = cal;
+		MineWeapon w = FightScene.Body<MineWeapon, MineWeaponMove>(go);
 		w.LittleMine = Host.Add<tk2dSprite>("LittleMine", go.transform).transform;
 		w.ParticleEffect = Host.Add<ParticleSystem>("Particle", go.transform);
 		return go.transform;
