@@ -56,7 +56,7 @@ public class DataRulesTests
 	public void TheSaveIsKeptOnlyAsCiphertextAndFoundAgainOnTheNextStart()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		string cipher = PlayerData.Instance.JsonDataDesStr;
 		Assert.DoesNotContain("PhoneId", cipher);
 		Assert.Contains("\"PhoneId\":\"test-device\"", DesCode.DecryptDES(cipher, DesCode.PassWord));
@@ -67,7 +67,7 @@ public class DataRulesTests
 		string folder = Application.persistentDataPath;
 		Host.Start();
 		Application.persistentDataPath = folder;
-		Host.LocalPlayer();
+		Host.Player();
 		Assert.Equal(golden + 25, PlayerData.Instance.GetGolden());
 	}
 }

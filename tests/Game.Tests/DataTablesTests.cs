@@ -8,7 +8,7 @@ public class DataTablesTests
 	public void ABaseAtALevelLaunchesUnitsOfThatLevelAndPricesItsNextLevel()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		int car = PlayerData.Instance.GetSelectedBaseIds()[0];
 
 		// The unit of a base carries the base's level; its stats grow with that level.
@@ -32,7 +32,7 @@ public class DataTablesTests
 	public void HardModeReadsItsOwnWavesOfShieldedEnemies()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		int level = 2;
 
 		PlayerData.Instance.GameModel = PlayerData.PlayGameModel.Normal;
@@ -57,7 +57,7 @@ public class DataTablesTests
 	public void DrawsFollowThePoolWeightsAndEveryTenthGoldDrawUsesTheSpecialPool()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		UnityEngine.Random.seed = 7;
 		for (int draw = 1; draw <= 20; draw++)
 		{
@@ -87,7 +87,7 @@ public class DataTablesTests
 	public void AnEventAdvancesTheAchievementsOfItsGroupInTheListOfThePhase()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		NewAchievementCheckManage check = NewAchievementCheckManage.Instance;
 
 		// Beginner phase: the beginner row and the first challenge row of the group count.

@@ -16,7 +16,7 @@ public static class FightScene
 	public static void Lay()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		EngineHost.AddPrefab("Audio/AudioController", EngineHost.NewPrefab("AudioController").AddComponent<AudioController>().gameObject);
 
 		GameObject cam = Host.Obj("tk2dCamera");

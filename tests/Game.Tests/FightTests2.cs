@@ -386,7 +386,7 @@ public class FightTests2
 	public void LobbyTutorialPointsAtTheUpgradeTipsAndEnds()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		PlayerData.Instance.SetGameLevel(5);
 		EngineHost.AddPrefab("Public/TutorialPrefab", TutorialPrefab());
 		UITutorial lobby = Host.Add<UITutorial>("UITutorial");

@@ -34,10 +34,10 @@ public static class Host
 		EngineHost.AddPrefab("Audio/AudioController", EngineHost.NewPrefab("AudioController").AddComponent<AudioController>().gameObject);
 	}
 
-	// The player's record read from the bundled template, as the local mode does.
-	public static void LocalPlayer()
+	// The player's record read from the bundled template. The game stays in its online mode: the
+	// local mode's expiry check has passed and would stop it at LimitApp.
+	public static void Player()
 	{
-		PlayerData.IsUsingLocal = true;
 		PlayerData.Instance.RefreshNowGameDataToBeRead();
 	}
 

@@ -8,7 +8,7 @@ public class LobbyClassesTests
 	public void GoldEarnedFillsAChallengeWhoseClaimPaysAndMovesTheRowToTheNextLevel()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		PlayerData.Instance.AddGoldenByGame(1000);
 		NewAchievementItem item = UIScene.Wire(Host.Add<NewAchievementItem>("TiaoZhan0"));
 		EngineHost.Place(item.gameObject);
@@ -30,7 +30,7 @@ public class LobbyClassesTests
 	public void TheWreckageListIsLaidOutInPagesThatTheArrowTurns()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		UIScene.Prefab<WreckageItem>("UIScene/Package/WreckageItem");
 		WreckageDataManage list = UIScene.Wire(Host.Add<WreckageDataManage>("PackageBox"));
 		Grid grid = list.WreckageContainer.gameObject.AddComponent<Grid>();
@@ -59,7 +59,7 @@ public class LobbyClassesTests
 	public void ChoosingItemsForEnergySwapsTheBottomBarsAndLeavingSwapsThemBack()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		UIScene.Prefab<PackageItem>("UIScene/Package/PackageItem");
 		PackageWreckageDataManage box = Host.Add<PackageWreckageDataManage>("PackageBox");
 		box.UIControlScript = Host.Add<UIControl>("UIControl");
@@ -96,7 +96,7 @@ public class LobbyClassesTests
 	public void TheAchievementButtonPulsesWhileAClaimWaitsUntilItIsTapped()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		FunctionDataManage badges = Host.Add<FunctionDataManage>("LevelSelectBox");
 		badges.AchievementNotePoint = Badge("AchievementBtn", badges.transform, out badges.AchievementNoteNum);
 		badges.AwardNotePoint = Badge("AwardBtn", badges.transform, out badges.AwardNoteNum);

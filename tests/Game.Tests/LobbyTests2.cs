@@ -8,7 +8,7 @@ public class LobbyTests2
 	public void ASkillRowIsUpgradedForGoldAndALockedStepTopShowsItsUnlockLevel()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		PlayerData.Instance.SetSkillState(new[] { 100, 105, 300, 400, 500, 600, 700, 800, 900, 1000, 1100, 1200 });
 		SkillItemPrefab();
 		SkillDataManage skills = UIScene.Wire(Host.Add<SkillDataManage>("SkillBox"));
@@ -44,7 +44,7 @@ public class LobbyTests2
 	public void MusicAndSoundSwitchedOffAreSavedAndTheAudioObeysThem()
 	{
 		Host.Start();
-		Host.LocalPlayer();
+		Host.Player();
 		SettingDataManage setting = UIScene.Wire(Host.Add<SettingDataManage>("SettingBox"));
 		Toggle(setting.MusicToggle);
 		Toggle(setting.SoundEffectToggle);

@@ -1,0 +1,139 @@
+using UnityEngine;
+using Xunit;
+
+// The slips of issue 10 that no other job test reaches: the main base's heal skill after a revive,
+// the guided build's free spot, the transport enemy (its landing tilt, its kill and its pool) and
+// the upgrade lesson's flag.
+public class SlipTests
+{
+	// A main base with the repair skill (slot 6, 5 HP every 5 s) set up at the start and again by a
+	// revive heals one step per 5 s, not one per set-up.
+	[Fact]
+	public void ARevivedMainBaseHealsAtTheSkillsRate()
+	{
+		FightField.Lay(11);
+		int[] skills = PlayerData.Instance.GetSkillState();
+		skills[6] = 701;
+		PlayerData.Instance.SetSkillState(skills);
+		FightField.StartFight();
+		GameControl.Instance.Reborn();
+		EngineHost.RunFrames(1);
+
+		WeaponDamageCal cal = FightField.MainBase.DamageCal;
+		cal.CalculateHp(300, 211101, FightField.MainBase.transform);
+		float hurt = cal.Hp;
+		EngineHost.RunSeconds(5);
+
+		Assert.True(hurt < cal.Maxhp - 20);
+		Assert.Equal(hurt + 5, cal.Hp);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// Level 3's guided build asks for spot 1; a base already stands there, so the tip shows and
+	// points at the first free spot (2) and leaves the built-over spot hidden.
+	[Fact]
+	public void TheGuidedBuildShowsTheFreeSpotItChose()
+	{
+		FightField.Lay(3);
+		FightField.StartFight();
+		Transform spots = FightField.Builds.Positions.transform;
+		spots.GetChild(0).GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(0.6f);
+		FightField.Builds.BaseChooseList.GetChild(0).GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(0.2f);
+		Assert.False(spots.GetChild(0).gameObject.activeSelf);
+
+		TutorialPrefab tip = (TutorialPrefab)Object.Instantiate(Tip());
+		tip.gameObject.AddComponent<BuildTips>().StartTips(1, 3, null);
+		EngineHost.RunSeconds(1.6f);
+
+		Assert.False(spots.GetChild(0).gameObject.activeSelf);
+		Assert.True(spots.GetChild(1).gameObject.activeSelf);
+		Assert.Equal(spots.GetChild(1).position, tip.ClickBox.transform.position);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// A transport (class key 71) lands at the nearest middle point tilted 20 degrees, drops its
+	// formation; shot down it counts as a transport kill, explodes and goes back to its pool.
+	[Fact]
+	public void ATransportLandsTiltedAndShotDownIsCountedAndPooled()
+	{
+		FightField.Lay(11);
+		FightScene.WeaponPool.AddPrefab(Transport());
+		EnemyWeapon transport = FightField.Enemy(217101, new Vector3(0, 600, 0));
+		transport.Move.MoveToFormatGuidPoint();
+		// It lands, then drops its formation (formation 1: one car).
+		for (int frame = 0; frame < 1000 && FightField.Enemies().Count < 2; frame++)
+			EngineHost.RunFrames(1);
+
+		Assert.Single(FightField.Enemies(), e => e.Id == 211101);
+		Assert.True(Quaternion.Angle(transport.transform.rotation, Quaternion.Euler(0, 0, 20)) < 0.5f);
+
+		FightField.Hit(transport, transport.DamageCal.Hp);
+		Assert.Equal(1, GameControl.Instance.KillTransportEnemyCount);
+		Assert.False(transport.gameObject.activeSelf);
+		Assert.Same(FightScene.WeaponPool.transform, transport.transform.parent);
+		Assert.NotNull(GameObject.Find("BossExplosion(Clone)001"));
+		Assert.Empty(Debug.Errors);
+	}
+
+	// The upgrade lesson (on its tutorial prefab in the fight) runs once: it clears its own flag and
+	// leaves the speed-up lesson due.
+	[Fact]
+	public void TheUpgradeLessonClearsItsOwnFlag()
+	{
+		Host.Start();
+		Host.Player();
+		TutorialPrefab prefab = Tip();
+		prefab.gameObject.AddComponent<UpgradeTips>();
+		Object.Instantiate(prefab);
+		EngineHost.RunFrames(1);
+
+		Assert.False(PlayerData.Instance.GetNeedUpgradeTutorial());
+		Assert.True(PlayerData.Instance.GetNeedSpeedupTutorial());
+		Assert.Empty(Debug.Errors);
+	}
+
+	// The "Public/TutorialPrefab" prefab that GameTutorial instantiates: finger, click box, back
+	// box, focus frame and dialogue.
+	static TutorialPrefab Tip()
+	{
+		TutorialPrefab tip = Host.Add<TutorialPrefab>("TutorialPrefab");
+		tip.Finger = Host.Obj("Finger", tip.transform);
+		tip.ClickBox = Host.Obj("ClickBox", tip.transform);
+		tip.ClickBox.AddComponent<BoxCollider>();
+		tip.ClickBox.AddComponent<TutorialClickBox>();
+		tip.BackBox = Host.Obj("BackBox", tip.transform);
+		tip.FocusBox = Host.Obj("FocusBox", tip.transform);
+		tip.Dialogue = Host.Add<TutorialDialogue>("Dialogue", tip.transform);
+		GameObject text = Host.Obj("Text", tip.Dialogue.transform);
+		text.AddComponent<MeshRenderer>();
+		tip.Dialogue.Text = text.AddComponent<TextMesh>();
+		text.AddComponent<TextLayer>();
+		tip.Dialogue.Actor = Host.Add<tk2dSprite>("Actor", tip.Dialogue.transform);
+		return tip;
+	}
+
+	// The "EnemyTransport" prefab: body, shadow-casting shape, shield, health bar, no guns, and the
+	// edge mark.
+	static Transform Transport()
+	{
+		GameObject go = EngineHost.NewPrefab("EnemyTransport");
+		go.tag = "EnemyWeapon";
+		go.AddComponent<SphereCollider>();
+		EnemyWeapon w = go.AddComponent<EnemyWeapon>();
+		w.Move = go.AddComponent<WeaponTransportMove>();
+		w.Move.MyWeapon = w;
+		w.Shape = go.AddComponent<WeaponShape>();
+		w.Shape.WeaponSprite = go.AddComponent<tk2dSprite>();
+		w.Shape.AnimController = go.AddComponent<tk2dSpriteAnimator>();
+		w.Shield = Host.Obj("Shield", go.transform);
+		EnemyWeaponDamageCal cal = go.AddComponent<EnemyWeaponDamageCal>();
+		cal.WeaponBlood = w.WeaponBlood = Host.Obj("Blood", go.transform);
+		cal.Bloodtk2dClippedSprite = Host.Add<tk2dClippedSprite>("Bar", cal.WeaponBlood.transform);
+		w.DamageCal = cal;
+		w.Heads = w.Shape.Heads = Host.Obj("GunHeads", go.transform).transform;
+		go.AddComponent<EnemyMarkMove>();
+		return go.transform;
+	}
+}
