@@ -139,6 +139,14 @@ public class EnemyFormation : MonoBehaviour
     /// </summary>
     public List<Vector3> DealDiffPath(List<Vector3> OriPath, Transform PointTransform)
     {
+        return DealDiffPath(transform, OriPath, PointTransform);
+    }
+
+    /// <summary>
+    /// The same for any formation's transform; the player's formations use it too.
+    /// </summary>
+    public static List<Vector3> DealDiffPath(Transform transform, List<Vector3> OriPath, Transform PointTransform)
+    {
 		//记录当前位置
 		Vector3 LocalPos = transform.position;
 		Vector3 LocalDir = transform.up;

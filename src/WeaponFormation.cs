@@ -110,25 +110,7 @@ public class WeaponFormation : MonoBehaviour
 	/// </summary>
 	public List<Vector3> DealDiffPath(List<Vector3> OriPath, Transform PointTransform)
 	{
-		Vector3 LocalPos = transform.position;
-		Vector3 LocalDir = transform.up;
-		List<Vector3> AimPath = new List<Vector3>();
-		Vector3 OriDir = Vector3.zero;
-		for (int i = 0; i < OriPath.Count - 1; i++)
-		{
-			transform.position = OriPath[i];
-			OriDir = OriPath[i + 1] - OriPath[i];
-			OriDir.z = 0.0f;
-			OriDir = OriDir.normalized;
-			transform.up = OriDir;
-			AimPath.Add(PointTransform.position);
-		}
-		transform.position = OriPath[OriPath.Count - 1];
-		transform.up = OriDir;
-		AimPath.Add(PointTransform.position);
-		transform.position = LocalPos;
-		transform.up = LocalDir;
-		return AimPath;
+		return EnemyFormation.DealDiffPath(transform, OriPath, PointTransform);
 	}
 
 	/// <summary>
