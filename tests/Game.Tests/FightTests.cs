@@ -472,14 +472,14 @@ public static class FightField
 		scope.Attack = head.AddComponent<WeaponNormalAttack>();
 	}
 
-	// An enemy unit prefab: body, shield, health bar, a gun and the edge mark.
-	static Transform Enemy(string name)
+	// An enemy unit prefab: body, shield, health bar, gun heads (none yet) and the edge mark.
+	public static EnemyWeapon EnemyBody<M>(string name) where M : WeaponMove
 	{
 		GameObject go = EngineHost.NewPrefab(name);
 		go.tag = "EnemyWeapon";
 		go.AddComponent<SphereCollider>();
 		EnemyWeapon w = go.AddComponent<EnemyWeapon>();
-		w.Move = go.AddComponent<EnemyStraightMove>();
+		w.Move = go.AddComponent<M>();
 		w.Move.MyWeapon = w;
 		w.Shape = go.AddComponent<WeaponShape>();
 		w.Shape.WeaponSprite = go.AddComponent<tk2dSprite>();
@@ -492,9 +492,16 @@ public static class FightField
 		w.WeaponBlood = cal.WeaponBlood;
 		w.Heads = Host.Obj("GunHeads", go.transform).transform;
 		w.Shape.Heads = w.Heads;
-		Gun<EnemyWeaponScope>(w, "Head0");
 		go.AddComponent<EnemyMarkMove>();
-		return go.transform;
+		return w;
+	}
+
+	// An enemy car: the body with one gun.
+	static Transform Enemy(string name)
+	{
+		EnemyWeapon w = EnemyBody<EnemyStraightMove>(name);
+		Gun<EnemyWeaponScope>(w, "Head0");
+		return w.transform;
 	}
 
 	static Transform Mark()

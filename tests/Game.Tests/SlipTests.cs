@@ -114,26 +114,9 @@ public class SlipTests
 		return tip;
 	}
 
-	// The "EnemyTransport" prefab: body, shadow-casting shape, shield, health bar, no guns, and the
-	// edge mark.
+	// The "EnemyTransport" prefab: an enemy body with no guns.
 	static Transform Transport()
 	{
-		GameObject go = EngineHost.NewPrefab("EnemyTransport");
-		go.tag = "EnemyWeapon";
-		go.AddComponent<SphereCollider>();
-		EnemyWeapon w = go.AddComponent<EnemyWeapon>();
-		w.Move = go.AddComponent<WeaponTransportMove>();
-		w.Move.MyWeapon = w;
-		w.Shape = go.AddComponent<WeaponShape>();
-		w.Shape.WeaponSprite = go.AddComponent<tk2dSprite>();
-		w.Shape.AnimController = go.AddComponent<tk2dSpriteAnimator>();
-		w.Shield = Host.Obj("Shield", go.transform);
-		EnemyWeaponDamageCal cal = go.AddComponent<EnemyWeaponDamageCal>();
-		cal.WeaponBlood = w.WeaponBlood = Host.Obj("Blood", go.transform);
-		cal.Bloodtk2dClippedSprite = Host.Add<tk2dClippedSprite>("Bar", cal.WeaponBlood.transform);
-		w.DamageCal = cal;
-		w.Heads = w.Shape.Heads = Host.Obj("GunHeads", go.transform).transform;
-		go.AddComponent<EnemyMarkMove>();
-		return go.transform;
+		return FightField.EnemyBody<WeaponTransportMove>("EnemyTransport").transform;
 	}
 }
