@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): the host's frame loop, scene and prefab registry, script lifecycle, Destroy and Instantiate; the engine is not rebuilt.
+// Stand-in for the Unity engine (UnityEngine): the host's frame loop (with the physics step's trigger messages), scene and prefab registry, script lifecycle, Destroy and Instantiate; the engine is not rebuilt.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,6 +25,7 @@ namespace UnityEngine
 		static List<KeyValuePair<string, AsyncOperation>> loads = new List<KeyValuePair<string, AsyncOperation>>();
 		static List<int> loadFrames = new List<int>();
 		static Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static bool inFrame;
 
 		// ---- host API ----
@@ -38,7 +39,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
 			objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear();
-			assets.Clear(); doomed.Clear(); loads.Clear(); loadFrames.Clear();
+			assets.Clear(); doomed.Clear(); loads.Clear(); loadFrames.Clear(); touching.Clear();
 			Time.Reset();
 			Input.Clear();
 			Application.loadedLevelName = "";
@@ -73,6 +74,7 @@ namespace UnityEngine
 				if (r != null) StartRoutine(b, r, null);
 			}
 			RunAll("FixedUpdate");
+			Triggers();
 			RunAll("Update");
 			RunRoutines(false);
 			RunInvokes();
@@ -94,6 +96,38 @@ namespace UnityEngine
 				DestroyNow(d.Key);
 			}
 			inFrame = false;
+		}
+
+		// The physics step's trigger messages: a pair of enabled colliders on active scene objects, one
+		// of them a trigger, gets OnTriggerEnter on each side's object when they come within the sum of
+		// their reaches, and OnTriggerExit when they part; a pair one side of which is disabled,
+		// deactivated or destroyed is dropped without a message.
+		static void Triggers()
+		{
+			List<Collider> all = new List<Collider>();
+			foreach (Collider c in Object.FindObjectsOfType<Collider>()) if (c.enabled) all.Add(c);
+			HashSet<Collider> live = new HashSet<Collider>(all);
+			touching.RemoveWhere(p => !live.Contains(p.Item1) || !live.Contains(p.Item2));
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++)
+				{
+					Collider a = all[i], b = all[j];
+					if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject || !Live(a) || !Live(b)) continue;
+					bool near = Vector3.Distance(a.transform.position, b.transform.position) <= a.Reach + b.Reach;
+					string message = near && touching.Add((a, b)) ? "OnTriggerEnter" : !near && touching.Remove((a, b)) ? "OnTriggerExit" : null;
+					if (message == null) continue;
+					Message(a.gameObject, message, b);
+					Message(b.gameObject, message, a);
+				}
+		}
+
+		static bool Live(Collider c) { return c.enabled && !c.destroyed && c.gameObject.activeInHierarchy; }
+
+		// A message to every script of the object, with no error where none takes it.
+		static void Message(GameObject go, string name, object value)
+		{
+			foreach (Component c in go.components.ToArray())
+				if (c is MonoBehaviour && !c.destroyed && go.activeInHierarchy) CallMessage(c, name, value);
 		}
 
 		static void RunAll(string method)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): colliders, Physics.OverlapSphere and LayerMask, without a physics engine (trigger messages come only when something sends them); the engine is not rebuilt.
+// Stand-in for the Unity engine (UnityEngine): colliders, Physics.OverlapSphere and LayerMask, without a physics engine (EngineHost's frame sends the trigger messages of overlapping colliders); the engine is not rebuilt.
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -80,7 +80,7 @@ public class FightClassesTests
 		Assert.True(launched);
 		Laser laser = Object.FindObjectOfType<Laser>();
 		Assert.True(Vector3.Distance(laser.transform.up, new Vector3(-150, 210, 0).normalized) < 0.01f);
-		laser.gameObject.SendMessage("OnTriggerEnter", enemy.collider);
+		EngineHost.RunFrames(1);
 		Assert.Equal(enemy.DamageCal.Maxhp - BaseData.Instance.GetAttack(106151), enemy.DamageCal.Hp);
 	}
 
@@ -99,12 +99,11 @@ public class FightClassesTests
 		mainBase.InitBase(Vector3.zero, 0, 100001);
 		Weapon enemy = FightScene.Enemy(218101, new Vector3(100, 250, 0));
 
-		head.SendMessage("OnTriggerEnter", enemy.collider);
 		EngineHost.RunSeconds(0.3f);
 
 		MachineGun shot = Object.FindObjectOfType<MachineGun>();
 		Assert.True(Vector3.Distance(shot.transform.up, (enemy.transform.position - head.transform.position).normalized) < 0.01f);
-		shot.gameObject.SendMessage("OnTriggerEnter", enemy.collider);
+		EngineHost.RunSeconds(0.5f);
 		Assert.Equal(enemy.DamageCal.Maxhp - gun.Damage, enemy.DamageCal.Hp);
 	}
 
@@ -119,12 +118,13 @@ public class FightClassesTests
 		Transform firePos = plane.Heads.GetChild(0).GetChild(0);
 		MissileBullet missile = firePos.GetChild(0).GetComponent<MissileBullet>();
 
-		plane.Heads.GetChild(0).gameObject.SendMessage("OnTriggerEnter", enemy.collider);
 		EngineHost.RunFrames(1);
 
 		Assert.Equal(0, firePos.childCount);
-		missile.gameObject.SendMessage("OnTriggerEnter", enemy.collider);
+		// It flies until it meets the enemy; the base's other plane fires too.
+		for (int frame = 0; frame < 50 && enemy.DamageCal.Hp == enemy.DamageCal.Maxhp; frame++)
+			EngineHost.RunFrames(1);
 		float damage = plane.Heads.GetChild(0).GetComponent<WeaponMissieAttack>().Damage;
-		Assert.Equal(enemy.DamageCal.Maxhp - damage, enemy.DamageCal.Hp);
+		Assert.Contains(enemy.DamageCal.Maxhp - enemy.DamageCal.Hp, new[] { damage, 2 * damage });
 	}
 }

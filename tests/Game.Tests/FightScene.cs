@@ -56,7 +56,9 @@ public static class FightScene
 		BulletPool = Pool("BulletPool");
 		BulletPool.AddPrefab(Bullet<MachineGun>("MachineGun"));
 		BulletPool.AddPrefab(Bullet<MissileBullet>("DaoDanPrefable"));
+		// The beam reaches across the field.
 		Transform laser = Bullet<Laser>(BaseData.Instance.GetBulletName(106151));
+		laser.GetComponent<SphereCollider>().radius = 1000;
 		Host.Obj("Body", laser);
 		BulletPool.AddPrefab(laser);
 
@@ -107,7 +109,7 @@ public static class FightScene
 		GameObject go = Host.Obj("Enemy");
 		go.tag = "EnemyWeapon";
 		go.transform.position = pos;
-		go.AddComponent<SphereCollider>();
+		Shape(go, 30);
 		Weapon w = go.AddComponent<Weapon>();
 		w.Id = id;
 		EnemyWeaponDamageCal cal = go.AddComponent<EnemyWeaponDamageCal>();
@@ -140,7 +142,7 @@ public static class FightScene
 	static Transform Bullet<T>(string name) where T : Component
 	{
 		GameObject go = EngineHost.NewPrefab(name);
-		go.AddComponent<SphereCollider>();
+		Shape(go, 5).isTrigger = true;
 		go.AddComponent<T>();
 		return go.transform;
 	}
@@ -149,7 +151,7 @@ public static class FightScene
 	public static W Body<W, M>(GameObject go) where W : Weapon where M : WeaponMove
 	{
 		go.tag = "SelfWeapon";
-		go.AddComponent<SphereCollider>();
+		Shape(go, 30);
 		W w = go.AddComponent<W>();
 		w.Move = go.AddComponent<M>();
 		w.Move.MyWeapon = w;
@@ -160,8 +162,17 @@ public static class FightScene
 		SelfWeaponDamageCal cal = go.AddComponent<SelfWeaponDamageCal>();
 		cal.MyWeapon = w;
 		cal.WeaponBlood = w.WeaponBlood;
+		cal.Bloodtk2dClippedSprite = Host.Add<tk2dClippedSprite>("Bar", w.WeaponBlood.transform);
 		w.DamageCal = cal;
 		return w;
+	}
+
+	// A body's collider of that radius.
+	public static SphereCollider Shape(GameObject go, float radius)
+	{
+		SphereCollider c = go.AddComponent<SphereCollider>();
+		c.radius = radius;
+		return c;
 	}
 
 	// An own unit prefab. Planes carry one missile head, with the scope, launcher and reloader.

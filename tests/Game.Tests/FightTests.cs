@@ -37,7 +37,25 @@ public class FightTests
 		Assert.True(GameControl.Instance.IsGameEnd);
 		Assert.Equal(3, GameControl.Instance.KillEnemyCount);
 		Assert.True(FightField.Bar.End.activeSelf);
-		Assert.Empty(Debug.Errors);
+		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
+	}
+
+	[Fact]
+	public void TheMainBaseGunShootsTheEnemiesDrivingAtIt()
+	{
+		FightField.Lay(1);
+		FightField.StartFight();
+		EngineHost.RunSeconds(0.1f);
+		EnemyWeapon first = FightField.Enemies()[0];
+		float full = first.DamageCal.Hp;
+		for (int frame = 0; frame < 1500 && first.DamageCal.Hp == full; frame++)
+			EngineHost.RunFrames(1);
+
+		// The gun's scope saw it come into reach (300 and its own 30); the shot met it and killed it.
+		Assert.True(first.DamageCal.Hp < full);
+		Assert.True(Vector3.Distance(first.transform.position, FightField.MainBase.transform.position) < 330 + 100);
+		Assert.Equal(1, GameControl.Instance.KillEnemyCount);
+		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
 	}
 
 	[Fact]
@@ -71,7 +89,7 @@ public class FightTests
 		Assert.Equal(75, GameControl.Instance.GetCurMine());
 		Assert.False(built.gameObject.activeSelf);
 		Assert.True(spot.gameObject.activeSelf);
-		Assert.Empty(Debug.Errors);
+		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
 	}
 
 	[Fact]
@@ -81,23 +99,14 @@ public class FightTests
 		EnemyWeapon enemy = FightField.Enemy(211101, new Vector3(0, 150, 0));
 		Weapon plane = FightField.Unit(113101, new Vector3(0, 0, 0));
 
-		// The enemy comes into the plane gun's reach; each shot that flies out meets it.
-		plane.Heads.GetChild(0).gameObject.SendMessage("OnTriggerEnter", enemy.collider);
+		// The enemy is in the plane gun's reach; its shots fly out and meet it.
 		float damage = plane.Heads.GetChild(0).GetComponent<WeaponAttack>().Damage;
 		float afterFirst = 0;
-		// A pooled shot is met once each time it flies.
-		HashSet<PlaneBossBullet> seen = new HashSet<PlaneBossBullet>();
 		for (int frame = 0; frame < 700 && enemy.gameObject.activeSelf; frame++)
 		{
 			EngineHost.RunFrames(1);
-			seen.RemoveWhere(shot => !shot.gameObject.activeSelf);
-			foreach (PlaneBossBullet shot in Object.FindObjectsOfType<PlaneBossBullet>())
-				if (seen.Add(shot) && enemy.gameObject.activeSelf)
-				{
-					shot.gameObject.SendMessage("OnTriggerEnter", enemy.collider);
-					if (afterFirst == 0)
-						afterFirst = enemy.DamageCal.Hp;
-				}
+			if (afterFirst == 0 && enemy.DamageCal.Hp < 20)
+				afterFirst = enemy.DamageCal.Hp;
 		}
 
 		// Level 1 enemies keep a fifth of their 100 HP; a plane's shot is cut to a third on a car.
@@ -106,7 +115,7 @@ public class FightTests
 		Assert.Equal(1, GameControl.Instance.KillEnemyCount);
 		Assert.Equal(10, GameControl.Instance.GetGameGoldenNum());
 		Assert.NotNull(GameObject.Find("EnemyCarExplosion(Clone)001"));
-		Assert.Empty(Debug.Errors);
+		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
 	}
 
 	[Fact]
@@ -129,11 +138,10 @@ public class FightTests
 		Assert.True(gun.GetComponent<CannonAttack>().BCooldown);
 
 		// The blast reaches the enemy 30 away: 60% of its damage and a share of the rest by distance.
-		blast.SendMessage("OnTriggerEnter", enemy.collider);
 		float range = BaseData.Instance.GetAttackRange(105101);
 		float damage = BaseData.Instance.GetAttack(105101);
 		Assert.Equal(100 - ((range - 30) / range * damage * 0.4f + damage * 0.6f), enemy.DamageCal.Hp, 3);
-		Assert.Empty(Debug.Errors);
+		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
 	}
 
 	[Fact]
@@ -147,21 +155,9 @@ public class FightTests
 		Mine deposit = Object.FindObjectOfType<Mine>();
 		MineWeaponFactory factory = FightField.MainBase.MineWeaponFactoryScript;
 
-		// The miners drive to the deposit, fill up and drive home; contacts come as the engine's
-		// triggers would.
+		// The miners drive to the deposit, fill up and drive home.
 		for (int frame = 0; frame < 1500 && GameControl.Instance.GetCurMine() < 200; frame++)
-		{
 			EngineHost.RunFrames(1);
-			foreach (Weapon w in factory.WeaponList)
-			{
-				MineWeapon miner = (MineWeapon)w;
-				if (miner.gameObject.activeSelf)
-				{
-					FightField.Meet(miner.gameObject, deposit.collider, 25);
-					FightField.Meet(miner.gameObject, FightField.MainBase.collider, 40);
-				}
-			}
-		}
 		EngineHost.RunSeconds(3.1f);
 
 		// Both loads are home and the emptied deposit has left the field; nobody goes back to it.
@@ -171,13 +167,13 @@ public class FightTests
 		Assert.Null(factory.TargetMineSup);
 		for (int i = 0; i < factory.CurWeaponMaxCount; i++)
 			Assert.True(Vector3.Distance(factory.WeaponList[i].Move.FormatGuidPoint.position, factory.WeaponList[i].Move.GuidPoint) < 1);
-		Assert.Empty(Debug.Errors);
+		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
 	}
 }
 
 // Builders of the FightScene parts beyond FightScene.cs: the level, the enemy units and their
 // marks, effects and shots, the build spots with their menus and the main base, the start banner,
-// the wave control and the deposits; and the host's part of the physics and the input on the map.
+// the wave control and the deposits; and the input on the map.
 public static class FightField
 {
 	public static CreatBaseManage Builds;
@@ -185,14 +181,11 @@ public static class FightField
 	public static StartGameBar Bar;
 	public static Transform EnemyPanel;
 
-	static readonly HashSet<(GameObject, Collider)> contacts = new HashSet<(GameObject, Collider)>();
-
 	// FightScene.Lay for the player's current level and main base, with what the fight's start
 	// needs; GameControl holds the level as its set-up would.
 	public static void Lay(int level, int mainBaseId = 100001)
 	{
 		FightScene.Lay();
-		contacts.Clear();
 		PlayerData.Instance.SetCurrentLevel(level);
 		PlayerData.Instance.SetMainBaseState(mainBaseId);
 		GameControl.Instance.InitCurLevel(level);
@@ -226,7 +219,7 @@ public static class FightField
 		foreach (string name in new[] { "CannonTarget", "GreenSmallMineParticle", "GreenMiddleMineParticle", "GreenBigMineParticle" })
 			effects.AddPrefab(EngineHost.NewPrefab(name).transform);
 		GameObject blast = EngineHost.NewPrefab("CannonExplosion");
-		blast.AddComponent<SphereCollider>();
+		FightScene.Shape(blast, 60).isTrigger = true;
 		blast.AddComponent<ExplosionRcycle>();
 		blast.AddComponent<CannonExplosionDamage>();
 		effects.AddPrefab(blast.transform);
@@ -301,17 +294,6 @@ public static class FightField
 		EngineHost.RunFrames(2);
 		map.HostRelease();
 		map.gameObject.SendMessage("OnClick");
-	}
-
-	// The engine's trigger: a comes within reach of other's collider.
-	public static void Meet(GameObject a, Collider other, float reach)
-	{
-		(GameObject, Collider) key = (a, other);
-		bool near = other.gameObject.activeInHierarchy && Vector3.Distance(a.transform.position, other.transform.position) < reach;
-		if (near && contacts.Add(key))
-			a.SendMessage("OnTriggerEnter", other);
-		else if (!near)
-			contacts.Remove(key);
 	}
 
 	// The build spots of the level, the choose list and the base menu, the base slots and the main
@@ -454,7 +436,7 @@ public static class FightField
 	static Transform Shot<T>(string name) where T : Component
 	{
 		GameObject go = EngineHost.NewPrefab(name);
-		go.AddComponent<SphereCollider>();
+		FightScene.Shape(go, 5).isTrigger = true;
 		go.AddComponent<T>();
 		Host.Add<tk2dSprite>("Sprite", go.transform);
 		return go.transform;
@@ -477,7 +459,7 @@ public static class FightField
 	{
 		GameObject go = EngineHost.NewPrefab(name);
 		go.tag = "EnemyWeapon";
-		go.AddComponent<SphereCollider>();
+		FightScene.Shape(go, 30);
 		EnemyWeapon w = go.AddComponent<EnemyWeapon>();
 		w.Move = go.AddComponent<M>();
 		w.Move.MyWeapon = w;
@@ -519,6 +501,7 @@ public static class FightField
 	{
 		GameObject go = EngineHost.NewPrefab("MineWeapon");
 		MineWeapon w = FightScene.Body<MineWeapon, MineWeaponMove>(go);
+		go.collider.isTrigger = true;
 		w.LittleMine = Host.Add<tk2dSprite>("LittleMine", go.transform).transform;
 		w.ParticleEffect = Host.Add<ParticleSystem>("Particle", go.transform);
 		return go.transform;
@@ -528,7 +511,7 @@ public static class FightField
 	{
 		GameObject go = EngineHost.NewPrefab("Mine");
 		go.tag = "Mine";
-		go.AddComponent<SphereCollider>();
+		FightScene.Shape(go, 25).isTrigger = true;
 		Mine mine = go.AddComponent<Mine>();
 		mine.ShapeSprite = go.AddComponent<tk2dSprite>();
 		mine.SelectedEffectSprite = Host.Add<tk2dSprite>("Selected", go.transform).gameObject;
@@ -546,7 +529,7 @@ public static class FightField
 	{
 		GameObject go = EngineHost.NewPrefab("Supply");
 		go.tag = "Supply";
-		go.AddComponent<SphereCollider>();
+		FightScene.Shape(go, 25).isTrigger = true;
 		Supply sup = go.AddComponent<Supply>();
 		sup.MyMove = go.AddComponent<Move>();
 		sup.MySprite = go.AddComponent<tk2dSprite>();

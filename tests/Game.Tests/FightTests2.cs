@@ -21,7 +21,7 @@ public class FightTests2
 		EngineHost.Place(Host.Obj("MapScaleCollider"));
 		if (door) EngineHost.Place(Host.Add<LoadingDor>("LoadingDor").gameObject);
 		GameObject boom = EngineHost.NewPrefab("AllKillExplosion");
-		boom.AddComponent<SphereCollider>();
+		boom.AddComponent<SphereCollider>().isTrigger = true;
 		Host.Add<ParticleSystem>("Particle", boom.transform);
 		boom.AddComponent<AllKillExplosion>().White = Host.Add<tk2dSprite>("White", boom.transform);
 		PoolManager.Pools["ExplosionPool"].AddPrefab(boom.transform);
