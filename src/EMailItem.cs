@@ -49,13 +49,12 @@ public class EMailItem : MonoBehaviour {
 		if(EMailData.Instance.GetAwardId(index) == 1)
 		{//1：金币 2：宝石
 			PlayerData.Instance.AddGoldenByGame(EMailData.Instance.GetAwardCount(index));
-			EMailData.Instance.AddAwardGottenMailIdList(index);
 		}
 		else if(EMailData.Instance.GetAwardId(index) == 2)
 		{
 			PlayerData.Instance.AddJewelByGame(EMailData.Instance.GetAwardCount(index));
-			EMailData.Instance.AddAwardGottenMailIdList(index);
 		}
+		EMailData.Instance.AddAwardGottenMailIdList(index);
 		DataManage.NoticeItemList.Remove(this);
 		DataManage.SetAllItemClickEnable(false);
 		StartCoroutine("DeleteItem");

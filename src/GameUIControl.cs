@@ -206,6 +206,7 @@ public class GameUIControl : MonoBehaviour
 		{
 			return;
 		}
+        GameControl.JewelShopClose -= new GameControl.JewelShopCloseHandler(ShowRebornBox);
         // The shop closes before the jewels are spent, so this handler is unsubscribed before
         // ReduceJewel can raise another jewel change.
         HideJewelShop();

@@ -107,6 +107,6 @@ public class GoldenShopItem : MonoBehaviour
 		PlayerData.Instance.ReduceJewel(NeedNumCount);
 		PlayerData.Instance.AddGoldenByBuy(NumCount);
 		
-		CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Buy_Golden, new string[]{"鏁伴噺",NumCount.ToString(),"鑺辫垂",NeedNumCount.ToString()});
+		CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Buy_Golden, new string[]{"数量",NumCount.ToString(),"花费",NeedNumCount.ToString()});
 	}
 }

@@ -324,9 +324,7 @@ public class SkillItem : MonoBehaviour
 
         if (LockFlag)
         {
-            // Only the last character of the name is read (NewSkillItem3 gives 3), so this assumes
-            // row indices below 10.
-            int index = int.Parse(transform.name.Substring(transform.name.Length-1));
+            int index = int.Parse(transform.name.Substring("NewSkillItem".Length));
             dataManage.HideUpgradeTip(index);
             ShowUpgradeTip();
         }

@@ -12,7 +12,7 @@ public class FightTests2
 	// HUD box, the pause, jewel-shop, revive, score and story boxes and the tutorial, plus what they
 	// look up. Its Start starts the fight; with door, the loading door is there (as the lobby left
 	// it) and the start banner waits for it to open.
-	static GameUIControl Hud(int level, bool door, Action<GameUIControl> before = null)
+	internal static GameUIControl Hud(int level, bool door, Action<GameUIControl> before = null)
 	{
 		FightField.Lay(level);
 		PlayerData.Instance.SetGameLevel(level);
@@ -185,7 +185,7 @@ public class FightTests2
 		return go;
 	}
 
-	static void Press(GameObject button)
+	internal static void Press(GameObject button)
 	{
 		Assert.True(button.activeInHierarchy && button.collider.enabled, button.name + " is not tappable");
 		button.GetComponent<tk2dUIItem>().HostPress();

@@ -326,12 +326,12 @@ public class LobbyTests2
 		return mail;
 	}
 
-	static Transform Row(SkillDataManage skills, int i)
+	internal static Transform Row(SkillDataManage skills, int i)
 	{
 		return skills.SkillItemContainer.FindChild("NewSkillItem" + i);
 	}
 
-	static void SkillItemPrefab()
+	internal static void SkillItemPrefab()
 	{
 		SkillItem item = UIScene.Prefab<SkillItem>("UIScene/Skill/NewSkillItem");
 		UIScene.Kids(item.SkillLevelFront, 5, i => "Level" + i);

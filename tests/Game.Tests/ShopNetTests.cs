@@ -138,7 +138,7 @@ public class ShopNetTests
 
 	// The lobby with the shop rows tapped through their tk2dUIItem, and that shop opened as its
 	// "+" button on the money bar does.
-	static void Lobby(UIControl.BoxType shop)
+	internal static void Lobby(UIControl.BoxType shop)
 	{
 		UIScene.Lay(ui =>
 		{

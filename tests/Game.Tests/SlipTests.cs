@@ -3,7 +3,8 @@ using Xunit;
 
 // The slips of issue 10 that no other job test reaches: the main base's heal skill after a revive,
 // the guided build's free spot, the transport enemy (its landing tilt, its kill and its pool) and
-// the upgrade lesson's flag.
+// the upgrade lesson's flag. Later slips: the skill box's rows past 9, the revive's
+// shop handler, the gold shop's event keys and a mail without an award.
 public class SlipTests
 {
 	// A main base with the repair skill (slot 6, 5 HP every 5 s) set up at the start and again by a
@@ -91,6 +92,98 @@ public class SlipTests
 
 		Assert.False(PlayerData.Instance.GetNeedUpgradeTutorial());
 		Assert.True(PlayerData.Instance.GetNeedSpeedupTutorial());
+		Assert.Empty(Debug.Errors);
+	}
+
+	// A locked row past 9 (row 10, skill 11 at its step top) read as row 0 left row 0's tip up.
+	[Fact]
+	public void ALockedRowPastNineHidesTheOtherRowsTip()
+	{
+		Host.Start();
+		Host.Player();
+		PlayerData.Instance.SetSkillState(new[] { 105, 200, 300, 400, 500, 600, 700, 800, 900, 1000, 1105, 1200 });
+		LobbyTests2.SkillItemPrefab();
+		SkillDataManage skills = UIScene.Wire(Host.Add<SkillDataManage>("SkillBox"));
+		EngineHost.Place(skills.gameObject);
+		skills.InitSkillData(null);
+		SkillItem first = LobbyTests2.Row(skills, 0).GetComponent<SkillItem>();
+		SkillItem tenth = LobbyTests2.Row(skills, 10).GetComponent<SkillItem>();
+
+		first.transform.FindChild("SkillUpgradeBtn").GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(0.6f);
+		tenth.transform.FindChild("SkillUpgradeBtn").GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(0.6f);
+
+		Assert.False(first.UpgradeTip.gameObject.activeSelf);
+		Assert.True(tenth.UpgradeTip.gameObject.activeSelf);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// A revive paid by a shop top-up leaves no revive box on the shop's close: a later nuke short
+	// of jewels opens the shop, and closing it opens no revive box.
+	[Fact]
+	public void ARevivePaidThroughTheShopLeavesItsCloseAlone()
+	{
+		GameUIControl ui = FightTests2.Hud(11, false);
+		EngineHost.RunSeconds(2.6f);
+		PlayerData.Instance.SetJewel(10);
+		GameControl.Instance.MainBaseEndExplosion();
+		EngineHost.RunSeconds(0.5f);
+		FightTests2.Press(ui.RebornBox.GetComponent<RebornControl>().Sure.gameObject);
+		EngineHost.RunSeconds(0.5f);
+		Assert.True(ui.JewelShop.activeSelf);
+		PlayerData.Instance.AddJewelByBuy(20);
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(1, GameControl.Instance.GetRebornTimes());
+		Assert.Equal(10, PlayerData.Instance.GetJewel());
+
+		FightTests2.Press(ui.GameUIbox.GetComponent<GameUIDataManage>().AllKill.gameObject);
+		EngineHost.RunSeconds(0.5f);
+		Assert.True(ui.JewelShop.activeSelf);
+		FightTests2.Press(ui.JewelShop.transform.FindChild("Close").gameObject);
+		EngineHost.RunSeconds(0.5f);
+
+		Assert.False(ui.JewelShop.activeSelf);
+		Assert.False(ui.RebornBox.activeSelf);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// A gold purchase writes its event to the cloud with the keys the jewel shop uses.
+	[Fact]
+	public void AGoldPurchaseEventHasReadableKeys()
+	{
+		ShopNetTests.Lobby(UIControl.BoxType.GoldenShop);
+		Transform list = UIScene.UI.GoldenShop.GetComponent<GoldenShopDataManage>().GoldenShopItemContainer;
+		list.FindChild("GoldenShopItem2").GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(0.5f);
+
+		var row = Assert.Single(cn.bmob.tools.BmobTables.Load().Rows("Event"), r => r["Type"] == "Buy_Golden");
+		Assert.Equal("数量-5500|花费-50", row["Attr"]);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// The seed's mail without an award ("新版本说明"), tapped, leaves the list and EMailData too,
+	// and the mail left moves up.
+	[Fact]
+	public void AMailWithoutAnAwardLeavesTheMailData()
+	{
+		UIScene.Lay(ui =>
+		{
+			EMailItem item = UIScene.Prefab<EMailItem>("UIScene/Award/NoticeItem");
+			UIScene.Button(Host.Obj("GetBtn", item.transform), "GetAward", item.gameObject);
+		});
+		UIScene.UI.ShowBox(UIControl.BoxType.AwardBox);
+		EngineHost.RunSeconds(0.5f);
+		EMailDataManage mail = UIScene.UI.AwardBox.GetComponent<EMailDataManage>();
+		Assert.Equal("新版本说明", mail.NoticeItemList[1].Title.text);
+
+		mail.NoticeItemList[1].transform.FindChild("GetBtn").GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(1f);
+
+		Assert.Equal(1, EMailData.Instance.GetNoticeDataCount());
+		EMailItem left = Assert.Single(mail.NoticeItemList);
+		Assert.Equal("见面礼", left.Title.text);
+		Assert.Contains("Em5hT2xV", cn.bmob.tools.BmobTables.Load().Rows("_User")[0]["EMailGet"]);
 		Assert.Empty(Debug.Errors);
 	}
 
