@@ -2,7 +2,7 @@ using cn.bmob.api;
 using UnityEngine;
 
 // The engine's part for the LoadingScene: the objects its scripts look up or are wired to, and the
-// prefabs it loads. The lobby and fight scenes are not laid out: loading one leaves it empty.
+// prefabs it loads. The lobby's are UIScene's; the fight scene is not laid out: loading it leaves it empty.
 public static class LoadingScene
 {
 	public static LoadingPage Page;
@@ -81,7 +81,8 @@ public static class LoadingScene
 		return door.gameObject;
 	}
 
-	static Transform Child(string name, Transform parent)
+	// A child of that name, built outside the scene (UIScene lays the lobby out with it too).
+	internal static Transform Child(string name, Transform parent)
 	{
 		GameObject go = EngineHost.NewPrefab(name);
 		go.transform.parent = parent;

@@ -41,6 +41,21 @@ public static class Host
 		PlayerData.Instance.RefreshNowGameDataToBeRead();
 	}
 
+	// A fresh lobby as the game reaches it: the device signed in to the cloud by the LoadingScene's
+	// persistent BmobUnityNet, then the example's UIScene laid out (`before` as UIScene.Lay takes it).
+	public static void Lobby(Action<UIControl> before = null)
+	{
+		Start();
+		GameObject bmob = Obj("BmobUnity");
+		bmob.AddComponent<cn.bmob.api.BmobUnity>();
+		UIScene.Wire(bmob.AddComponent<BmobUnityNet>());
+		EngineHost.Place(bmob);
+		UnityEngine.Object.DontDestroyOnLoad(bmob);
+		BmobUnityNet.Instance.EnterGame();
+		for (int i = 0; i < 100 && !BmobUnityNet.Instance.IsLogin; i++) EngineHost.RunFrames(1);
+		UIScene.Lay(before);
+	}
+
 	// A scene object: built outside the scene, then placed so that Awake runs with its fields wired.
 	public static GameObject Obj(string name, Transform parent = null)
 	{

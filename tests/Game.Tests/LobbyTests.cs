@@ -20,7 +20,7 @@ public class LobbyTests
 	[Fact]
 	public void TheMapShowsStarsAndUnlocksAndALevelBoxOpensInNormalThenHardMode()
 	{
-		UIScene.Lay(ui =>
+		Host.Lobby(ui =>
 		{
 			PlayerData.Instance.SetGameLevelStar(new[] { 3, 2, 1, 3, 3, 3, 3, 3, 3, 3 });
 			PlayerData.Instance.SetGameLevel(11);
@@ -69,7 +69,7 @@ public class LobbyTests
 	[Fact]
 	public void TheMainBaseUpgradesForGoldWaitsAtTheAdvanceGateAndAdvancesForJewels()
 	{
-		UIScene.Lay(ui => PlayerData.Instance.SetMainBaseState(100004));
+		Host.Lobby(ui => PlayerData.Instance.SetMainBaseState(100004));
 		UIScene.Tap("Equitment");
 		EngineHost.RunSeconds(1);
 		MainBaseInfo main = UIScene.UI.UpgradeBox.GetComponent<UpgradeDataManage>().MainBaseInfoBox;
@@ -114,7 +114,7 @@ public class LobbyTests
 	[Fact]
 	public void AWeaponUpgradesForGoldAndItsAdvancePreviewsTheNextLevelThenCostsJewelsEnergyAndASpare()
 	{
-		UIScene.Lay(ui => CannonOwner(true));
+		Host.Lobby(ui => CannonOwner(true));
 		UIScene.Tap("Equitment");
 		EngineHost.RunSeconds(1);
 		UpgradeInfo info = UIScene.UI.UpgradeBox.GetComponent<UpgradeDataManage>().UpgradeInfoBox;
@@ -143,7 +143,7 @@ public class LobbyTests
 	[Fact]
 	public void AStoredWeaponsDetailPreviewsItsAdvanceAsksForJewelsAndEquipsInPlaceOfTheEmptySlot()
 	{
-		UIScene.Lay(ui => CannonOwner(false));
+		Host.Lobby(ui => CannonOwner(false));
 		UIScene.Tap("Package");
 		EngineHost.RunSeconds(1);
 		ObjectDetailBox detail = UIScene.UI.ObjectDetailScript;
@@ -173,7 +173,7 @@ public class LobbyTests
 	[Fact]
 	public void WreckageMadeWholeBecomesABaseInThePackageAndAnEnergyCardTurnsIntoEnergy()
 	{
-		UIScene.Lay(ui =>
+		Host.Lobby(ui =>
 		{
 			PlayerData.Instance.SetPackageState(new List<int> { 130101 });
 			PlayerData.Instance.SetWreckageState(new[] { 1 });

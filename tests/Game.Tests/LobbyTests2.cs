@@ -181,7 +181,7 @@ public class LobbyTests2
 	public void TheDaysFirstLobbyEntryShowsTheSignInBoxWhoseSlotPaysOnce()
 	{
 		SignInDataManage sign = null;
-		UIScene.Lay(ui =>
+		Host.Lobby(ui =>
 		{
 			sign = ui.SignInBox.GetComponent<SignInDataManage>();
 			Button("GetAwardBtn", ui.SignInBox.transform, ui.SignInBox, "GetSignInAwardOnClick");

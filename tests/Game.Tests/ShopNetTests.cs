@@ -63,7 +63,7 @@ public class ShopNetTests
 	// button; each draw has its "BuyBtn" and each prize slot its five stars.
 	static LotteryDataManage LotteryLobby()
 	{
-		UIScene.Lay(ui =>
+		Host.Lobby(ui =>
 		{
 			PlayerData.Instance.SetGameLevel(10);
 			LotteryDataManage lottery = ui.LotteryBox.GetComponent<LotteryDataManage>();
@@ -140,7 +140,7 @@ public class ShopNetTests
 	// "+" button on the money bar does.
 	static void Lobby(UIControl.BoxType shop)
 	{
-		UIScene.Lay(ui =>
+		Host.Lobby(ui =>
 		{
 			Row<GoldenShopItem>("UIScene/GoldenShop/GoldenShopItem", "GoldenShopItemOnClick");
 			Row<JewelShopItem>("UIScene/JewelShop/JewelShopItem", "JewelShopItemOnClick");

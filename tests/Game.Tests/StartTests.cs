@@ -69,7 +69,7 @@ public class StartTests
 	[Fact]
 	public void TheBackKeyInTheLobbyAsksToQuit()
 	{
-		UIScene.Lay();
+		Host.Lobby();
 		EngineHost.Place(Host.Add<PublicSceneObject>("PublicSceneObject").gameObject);
 		Input.SetKey(KeyCode.Escape, true);
 		EngineHost.RunSeconds(1f);

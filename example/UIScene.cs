@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using cn.bmob.api;
 using UnityEngine;
 
 // The UIScene (lobby) as a scene file would lay it out: the "tk2dCamera" [tk2dUICamera, tk2dCamera]
@@ -56,21 +55,12 @@ public static class UIScene
 		{ "ObjectDetailScript", "ObjectDetailBox" },
 	};
 
-	// A fresh lobby as the game reaches it: the device signed in to the cloud by the LoadingScene's
-	// persistent BmobUnityNet, then the scene loaded. `before` may change the profile, the layout
-	// or the prefabs (EngineHost.AddPrefab again) before the scene is placed; one frame then runs.
+	// The lobby's objects and prefabs for the player's profile as PlayerData holds it; the cloud's
+	// BmobUnityNet is not the scene's (the LoadingScene's persists). `before` may change the profile,
+	// the layout or the prefabs (EngineHost.AddPrefab again) before the scene is placed; one frame then runs.
 	public static void Lay(Action<UIControl> before = null)
 	{
-		Host.Start();
-		GameObject bmob = Host.Obj("BmobUnity");
-		bmob.AddComponent<BmobUnity>();
-		Wire(bmob.AddComponent<BmobUnityNet>());
-		EngineHost.Place(bmob);
-		UnityEngine.Object.DontDestroyOnLoad(bmob);
-		BmobUnityNet.Instance.EnterGame();
-		for (int i = 0; i < 100 && !BmobUnityNet.Instance.IsLogin; i++) EngineHost.RunFrames(1);
-
-		GameObject cam = Host.Obj("tk2dCamera");
+		GameObject cam = EngineHost.NewPrefab("tk2dCamera");
 		cam.AddComponent<Camera>();
 		cam.AddComponent<tk2dCamera>();
 		cam.AddComponent<tk2dUICamera>();
@@ -78,14 +68,14 @@ public static class UIScene
 
 		Prefabs();
 		shared.Clear();
-		UI = Wire(Host.Add<UIControl>("UIControl"));
+		UI = Wire(EngineHost.NewPrefab("UIControl").AddComponent<UIControl>());
 		Menus();
 		LevelMap();
 		StartGameBox();
 		UpgradeBox(UI.UpgradeBox.GetComponent<UpgradeDataManage>());
 		DetailBox(UI.ObjectDetailScript);
 		PackageDataManage package = UI.PackageBox.GetComponent<PackageDataManage>();
-		Host.Add<tk2dSprite>("GetEneryWord", package.GetEnergySprite.transform);
+		LoadingScene.Child("GetEneryWord", package.GetEnergySprite.transform).gameObject.AddComponent<tk2dSprite>();
 		package.GetEnergySprite.gameObject.AddComponent<BoxCollider>();
 		package.PackageItemContainer.gameObject.AddComponent<Grid>();
 		UI.PackageBox.GetComponent<WreckageDataManage>().WreckageContainer.gameObject.AddComponent<Grid>();
@@ -118,7 +108,7 @@ public static class UIScene
 		SkillItem skill = Prefab<SkillItem>("UIScene/Skill/NewSkillItem");
 		Kids(skill.SkillLevelFront, 5, i => "Level" + i);
 		skill.Cost.AddComponent<tk2dTextMesh>();
-		GameObject upgradeBtn = Host.Obj("SkillUpgradeBtn", skill.transform);
+		GameObject upgradeBtn = LoadingScene.Child("SkillUpgradeBtn", skill.transform).gameObject;
 		upgradeBtn.AddComponent<tk2dUIItem>();
 		upgradeBtn.AddComponent<tk2dUITweenItem>();
 		skill.MaxLevelObj.transform.parent = upgradeBtn.transform;
@@ -136,13 +126,13 @@ public static class UIScene
 		Menu(bar, "Equitment", "UpgradeClick");
 		Menu(bar, "Package", "PackageClick");
 		Menu(bar, "Lottery", "LotteryClick");
-		Text(Host.Obj("Num", Host.Obj("LotteryNotePoint", bar.FindChild("Lottery")).transform));
+		Text(LoadingScene.Child("Num", LoadingScene.Child("LotteryNotePoint", bar.FindChild("Lottery"))).gameObject);
 		FunctionDataManage badges = UI.LevelSelectBox.GetComponent<FunctionDataManage>();
 		badges.PackageNotePoint.transform.parent = bar.FindChild("Package");
 		foreach (var b in new[] { ("AchievementBtn", "AcheivementClick", badges.AchievementNotePoint),
 			("AwardBtn", "AwardClick", badges.AwardNotePoint), ("SkillBtn", "SkillClick", badges.SkillNotePoint) })
 		{
-			ButtonControl btn = Menu(Host.Obj(b.Item1, UI.LevelSelectBox.transform).transform, "Button", b.Item2);
+			ButtonControl btn = Menu(LoadingScene.Child(b.Item1, UI.LevelSelectBox.transform), "Button", b.Item2);
 			btn.gameObject.AddComponent<PingPongEffect>();
 			b.Item3.transform.parent = btn.transform;
 		}
@@ -161,7 +151,7 @@ public static class UIScene
 		Kids(main.Heads, 3, i => "Head" + i, typeof(tk2dSprite));
 		Kids(main.StarsFont, 5, i => "Star" + i, typeof(tk2dSprite));
 		main.MainBase.gameObject.AddComponent<Shake>();
-		Button(Host.Obj("MainBaseUpGradeBtn", main.transform), "MainBaseUpgradeOnClick", main.gameObject);
+		Button(LoadingScene.Child("MainBaseUpGradeBtn", main.transform).gameObject, "MainBaseUpgradeOnClick", main.gameObject);
 		UpgradeInfo info = upgrade.UpgradeInfoBox;
 		foreach (GameObject t in new[] { info.BaseHPEffectText, info.FighterPowerEffectText, info.FighterSpeedEffectText })
 			Shadow(t);
@@ -169,7 +159,7 @@ public static class UIScene
 		Kids(info.StarsFont, 5, i => "Star" + i);
 		Kids(info.ShengjieWeaponStars, 5, i => "Star" + i);
 		info.Base.gameObject.AddComponent<Shake>();
-		Button(Host.Obj("UpGradeBtn", info.transform), "BaseUpgradeOnClick", info.gameObject);
+		Button(LoadingScene.Child("UpGradeBtn", info.transform).gameObject, "BaseUpgradeOnClick", info.gameObject);
 	}
 
 	// The level map: 40 level buttons "LevelItem01".. down the map content, 100 apart, and the four
@@ -181,7 +171,7 @@ public static class UIScene
 		Kids(map.Clouds, 4, i => "Cloud" + i);
 		for (int i = 0; i < 40; i++)
 		{
-			LevelItem item = Host.Add<LevelItem>("LevelItem0" + (i + 1), map.LevelItemContainer);
+			LevelItem item = LoadingScene.Child("LevelItem0" + (i + 1), map.LevelItemContainer).gameObject.AddComponent<LevelItem>();
 			item.transform.localPosition = new Vector3(0, -100 * i, 0);
 			item.boxCollider = item.gameObject.AddComponent<BoxCollider>();
 			item.tk2duiItem = item.gameObject.AddComponent<tk2dUIItem>();
@@ -202,8 +192,8 @@ public static class UIScene
 		Text(Kids(box.HardModelTip, "Tip").gameObject);
 		foreach (GameObject btn in new[] { box.HardBtn, box.CommonBtn })
 		{
-			Host.Add<tk2dSprite>("Label", btn.transform);
-			Host.Obj("Light", btn.transform);
+			LoadingScene.Child("Label", btn.transform).gameObject.AddComponent<tk2dSprite>();
+			LoadingScene.Child("Light", btn.transform);
 		}
 		Button(box.HardBtn, "HardBtnOnClick", UI.StartGameBox);
 		Button(box.CommonBtn, "CommonBtnOnClick", UI.StartGameBox);
@@ -217,7 +207,7 @@ public static class UIScene
 		Button(box.UpgradeBtn, "UpgradeOnClick", box.gameObject);
 		Button(box.EquipBtn, "EquipOnClick", box.gameObject);
 		Button(box.GetEnergyBtn, "GetEnergyOnClick", box.gameObject);
-		Button(Host.Obj("BackBtn", box.Box), "BackOnClick", box.gameObject);
+		Button(LoadingScene.Child("BackBtn", box.Box).gameObject, "BackOnClick", box.gameObject);
 	}
 
 	// A menu button: ButtonControl runs `click` when its tk2dUIItem is tapped.
@@ -255,7 +245,7 @@ public static class UIScene
 		if (type != typeof(GameObject) && type != typeof(Transform) && !typeof(Component).IsAssignableFrom(type)) return null;
 		if (type.IsAbstract) return null;
 		if (shared.ContainsKey(type)) return shared[type];
-		GameObject go = Host.Obj(name, parent);
+		GameObject go = LoadingScene.Child(name, parent).gameObject;
 		// Plain objects may be texts (read through GetComponent<TextMesh>), so every one can be.
 		if (type == typeof(TextMesh) || type == typeof(GameObject) || type == typeof(Transform))
 			Text(go);
@@ -286,14 +276,14 @@ public static class UIScene
 	{
 		Text(text);
 		text.AddComponent<TextShadow>();
-		Text(Host.Obj("TextShadow", text.transform).gameObject);
+		Text(LoadingScene.Child("TextShadow", text.transform).gameObject);
 	}
 
 	// The child of that name, made if missing.
 	public static Transform Kids(Transform parent, string name)
 	{
 		Transform t = parent.FindChild(name);
-		return t != null ? t : Host.Obj(name, parent).transform;
+		return t != null ? t : LoadingScene.Child(name, parent);
 	}
 
 	// Children named by `name(i)` for i below n, each with the components given (wired).
