@@ -32,6 +32,7 @@ public static class UIScene
 		{ "UpgradeNeedBox", new[] { typeof(UpgradeNeedTips) } },
 		{ "GiftEffectBox", new[] { typeof(GiftEffectDataManage) } },
 		{ "GameMap", new[] { typeof(LevelDataManage) } },
+		{ "LockBox", new[] { typeof(LockDataManage) } },
 		{ "LevelSelectBoxBoard", new[] { typeof(tk2dSprite) } },
 		{ "UIBoxBoard", new[] { typeof(tk2dSprite) } },
 		{ "DialogBoxBoard", new[] { typeof(tk2dSprite) } },
@@ -77,26 +78,32 @@ public static class UIScene
 		PackageDataManage package = UI.PackageBox.GetComponent<PackageDataManage>();
 		LoadingScene.Child("GetEneryWord", package.GetEnergySprite.transform).gameObject.AddComponent<tk2dSprite>();
 		package.GetEnergySprite.gameObject.AddComponent<BoxCollider>();
+		// Get energy opens the select mode; its bar's button confirms, and so does the confirm box's.
+		Button(package.GetEnergySprite.gameObject, "GetEnergyOnClick", UI.PackageBox);
+		Button(LoadingScene.Child("SureGetEnergyBtn", package.SurePart.transform).gameObject, "SureGetEnergyOnClick", UI.PackageBox);
+		Button(LoadingScene.Child("SureBtn", package.SureBox.transform).gameObject, "SureOnClick", package.SureBox.gameObject);
 		package.PackageItemContainer.gameObject.AddComponent<Grid>();
 		UI.PackageBox.GetComponent<WreckageDataManage>().WreckageContainer.gameObject.AddComponent<Grid>();
 		NewAchievementDataManage achieve = UI.Achievement.GetComponent<NewAchievementDataManage>();
 		foreach (Transform list in new[] { achieve.XinShouItemContainer, achieve.TiaoZhanItemContainer, achieve.MeiriItemContainer })
 			Scroll(list);
 		Kids(UI.SignInBox.GetComponent<SignInDataManage>().SignInContain, 7, i => "SignInItem" + i, typeof(Shake), typeof(SignInItem));
+		UI.LockBox.GetComponent<LockDataManage>().DescText.AddComponent<EasyFontTextMesh>();
 
-		// Only the level map is up when the scene opens; boxes, boards and the detail box wait.
+		// Only the level map is up when the scene opens; boxes, boards and the detail box wait, as do
+		// the package's confirm bar and box.
 		foreach (GameObject box in new[] { UI.JewelShop, UI.GoldenShop, UI.Achievement, UI.SettingBox, UI.AwardBox,
 			UI.SkillBox, UI.SignInBox, UI.UpgradeBox, UI.QuitGameBox, UI.PleaseWaitBox, UI.StartGameBox, UI.LotteryBox,
 			UI.PackageBox, UI.GiftBox, UI.LockBox, UI.UpgradeNeedBox, UI.LevelSelectBoxBoard, UI.UIBoxBoard,
 			UI.DialogBoxBoard, UI.NewDialogBoxBoard, UI.ObjectDetailScript.gameObject, UI.GiftEffectBox,
-			shared[typeof(LevelLockBoard)].gameObject })
+			shared[typeof(LevelLockBoard)].gameObject, package.SurePart.gameObject, package.SureBox.gameObject })
 			box.SetActive(false);
 		if (before != null) before(UI);
 		EngineHost.Place(UI.gameObject);
 		EngineHost.RunFrames(1);
 	}
 
-	// The prefabs the lobby loads: text copies and the list items.
+	// The prefabs the lobby loads: text copies and the list items with their buttons.
 	static void Prefabs()
 	{
 		EngineHost.AddPrefab("Public/TextShadow", Text(EngineHost.NewPrefab("TextShadow")).gameObject);
@@ -104,17 +111,19 @@ public static class UIScene
 		Prefab<JewelShopItem>("UIScene/JewelShop/JewelShopItem");
 		Prefab<GoldenShopItem>("UIScene/GoldenShop/GoldenShopItem");
 		Prefab<NewAchievementItem>("UIScene/NewAchievement/NewAchieveItem");
-		Prefab<WreckageItem>("UIScene/Package/WreckageItem");
+		Button(Prefab<WreckageItem>("UIScene/Package/WreckageItem").gameObject, "WreckageItemOnClick");
 		SkillItem skill = Prefab<SkillItem>("UIScene/Skill/NewSkillItem");
 		Kids(skill.SkillLevelFront, 5, i => "Level" + i);
 		skill.Cost.AddComponent<tk2dTextMesh>();
 		GameObject upgradeBtn = LoadingScene.Child("SkillUpgradeBtn", skill.transform).gameObject;
-		upgradeBtn.AddComponent<tk2dUIItem>();
+		Button(upgradeBtn, "SkillItemUpdateOnClick", skill.gameObject);
 		upgradeBtn.AddComponent<tk2dUITweenItem>();
 		skill.MaxLevelObj.transform.parent = upgradeBtn.transform;
 		PackageItem pack = Prefab<PackageItem>("UIScene/Package/PackageItem");
 		pack.SelfCollider = pack.gameObject.AddComponent<BoxCollider>();
 		Button(pack.gameObject, "PackageItemOnClick");
+		// Chosen for energy through the overlay the select mode shows (the item's own collider is off then).
+		Button(pack.SelectState, "PackageItemChooseOnClick", pack.gameObject);
 		Kids(pack.Stars, 5, i => "Star" + i);
 	}
 
@@ -180,7 +189,8 @@ public static class UIScene
 	}
 
 	// The level box: three stars, boss slots "0" "1", enemy slots "0".."5", gifts GiftItem0..4
-	// with five stars each, the hard-mode tip and the Common/Hard buttons (sprite, label, light).
+	// with five stars each, the hard-mode tip, the Common/Hard buttons (sprite, label, light) and
+	// "StartGame" (a ButtonControl, as the tutorials find and click it).
 	static void StartGameBox()
 	{
 		SelectLevelDataManage box = UI.StartGameBox.GetComponent<SelectLevelDataManage>();
@@ -197,6 +207,7 @@ public static class UIScene
 		}
 		Button(box.HardBtn, "HardBtnOnClick", UI.StartGameBox);
 		Button(box.CommonBtn, "CommonBtnOnClick", UI.StartGameBox);
+		Menu(UI.StartGameBox.transform, "StartGame", "StartGame");
 	}
 
 	// The object detail box: its star rows and its buttons.
