@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using cn.bmob.api;
 using UnityEngine;
 
 // The UIScene (lobby) as a scene file would lay it out: the "tk2dCamera" [tk2dUICamera, tk2dCamera]
@@ -33,6 +32,7 @@ public static class UIScene
 		{ "UpgradeNeedBox", new[] { typeof(UpgradeNeedTips) } },
 		{ "GiftEffectBox", new[] { typeof(GiftEffectDataManage) } },
 		{ "GameMap", new[] { typeof(LevelDataManage) } },
+		{ "LockBox", new[] { typeof(LockDataManage) } },
 		{ "LevelSelectBoxBoard", new[] { typeof(tk2dSprite) } },
 		{ "UIBoxBoard", new[] { typeof(tk2dSprite) } },
 		{ "DialogBoxBoard", new[] { typeof(tk2dSprite) } },
@@ -56,21 +56,12 @@ public static class UIScene
 		{ "ObjectDetailScript", "ObjectDetailBox" },
 	};
 
-	// A fresh lobby as the game reaches it: the device signed in to the cloud by the LoadingScene's
-	// persistent BmobUnityNet, then the scene loaded. `before` may change the profile, the layout
-	// or the prefabs (EngineHost.AddPrefab again) before the scene is placed; one frame then runs.
+	// The lobby's objects and prefabs for the player's profile as PlayerData holds it; the cloud's
+	// BmobUnityNet is not the scene's (the LoadingScene's persists). `before` may change the profile,
+	// the layout or the prefabs (EngineHost.AddPrefab again) before the scene is placed; one frame then runs.
 	public static void Lay(Action<UIControl> before = null)
 	{
-		Host.Start();
-		GameObject bmob = Host.Obj("BmobUnity");
-		bmob.AddComponent<BmobUnity>();
-		Wire(bmob.AddComponent<BmobUnityNet>());
-		EngineHost.Place(bmob);
-		UnityEngine.Object.DontDestroyOnLoad(bmob);
-		BmobUnityNet.Instance.EnterGame();
-		for (int i = 0; i < 100 && !BmobUnityNet.Instance.IsLogin; i++) EngineHost.RunFrames(1);
-
-		GameObject cam = Host.Obj("tk2dCamera");
+		GameObject cam = EngineHost.NewPrefab("tk2dCamera");
 		cam.AddComponent<Camera>();
 		cam.AddComponent<tk2dCamera>();
 		cam.AddComponent<tk2dUICamera>();
@@ -78,35 +69,41 @@ public static class UIScene
 
 		Prefabs();
 		shared.Clear();
-		UI = Wire(Host.Add<UIControl>("UIControl"));
+		UI = Wire(EngineHost.NewPrefab("UIControl").AddComponent<UIControl>());
 		Menus();
 		LevelMap();
 		StartGameBox();
 		UpgradeBox(UI.UpgradeBox.GetComponent<UpgradeDataManage>());
 		DetailBox(UI.ObjectDetailScript);
 		PackageDataManage package = UI.PackageBox.GetComponent<PackageDataManage>();
-		Host.Add<tk2dSprite>("GetEneryWord", package.GetEnergySprite.transform);
+		LoadingScene.Child("GetEneryWord", package.GetEnergySprite.transform).gameObject.AddComponent<tk2dSprite>();
 		package.GetEnergySprite.gameObject.AddComponent<BoxCollider>();
+		// Get energy opens the select mode; its bar's button confirms, and so does the confirm box's.
+		Button(package.GetEnergySprite.gameObject, "GetEnergyOnClick", UI.PackageBox);
+		Button(LoadingScene.Child("SureGetEnergyBtn", package.SurePart.transform).gameObject, "SureGetEnergyOnClick", UI.PackageBox);
+		Button(LoadingScene.Child("SureBtn", package.SureBox.transform).gameObject, "SureOnClick", package.SureBox.gameObject);
 		package.PackageItemContainer.gameObject.AddComponent<Grid>();
 		UI.PackageBox.GetComponent<WreckageDataManage>().WreckageContainer.gameObject.AddComponent<Grid>();
 		NewAchievementDataManage achieve = UI.Achievement.GetComponent<NewAchievementDataManage>();
 		foreach (Transform list in new[] { achieve.XinShouItemContainer, achieve.TiaoZhanItemContainer, achieve.MeiriItemContainer })
 			Scroll(list);
 		Kids(UI.SignInBox.GetComponent<SignInDataManage>().SignInContain, 7, i => "SignInItem" + i, typeof(Shake), typeof(SignInItem));
+		UI.LockBox.GetComponent<LockDataManage>().DescText.AddComponent<EasyFontTextMesh>();
 
-		// Only the level map is up when the scene opens; boxes, boards and the detail box wait.
+		// Only the level map is up when the scene opens; boxes, boards and the detail box wait, as do
+		// the package's confirm bar and box.
 		foreach (GameObject box in new[] { UI.JewelShop, UI.GoldenShop, UI.Achievement, UI.SettingBox, UI.AwardBox,
 			UI.SkillBox, UI.SignInBox, UI.UpgradeBox, UI.QuitGameBox, UI.PleaseWaitBox, UI.StartGameBox, UI.LotteryBox,
 			UI.PackageBox, UI.GiftBox, UI.LockBox, UI.UpgradeNeedBox, UI.LevelSelectBoxBoard, UI.UIBoxBoard,
 			UI.DialogBoxBoard, UI.NewDialogBoxBoard, UI.ObjectDetailScript.gameObject, UI.GiftEffectBox,
-			shared[typeof(LevelLockBoard)].gameObject })
+			shared[typeof(LevelLockBoard)].gameObject, package.SurePart.gameObject, package.SureBox.gameObject })
 			box.SetActive(false);
 		if (before != null) before(UI);
 		EngineHost.Place(UI.gameObject);
 		EngineHost.RunFrames(1);
 	}
 
-	// The prefabs the lobby loads: text copies and the list items.
+	// The prefabs the lobby loads: text copies and the list items with their buttons.
 	static void Prefabs()
 	{
 		EngineHost.AddPrefab("Public/TextShadow", Text(EngineHost.NewPrefab("TextShadow")).gameObject);
@@ -114,17 +111,19 @@ public static class UIScene
 		Prefab<JewelShopItem>("UIScene/JewelShop/JewelShopItem");
 		Prefab<GoldenShopItem>("UIScene/GoldenShop/GoldenShopItem");
 		Prefab<NewAchievementItem>("UIScene/NewAchievement/NewAchieveItem");
-		Prefab<WreckageItem>("UIScene/Package/WreckageItem");
+		Button(Prefab<WreckageItem>("UIScene/Package/WreckageItem").gameObject, "WreckageItemOnClick");
 		SkillItem skill = Prefab<SkillItem>("UIScene/Skill/NewSkillItem");
 		Kids(skill.SkillLevelFront, 5, i => "Level" + i);
 		skill.Cost.AddComponent<tk2dTextMesh>();
-		GameObject upgradeBtn = Host.Obj("SkillUpgradeBtn", skill.transform);
-		upgradeBtn.AddComponent<tk2dUIItem>();
+		GameObject upgradeBtn = LoadingScene.Child("SkillUpgradeBtn", skill.transform).gameObject;
+		Button(upgradeBtn, "SkillItemUpdateOnClick", skill.gameObject);
 		upgradeBtn.AddComponent<tk2dUITweenItem>();
 		skill.MaxLevelObj.transform.parent = upgradeBtn.transform;
 		PackageItem pack = Prefab<PackageItem>("UIScene/Package/PackageItem");
 		pack.SelfCollider = pack.gameObject.AddComponent<BoxCollider>();
 		Button(pack.gameObject, "PackageItemOnClick");
+		// Chosen for energy through the overlay the select mode shows (the item's own collider is off then).
+		Button(pack.SelectState, "PackageItemChooseOnClick", pack.gameObject);
 		Kids(pack.Stars, 5, i => "Star" + i);
 	}
 
@@ -136,13 +135,13 @@ public static class UIScene
 		Menu(bar, "Equitment", "UpgradeClick");
 		Menu(bar, "Package", "PackageClick");
 		Menu(bar, "Lottery", "LotteryClick");
-		Text(Host.Obj("Num", Host.Obj("LotteryNotePoint", bar.FindChild("Lottery")).transform));
+		Text(LoadingScene.Child("Num", LoadingScene.Child("LotteryNotePoint", bar.FindChild("Lottery"))).gameObject);
 		FunctionDataManage badges = UI.LevelSelectBox.GetComponent<FunctionDataManage>();
 		badges.PackageNotePoint.transform.parent = bar.FindChild("Package");
 		foreach (var b in new[] { ("AchievementBtn", "AcheivementClick", badges.AchievementNotePoint),
 			("AwardBtn", "AwardClick", badges.AwardNotePoint), ("SkillBtn", "SkillClick", badges.SkillNotePoint) })
 		{
-			ButtonControl btn = Menu(Host.Obj(b.Item1, UI.LevelSelectBox.transform).transform, "Button", b.Item2);
+			ButtonControl btn = Menu(LoadingScene.Child(b.Item1, UI.LevelSelectBox.transform), "Button", b.Item2);
 			btn.gameObject.AddComponent<PingPongEffect>();
 			b.Item3.transform.parent = btn.transform;
 		}
@@ -161,7 +160,7 @@ public static class UIScene
 		Kids(main.Heads, 3, i => "Head" + i, typeof(tk2dSprite));
 		Kids(main.StarsFont, 5, i => "Star" + i, typeof(tk2dSprite));
 		main.MainBase.gameObject.AddComponent<Shake>();
-		Button(Host.Obj("MainBaseUpGradeBtn", main.transform), "MainBaseUpgradeOnClick", main.gameObject);
+		Button(LoadingScene.Child("MainBaseUpGradeBtn", main.transform).gameObject, "MainBaseUpgradeOnClick", main.gameObject);
 		UpgradeInfo info = upgrade.UpgradeInfoBox;
 		foreach (GameObject t in new[] { info.BaseHPEffectText, info.FighterPowerEffectText, info.FighterSpeedEffectText })
 			Shadow(t);
@@ -169,7 +168,7 @@ public static class UIScene
 		Kids(info.StarsFont, 5, i => "Star" + i);
 		Kids(info.ShengjieWeaponStars, 5, i => "Star" + i);
 		info.Base.gameObject.AddComponent<Shake>();
-		Button(Host.Obj("UpGradeBtn", info.transform), "BaseUpgradeOnClick", info.gameObject);
+		Button(LoadingScene.Child("UpGradeBtn", info.transform).gameObject, "BaseUpgradeOnClick", info.gameObject);
 	}
 
 	// The level map: 40 level buttons "LevelItem01".. down the map content, 100 apart, and the four
@@ -181,7 +180,7 @@ public static class UIScene
 		Kids(map.Clouds, 4, i => "Cloud" + i);
 		for (int i = 0; i < 40; i++)
 		{
-			LevelItem item = Host.Add<LevelItem>("LevelItem0" + (i + 1), map.LevelItemContainer);
+			LevelItem item = LoadingScene.Child("LevelItem0" + (i + 1), map.LevelItemContainer).gameObject.AddComponent<LevelItem>();
 			item.transform.localPosition = new Vector3(0, -100 * i, 0);
 			item.boxCollider = item.gameObject.AddComponent<BoxCollider>();
 			item.tk2duiItem = item.gameObject.AddComponent<tk2dUIItem>();
@@ -190,7 +189,8 @@ public static class UIScene
 	}
 
 	// The level box: three stars, boss slots "0" "1", enemy slots "0".."5", gifts GiftItem0..4
-	// with five stars each, the hard-mode tip and the Common/Hard buttons (sprite, label, light).
+	// with five stars each, the hard-mode tip, the Common/Hard buttons (sprite, label, light) and
+	// "StartGame" (a ButtonControl, as the tutorials find and click it).
 	static void StartGameBox()
 	{
 		SelectLevelDataManage box = UI.StartGameBox.GetComponent<SelectLevelDataManage>();
@@ -202,11 +202,12 @@ public static class UIScene
 		Text(Kids(box.HardModelTip, "Tip").gameObject);
 		foreach (GameObject btn in new[] { box.HardBtn, box.CommonBtn })
 		{
-			Host.Add<tk2dSprite>("Label", btn.transform);
-			Host.Obj("Light", btn.transform);
+			LoadingScene.Child("Label", btn.transform).gameObject.AddComponent<tk2dSprite>();
+			LoadingScene.Child("Light", btn.transform);
 		}
 		Button(box.HardBtn, "HardBtnOnClick", UI.StartGameBox);
 		Button(box.CommonBtn, "CommonBtnOnClick", UI.StartGameBox);
+		Menu(UI.StartGameBox.transform, "StartGame", "StartGame");
 	}
 
 	// The object detail box: its star rows and its buttons.
@@ -217,7 +218,7 @@ public static class UIScene
 		Button(box.UpgradeBtn, "UpgradeOnClick", box.gameObject);
 		Button(box.EquipBtn, "EquipOnClick", box.gameObject);
 		Button(box.GetEnergyBtn, "GetEnergyOnClick", box.gameObject);
-		Button(Host.Obj("BackBtn", box.Box), "BackOnClick", box.gameObject);
+		Button(LoadingScene.Child("BackBtn", box.Box).gameObject, "BackOnClick", box.gameObject);
 	}
 
 	// A menu button: ButtonControl runs `click` when its tk2dUIItem is tapped.
@@ -255,7 +256,7 @@ public static class UIScene
 		if (type != typeof(GameObject) && type != typeof(Transform) && !typeof(Component).IsAssignableFrom(type)) return null;
 		if (type.IsAbstract) return null;
 		if (shared.ContainsKey(type)) return shared[type];
-		GameObject go = Host.Obj(name, parent);
+		GameObject go = LoadingScene.Child(name, parent).gameObject;
 		// Plain objects may be texts (read through GetComponent<TextMesh>), so every one can be.
 		if (type == typeof(TextMesh) || type == typeof(GameObject) || type == typeof(Transform))
 			Text(go);
@@ -286,14 +287,14 @@ public static class UIScene
 	{
 		Text(text);
 		text.AddComponent<TextShadow>();
-		Text(Host.Obj("TextShadow", text.transform).gameObject);
+		Text(LoadingScene.Child("TextShadow", text.transform).gameObject);
 	}
 
 	// The child of that name, made if missing.
 	public static Transform Kids(Transform parent, string name)
 	{
 		Transform t = parent.FindChild(name);
-		return t != null ? t : Host.Obj(name, parent).transform;
+		return t != null ? t : LoadingScene.Child(name, parent);
 	}
 
 	// Children named by `name(i)` for i below n, each with the components given (wired).
