@@ -58,7 +58,7 @@ public static class UIScene
 
 	// The lobby's objects and prefabs for the player's profile as PlayerData holds it; the cloud's
 	// BmobUnityNet is not the scene's (the LoadingScene's persists). `before` may change the profile,
-	// the layout or the prefabs (EngineHost.AddPrefab again) before the scene is placed; one frame then runs.
+	// the layout or the prefabs (EngineHost.AddPrefab again) before the scene is placed.
 	public static void Lay(Action<UIControl> before = null)
 	{
 		GameObject cam = EngineHost.NewPrefab("tk2dCamera");
@@ -100,7 +100,6 @@ public static class UIScene
 			box.SetActive(false);
 		if (before != null) before(UI);
 		EngineHost.Place(UI.gameObject);
-		EngineHost.RunFrames(1);
 	}
 
 	// The prefabs the lobby loads: text copies and the list items with their buttons.
@@ -125,6 +124,8 @@ public static class UIScene
 		// Chosen for energy through the overlay the select mode shows (the item's own collider is off then).
 		Button(pack.SelectState, "PackageItemChooseOnClick", pack.gameObject);
 		Kids(pack.Stars, 5, i => "Star" + i);
+		EMailItem mail = Prefab<EMailItem>("UIScene/Award/NoticeItem");
+		Button(LoadingScene.Child("GetBtn", mail.transform).gameObject, "GetAward", mail.gameObject).gameObject.AddComponent<BoxCollider>();
 	}
 
 	// The bottom bar's menu buttons, and the badges on the level box's menu buttons

@@ -42,7 +42,7 @@ public static class Host
 	}
 
 	// A fresh lobby as the game reaches it: the device signed in to the cloud by the LoadingScene's
-	// persistent BmobUnityNet, then the example's UIScene laid out (`before` as UIScene.Lay takes it).
+	// persistent BmobUnityNet, then the example's UIScene laid out (`before` as UIScene.Lay takes it) and one frame run.
 	public static void Lobby(Action<UIControl> before = null)
 	{
 		Start();
@@ -54,6 +54,7 @@ public static class Host
 		BmobUnityNet.Instance.EnterGame();
 		for (int i = 0; i < 100 && !BmobUnityNet.Instance.IsLogin; i++) EngineHost.RunFrames(1);
 		UIScene.Lay(before);
+		EngineHost.RunFrames(1);
 	}
 
 	// A scene object: built outside the scene, then placed so that Awake runs with its fields wired.

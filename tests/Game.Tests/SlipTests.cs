@@ -167,11 +167,7 @@ public class SlipTests
 	[Fact]
 	public void AMailWithoutAnAwardLeavesTheMailData()
 	{
-		UIScene.Lay(ui =>
-		{
-			EMailItem item = UIScene.Prefab<EMailItem>("UIScene/Award/NoticeItem");
-			UIScene.Button(Host.Obj("GetBtn", item.transform), "GetAward", item.gameObject);
-		});
+		Host.Lobby();
 		UIScene.UI.ShowBox(UIControl.BoxType.AwardBox);
 		EngineHost.RunSeconds(0.5f);
 		EMailDataManage mail = UIScene.UI.AwardBox.GetComponent<EMailDataManage>();
