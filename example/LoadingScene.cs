@@ -12,7 +12,7 @@ public static class LoadingScene
 	// Loads the LoadingScene as the engine does at launch.
 	public static void Load()
 	{
-		EngineHost.SceneLayout = name => { if (name == "LoadingScene") Lay(); };
+		EngineHost.SceneLayout = Program.Layout;
 		Application.LoadLevel("LoadingScene");
 	}
 
@@ -23,6 +23,10 @@ public static class LoadingScene
 		GameObject limit = EngineHost.NewPrefab("LimitApp");
 		limit.AddComponent<LimitApp>();
 		limit.layer = 10;
+		tk2dUIItem sure = Child("SureBtn", limit.transform).gameObject.AddComponent<tk2dUIItem>();
+		sure.gameObject.layer = 10;
+		sure.sendMessageTarget = limit;
+		sure.SendMessageOnClickMethodName = "SureOnClick";
 		EngineHost.AddPrefab("LoadingScene/LimitApp", limit);
 		EngineHost.AddPrefab("Audio/AudioController", EngineHost.NewPrefab("AudioController").AddComponent<AudioController>().gameObject);
 
@@ -37,6 +41,20 @@ public static class LoadingScene
 		Page.StartGame.gameObject.AddComponent<tk2dUIItem>();
 		Page.StartGame.gameObject.SetActive(false);
 
+		GameObject pub = EngineHost.NewPrefab("PublicSceneObject");
+		pub.AddComponent<PublicSceneObject>();
+
+		// InitPlayerData first: LoadingPage's Awake looks it up in local mode.
+		foreach (GameObject root in new GameObject[] { init, camera.gameObject, Page.gameObject, pub })
+			EngineHost.Place(root);
+		if (!PlayerData.IsUsingLocal)
+			Cloud();
+	}
+
+	// What only the cloud uses, absent from a local build: the connecting dialog, the notice board
+	// and the cloud's objects.
+	static void Cloud()
+	{
 		NetDialogue dialogue = EngineHost.NewPrefab("NetDialogue").AddComponent<NetDialogue>();
 		dialogue.Connecting = Child("Connecting", dialogue.transform).gameObject;
 		dialogue.ReConnect = Child("ReConnect", dialogue.transform).gameObject;
@@ -58,12 +76,7 @@ public static class LoadingScene
 		BmobUnityNet net = bmob.AddComponent<BmobUnityNet>();
 		net.Dialogue = dialogue;
 		net.NoticeMana = Notice;
-
-		GameObject pub = EngineHost.NewPrefab("PublicSceneObject");
-		pub.AddComponent<PublicSceneObject>();
-
-		// InitPlayerData first: LoadingPage's Awake looks it up in local mode.
-		foreach (GameObject root in new GameObject[] { init, camera.gameObject, Page.gameObject, dialogue.gameObject, Notice.gameObject, bmob, pub })
+		foreach (GameObject root in new GameObject[] { dialogue.gameObject, Notice.gameObject, bmob })
 			EngineHost.Place(root);
 	}
 

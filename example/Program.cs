@@ -1,16 +1,20 @@
 using System;
+using System.Globalization;
 using System.IO;
 using cn.bmob.api;
 using cn.bmob.io;
 using UnityEngine;
 
-// Runs the first scene as the engine would: `dotnet run --project example` signs the device up or
-// logs it in through the cloud stand-in; `-- local` runs the local mode, where the expiry check decides.
+// Runs the game as the engine would, from the LoadingScene: `dotnet run --project example` signs the
+// device up or logs it in through the cloud stand-in; `-- local` runs the local mode, where the expiry
+// check decides. The player's taps follow the mode: a name taps the shown object of that name, a
+// number lets that many seconds pass; after each step one line tells what the screen shows.
 public static class Program
 {
 	public static void Main(string[] args)
 	{
-		PlayerData.IsUsingLocal = args.Length > 0 && args[0] == "local";
+		int first = args.Length > 0 && (args[0] == "local" || args[0] == "online") ? 1 : 0;
+		PlayerData.IsUsingLocal = first == 1 && args[0] == "local";
 		Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "save");
 		SystemInfo.deviceUniqueIdentifier = "example-device";
 
@@ -22,33 +26,100 @@ public static class Program
 			EngineHost.NewPrefab("Probe").AddComponent<BmobUnity>().Find<BmobUnityNet.GameUser>("_User", query, (resp, e) => known = resp.results.Count > 0);
 
 		LoadingScene.Load();
-		bool started = false;
-		for (int s = 0; s < 30 && Application.loadedLevelName == "LoadingScene" && UnityEngine.Object.FindObjectOfType<LimitApp>() == null; s++)
+		EngineHost.RunSeconds(3f);
+		if (PlayerData.IsUsingLocal)
+			Console.WriteLine("account: local mode, no sign-in");
+		else
+			Console.WriteLine("account: " + (!BmobUnityNet.Instance.IsLogin ? "not logged in" : known ? "logged in (known device)" : "signed up (new device), then logged in"));
+		Console.WriteLine("start: " + Screen());
+		for (int i = first; i < args.Length; i++)
 		{
-			EngineHost.RunSeconds(1f);
-			if (LoadingScene.Notice.gameObject.activeSelf)
+			float seconds;
+			string done = "";
+			if (float.TryParse(args[i], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+				EngineHost.RunSeconds(seconds);
+			else
+				done = Tap(args[i]);
+			Console.WriteLine(args[i] + ": " + done + Screen());
+			if (Application.HostQuit)
 			{
-				Console.WriteLine("[host] notice board shows: press its button");
-				LoadingScene.NoticeButton.HostPress();
-			}
-			else if (!started && LoadingScene.Page.StartGame.gameObject.activeSelf)
-			{
-				Console.WriteLine("[host] StartGame shows: press it");
-				LoadingScene.Page.StartGame.GetComponent<tk2dUIItem>().HostPress();
-				started = true;
+				Console.WriteLine("the game quit" + (Application.HostOpenedURL != null ? " after opening " + Application.HostOpenedURL : ""));
+				break;
 			}
 		}
-		EngineHost.RunSeconds(3f);
+		foreach (object error in Debug.Errors)
+			Console.WriteLine("error: " + error);
+	}
 
-		Console.WriteLine();
-		if (PlayerData.IsUsingLocal)
-			Console.WriteLine("account:      local mode, no sign-in");
-		else
-			Console.WriteLine("account:      " + (!BmobUnityNet.Instance.IsLogin ? "not logged in" : known ? "logged in (known device)" : "signed up (new device), then logged in"));
-		if (PlayerData.Instance.JsonDataDesStr != null)
-			Console.WriteLine("profile:      gold " + PlayerData.Instance.GetGolden() + ", jewels " + PlayerData.Instance.GetJewel() + ", level " + PlayerData.Instance.GetGameLevel());
-		Console.WriteLine("gate:         " + (UnityEngine.Object.FindObjectOfType<LimitApp>() != null ? "stopped, LimitApp shown" : started ? "passed" : "not reached"));
-		Console.WriteLine("door:         " + (UnityEngine.Object.FindObjectOfType<LoadingDor>() != null ? LoadingDor.CurDoorState.ToString() : "none"));
-		Console.WriteLine("scene loaded: " + Application.loadedLevelName);
+	// Lays out the scene the game loads.
+	public static void Layout(string name)
+	{
+		if (name == "LoadingScene") LoadingScene.Lay();
+		else if (name == "UIScene") UIScene.Lay();
+	}
+
+	// A finger on the shown object of that name ("a/b" for b under a): its tk2dUIItem takes the tap
+	// unless the UI cameras' event masks leave its layer out (a dialog or tutorial holds the input)
+	// or its collider is off. Says so where the tap does nothing.
+	public static string Tap(string name)
+	{
+		string[] path = name.Split('/');
+		bool shown = false;
+		foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
+		{
+			Transform t = item.transform;
+			int i = path.Length - 1;
+			while (i >= 0 && t != null && t.name == path[i]) { t = t.parent; i--; }
+			if (i >= 0) continue;
+			shown = true;
+			bool reached = false;
+			foreach (tk2dUICamera camera in UnityEngine.Object.FindObjectsOfType<tk2dUICamera>())
+				if ((camera.raycastLayerMask & (1 << item.gameObject.layer)) != 0) reached = true;
+			if (!reached || item.collider != null && !item.collider.enabled) continue;
+			item.HostPress();
+			EngineHost.RunFrames(1);
+			return "";
+		}
+		return shown ? "(the tap does nothing: the input is held elsewhere) " : "(no shown object of that name) ";
+	}
+
+	// One line of what the screen shows.
+	public static string Screen()
+	{
+		PlayerData player = PlayerData.Instance;
+		string line = Application.loadedLevelName;
+		if (UnityEngine.Object.FindObjectOfType<LimitApp>() != null)
+			line += ", LimitApp shown";
+		if (player.JsonDataDesStr != null)
+			line += ", gold " + player.GetGolden() + ", jewels " + player.GetJewel() + ", level " + player.GetGameLevel();
+		if (Application.loadedLevelName == "FightScene" && GameControl.Instance != null)
+		{
+			GameControl fight = GameControl.Instance;
+			MainBase mainBase = UnityEngine.Object.FindObjectOfType<MainBase>();
+			line += ", wave " + fight.GetCurWave() + "/" + fight.GetWaveCount() + ", ore " + fight.GetCurMine();
+			if (mainBase != null)
+				line += ", main base HP " + mainBase.DamageCal.Hp;
+			ScoreDataManage score = UnityEngine.Object.FindObjectOfType<ScoreDataManage>();
+			if (fight.IsGameEnd)
+				line += score == null ? ", ended" : score.winData.gameObject.activeSelf ? ", won" : ", lost";
+		}
+		StoryDialog story = UnityEngine.Object.FindObjectOfType<StoryDialog>();
+		if (story != null)
+			foreach (GameObject actor in new[] { story.SelfActor, story.EnemyActor })
+				if (Mathf.Abs(actor.transform.localPosition.x) < 500)
+					line += ", story: \"" + actor.GetComponent<StoryDialogItem>().DialogContent.GetComponent<TextMesh>().text + "\"";
+		Tutorial tutorial = UnityEngine.Object.FindObjectOfType<Tutorial>();
+		if (tutorial != null && tutorial.ClickBox != null && tutorial.ClickBox.activeInHierarchy)
+			line += ", tutorial: \"" + tutorial.Dialogue.Text.text + "\" at " + Pointed(tutorial.ClickBox.transform.position);
+		return line;
+	}
+
+	// The shown button under the tutorial's click box.
+	static string Pointed(Vector3 position)
+	{
+		foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
+			if (item.name != "ClickBox" && Vector3.Distance(item.transform.position, position) < 1f)
+				return item.name;
+		return "ClickBox";
 	}
 }

@@ -87,6 +87,7 @@ public static class UIScene
 		NewAchievementDataManage achieve = UI.Achievement.GetComponent<NewAchievementDataManage>();
 		foreach (Transform list in new[] { achieve.XinShouItemContainer, achieve.TiaoZhanItemContainer, achieve.MeiriItemContainer })
 			Scroll(list);
+		Button(achieve.GetAwardBtn, "GetBottomAwardOnClick", achieve.gameObject);
 		Kids(UI.SignInBox.GetComponent<SignInDataManage>().SignInContain, 7, i => "SignInItem" + i, typeof(Shake), typeof(SignInItem));
 		UI.LockBox.GetComponent<LockDataManage>().DescText.AddComponent<EasyFontTextMesh>();
 
@@ -109,7 +110,8 @@ public static class UIScene
 		EngineHost.AddPrefab("Public/TextOutline", Text(EngineHost.NewPrefab("TextOutline")).gameObject);
 		Prefab<JewelShopItem>("UIScene/JewelShop/JewelShopItem");
 		Prefab<GoldenShopItem>("UIScene/GoldenShop/GoldenShopItem");
-		Prefab<NewAchievementItem>("UIScene/NewAchievement/NewAchieveItem");
+		NewAchievementItem achieve = Prefab<NewAchievementItem>("UIScene/NewAchievement/NewAchieveItem");
+		Button(achieve.GetAwardBtn, "GetAwardOnClick", achieve.gameObject);
 		Button(Prefab<WreckageItem>("UIScene/Package/WreckageItem").gameObject, "WreckageItemOnClick");
 		SkillItem skill = Prefab<SkillItem>("UIScene/Skill/NewSkillItem");
 		Kids(skill.SkillLevelFront, 5, i => "Level" + i);

@@ -13,7 +13,7 @@ public static class Host
 	public static void Start(string device = "test-device")
 	{
 		EngineHost.Reset();
-		EngineHost.SceneLayout = null;
+		EngineHost.SceneLayout = Program.Layout;
 		foreach (Type t in typeof(PlayerData).Assembly.GetTypes())
 		{
 			if (t.ContainsGenericParameters) continue;

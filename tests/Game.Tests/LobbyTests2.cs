@@ -78,16 +78,17 @@ public class LobbyTests2
 	public void TheLastBeginnerClaimOpensTheCategoryBonusWhichStartsTheDailiesAndTheDayRollsNewOnes()
 	{
 		Host.Start();
-		LogIn();
+		LoadingScene.Load();
+		EngineHost.RunSeconds(0.7f);
 		// The saved profile: nine of the ten beginner achievements claimed, the first one reached.
 		PlayerData.Instance.SetXinShouAlreadyGet(new[] { 2, 3, 4, 5, 6, 7, 8, 9, 10 });
 		PlayerData.Instance.SetXinShouState(1, 1f);
 		PlayerData.Instance.SetAllFinishState(1, 9);
 		ToLobby();
-		FunctionDataManage badges;
-		UIControl ui = Lobby(out badges);
-		NewAchievementDataManage box = AchievementBox();
-		box.InitAchievementData(ui);
+		FunctionDataManage badges = UIScene.UI.LevelSelectBox.GetComponent<FunctionDataManage>();
+		NewAchievementDataManage box = UIScene.UI.Achievement.GetComponent<NewAchievementDataManage>();
+		UIScene.UI.ShowBox(UIControl.BoxType.Achievement);
+		EngineHost.RunSeconds(0.5f);
 		Assert.Equal("1", badges.AchievementNoteNum.text);
 		Assert.False(box.GetAwardBtn.activeSelf);
 
@@ -135,20 +136,18 @@ public class LobbyTests2
 		cn.bmob.tools.BmobTables cloud = cn.bmob.tools.BmobTables.Load();
 		cloud.Rows("Notic").Add(new System.Collections.Generic.Dictionary<string, string> { { "objectId", "Nt9b3L0r" }, { "Title", "活动" }, { "Content", "周末金币翻倍。" }, { "IsUsing", "y" } });
 		cloud.Save();
-		NoticeManager notice = LogIn();
-		EngineHost.RunSeconds(0.7f);
+		LoadingScene.Load();
+		EngineHost.RunSeconds(2f);
+		NoticeManager notice = LoadingScene.Notice;
 		Assert.True(notice.gameObject.activeSelf);
 		Assert.Equal("公告", notice.Title.text);
 		Assert.True(notice.BackBoard.activeSelf);
-		notice.transform.FindChild("SureBtn").GetComponent<tk2dUIItem>().HostPress();
+		LoadingScene.NoticeButton.HostPress();
 		Assert.Equal("活动", notice.Title.text);
 		Assert.Equal("周末金币翻倍。", notice.Content.text);
 
-		ToLobby();
-		FunctionDataManage badges;
-		UIControl ui = Lobby(out badges);
-		EMailDataManage mail = MailBox();
-		mail.InitData(ui);
+		EMailDataManage mail = ToLobby();
+		FunctionDataManage badges = UIScene.UI.LevelSelectBox.GetComponent<FunctionDataManage>();
 		Assert.Equal(2, mail.NoticeItemContainer.childCount);
 		Assert.Equal("2", badges.AwardNoteNum.text);
 		Assert.Equal("jewel", mail.NoticeItemList[0].TypeSprite.spriteName);
@@ -167,10 +166,9 @@ public class LobbyTests2
 		string device = Application.persistentDataPath;
 		Host.Start();
 		Application.persistentDataPath = device;
-		LogIn();
-		ToLobby();
-		mail = MailBox();
-		mail.InitData(Lobby(out badges));
+		LoadingScene.Load();
+		EngineHost.RunSeconds(0.7f);
+		mail = ToLobby();
 		Assert.Single(mail.NoticeItemList);
 		Assert.Equal("新版本说明", mail.NoticeItemList[0].Title.text);
 		Assert.Equal(120, PlayerData.Instance.GetJewel());
@@ -233,97 +231,19 @@ public class LobbyTests2
 		Button(toggle.name, toggle.transform.parent, toggle.gameObject, "ToggleButton");
 	}
 
-	// The LoadingScene's cloud objects (the persistent "BmobUnity" with its NetDialogue and the
-	// NoticeManager) and the device entering the game through them, as InitPlayerData starts it:
-	// signed up, logged in, the notices and mails fetched and the session's save loop started.
-	static NoticeManager LogIn()
-	{
-		Application.LoadLevel("LoadingScene");
-		EngineHost.RunFrames(1);
-		Camera2d();
-		GameObject net = Host.Obj("BmobUnity");
-		net.AddComponent<cn.bmob.api.BmobUnity>();
-		BmobUnityNet bmob = net.AddComponent<BmobUnityNet>();
-		bmob.Dialogue = UIScene.Wire(Host.Add<NetDialogue>("NetDialogue", net.transform));
-		NoticeManager notice = bmob.NoticeMana = UIScene.Wire(Host.Add<NoticeManager>("Notice"));
-		Button("SureBtn", notice.transform, notice.gameObject, "SureOnClick");
-		notice.gameObject.SetActive(false);
-		EngineHost.Place(net);
-		EngineHost.Place(notice.gameObject);
-		BmobUnityNet.Instance.EnterGame();
-		EngineHost.RunFrames(1);
-		return notice;
-	}
-
-	static void ToLobby()
+	// The lobby loaded after the LoadingScene, its mail box opened.
+	static EMailDataManage ToLobby()
 	{
 		Application.LoadLevel("UIScene");
 		EngineHost.RunFrames(1);
-		Camera2d();
-	}
-
-	static void Camera2d()
-	{
-		GameObject cam = Host.Obj("tk2dCamera");
-		cam.AddComponent<Camera>();
-		cam.AddComponent<tk2dCamera>();
-		cam.AddComponent<tk2dUICamera>();
-		EngineHost.Place(cam);
+		UIScene.UI.ShowBox(UIControl.BoxType.AwardBox);
+		EngineHost.RunSeconds(0.5f);
+		return UIScene.UI.AwardBox.GetComponent<EMailDataManage>();
 	}
 
 	static System.Collections.Generic.Dictionary<string, string> CloudUser()
 	{
 		return cn.bmob.tools.BmobTables.Load().Rows("_User")[0];
-	}
-
-	// The lobby's UIControl as the boxes reach it (not started), with the level-select box's
-	// badges on their pulsing buttons.
-	static UIControl Lobby(out FunctionDataManage badges)
-	{
-		UIControl ui = Host.Add<UIControl>("UIControl");
-		badges = Host.Add<FunctionDataManage>("LevelSelectBox");
-		badges.AchievementNotePoint = Badge("AchievementBtn", badges.transform, out badges.AchievementNoteNum);
-		badges.AwardNotePoint = Badge("AwardBtn", badges.transform, out badges.AwardNoteNum);
-		badges.SkillNotePoint = Badge("SkillBtn", badges.transform, out badges.SkillNoteNum);
-		badges.PackageNotePoint = Badge("Package", badges.transform, out badges.PackageNoteNum);
-		EngineHost.Place(badges.gameObject);
-		ui.LevelSelectBox = badges.gameObject;
-		return ui;
-	}
-
-	static GameObject Badge(string button, Transform parent, out TextMesh num)
-	{
-		GameObject btn = Host.Obj(button, parent);
-		btn.AddComponent<tk2dUIItem>();
-		btn.AddComponent<PingPongEffect>();
-		GameObject point = Host.Obj("NotePoint", btn.transform);
-		num = UIScene.Text(Host.Obj("NoteNum", point.transform));
-		point.SetActive(false);
-		return point;
-	}
-
-	static NewAchievementDataManage AchievementBox()
-	{
-		NewAchievementItem item = UIScene.Prefab<NewAchievementItem>("UIScene/NewAchievement/NewAchieveItem");
-		Button("GetAwardBtn", item.transform, item.gameObject, "GetAwardOnClick");
-		NewAchievementDataManage box = UIScene.Wire(Host.Add<NewAchievementDataManage>("Achievement"));
-		foreach (Transform list in new[] { box.XinShouItemContainer, box.TiaoZhanItemContainer, box.MeiriItemContainer })
-		{
-			list.gameObject.AddComponent<tk2dUIScrollableArea>();
-			Host.Obj("Content", list);
-		}
-		Button("GetAwardBtn", box.transform, box.gameObject, "GetBottomAwardOnClick");
-		EngineHost.Place(box.gameObject);
-		return box;
-	}
-
-	static EMailDataManage MailBox()
-	{
-		EMailItem item = UIScene.Prefab<EMailItem>("UIScene/Award/NoticeItem");
-		Button("GetBtn", item.transform, item.gameObject, "GetAward").gameObject.AddComponent<BoxCollider>();
-		EMailDataManage mail = UIScene.Wire(Host.Add<EMailDataManage>("AwardBox"));
-		EngineHost.Place(mail.gameObject);
-		return mail;
 	}
 
 	internal static Transform Row(SkillDataManage skills, int i)

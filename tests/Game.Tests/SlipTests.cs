@@ -4,7 +4,7 @@ using Xunit;
 // The slips of issue 10 that no other job test reaches: the main base's heal skill after a revive,
 // the guided build's free spot, the transport enemy (its landing tilt, its kill and its pool) and
 // the upgrade lesson's flag. Later slips: the skill box's rows past 9, the revive's
-// shop handler, the gold shop's event keys and a mail without an award.
+// shop handler, the gold shop's event keys, a mail without an award and the local mode's input.
 public class SlipTests
 {
 	// A main base with the repair skill (slot 6, 5 HP every 5 s) set up at the start and again by a
@@ -207,5 +207,20 @@ public class SlipTests
 	static Transform Transport()
 	{
 		return FightField.EnemyBody<WeaponTransportMove>("EnemyTransport").transform;
+	}
+
+	// A local build holds no cloud connecting dialog: the passed expiry date's LimitApp takes a real
+	// tap, which opens the store page and quits.
+	[Fact]
+	public void InLocalModeLimitAppsButtonTakesARealTap()
+	{
+		Host.Start();
+		PlayerData.IsUsingLocal = true;
+		LoadingScene.Load();
+		EngineHost.RunSeconds(1f);
+
+		Assert.Equal("", Program.Tap("SureBtn"));
+		Assert.True(Application.HostQuit);
+		Assert.Null(Object.FindObjectOfType<NetDialogue>());
 	}
 }

@@ -13,7 +13,7 @@ public class StartTests
 		for (int s = 0; s < 5; s++)
 		{
 			EngineHost.RunSeconds(1f);
-			if (LoadingScene.Notice.gameObject.activeSelf)
+			if (LoadingScene.Notice != null && LoadingScene.Notice.gameObject.activeSelf)
 				LoadingScene.NoticeButton.HostPress();
 		}
 	}
