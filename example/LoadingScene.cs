@@ -95,6 +95,13 @@ public static class LoadingScene
 	}
 
 	// A child of that name, built outside the scene (UIScene lays the lobby out with it too).
+	// Puts a hierarchy on the layer whose taps the UI cameras' event masks let through.
+	internal static void Layer(GameObject root, int layer)
+	{
+		foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+			t.gameObject.layer = layer;
+	}
+
 	internal static Transform Child(string name, Transform parent)
 	{
 		GameObject go = EngineHost.NewPrefab(name);

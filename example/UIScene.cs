@@ -99,6 +99,10 @@ public static class UIScene
 			UI.DialogBoxBoard, UI.NewDialogBoxBoard, UI.ObjectDetailScript.gameObject, UI.GiftEffectBox,
 			shared[typeof(LevelLockBoard)].gameObject, package.SurePart.gameObject, package.SureBox.gameObject })
 			box.SetActive(false);
+		// The dialogs, the detail box and the energy confirm box take taps on the dialog layer.
+		foreach (GameObject box in new[] { UI.JewelShop, UI.GoldenShop, UI.SignInBox, UI.QuitGameBox, UI.PleaseWaitBox,
+			UI.LockBox, UI.UpgradeNeedBox, UI.StartGameBox, UI.ObjectDetailScript.gameObject, package.SureBox.gameObject })
+			LoadingScene.Layer(box, 10);
 		if (before != null) before(UI);
 		EngineHost.Place(UI.gameObject);
 	}

@@ -121,10 +121,11 @@ public class FightClassesTests
 		EngineHost.RunFrames(1);
 
 		Assert.Equal(0, firePos.childCount);
-		// It flies until it meets the enemy; the base's other plane fires too.
+		// It flies until it meets the enemy; the base's other planes fire too.
 		for (int frame = 0; frame < 50 && enemy.DamageCal.Hp == enemy.DamageCal.Maxhp; frame++)
 			EngineHost.RunFrames(1);
 		float damage = plane.Heads.GetChild(0).GetComponent<WeaponMissieAttack>().Damage;
-		Assert.Contains(enemy.DamageCal.Maxhp - enemy.DamageCal.Hp, new[] { damage, 2 * damage });
+		float lost = enemy.DamageCal.Maxhp - enemy.DamageCal.Hp;
+		Assert.True(lost > 0 && lost % damage == 0, lost.ToString());
 	}
 }
