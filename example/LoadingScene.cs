@@ -81,14 +81,14 @@ public static class LoadingScene
 		return door.gameObject;
 	}
 
-	static Transform Child(string name, Transform parent)
+	internal static Transform Child(string name, Transform parent)
 	{
 		GameObject go = EngineHost.NewPrefab(name);
 		go.transform.parent = parent;
 		return go.transform;
 	}
 
-	static TextMesh Text(string name, Transform parent)
+	internal static TextMesh Text(string name, Transform parent)
 	{
 		GameObject go = Child(name, parent).gameObject;
 		go.AddComponent<MeshRenderer>();

@@ -14,10 +14,28 @@ public class FightClassesTests
 		return b;
 	}
 
+	// An enemy unit standing at pos, as the damage code sees it.
+	static Weapon Enemy(int id, Vector3 pos)
+	{
+		GameObject go = Host.Obj("Enemy");
+		go.tag = "EnemyWeapon";
+		go.transform.position = pos;
+		FightScene.Shape(go, 30);
+		Weapon w = go.AddComponent<Weapon>();
+		w.Id = id;
+		EnemyWeaponDamageCal cal = go.AddComponent<EnemyWeaponDamageCal>();
+		cal.WeaponBlood = Host.Obj("Blood", go.transform);
+		cal.Bloodtk2dClippedSprite = Host.Add<tk2dClippedSprite>("Bar", cal.WeaponBlood.transform);
+		w.DamageCal = cal;
+		EngineHost.Place(go);
+		cal.SetData(id, 0);
+		return w;
+	}
+
 	[Fact]
 	public void UnitBaseLaunchesItsUnitsIntoTheirFormation()
 	{
-		FightScene.Lay();
+		Host.Fight(1, door: true);
 		Base carBase = BuildBase(101101, 2, new Vector3(0, -200, 0));
 
 		EngineHost.RunSeconds(12);
@@ -36,18 +54,14 @@ public class FightClassesTests
 	[Fact]
 	public void CarButtonChoosesOnlyTheCarFormations()
 	{
-		FightScene.Lay();
+		Host.Fight(1, door: true);
 		Base carBase = BuildBase(101101, 0, new Vector3(-100, -200, 0));
 		Base tankBase = BuildBase(102101, 1, new Vector3(100, -200, 0));
-		EngineHost.Place(Host.Obj("MapScaleCollider"));
-		GameObject box = Host.Obj("GameUIBox");
-		GameUIDataManage hud = box.AddComponent<GameUIDataManage>();
-		hud.SelfCar = Host.Obj("SelfCar", box.transform).transform;
-		Host.Obj("Chosen", hud.SelfCar).SetActive(false);
-		tk2dUIItem carButton = Host.Add<tk2dUIItem>("SelfCarBtn", box.transform);
-		carButton.sendMessageTarget = box;
+		GameUIDataManage hud = FightScene.UI.GameUIbox.GetComponent<GameUIDataManage>();
+		hud.SelfCar.GetChild(0).gameObject.SetActive(false);
+		tk2dUIItem carButton = Host.Add<tk2dUIItem>("SelfCarBtn", hud.transform);
+		carButton.sendMessageTarget = hud.gameObject;
 		carButton.SendMessageOnClickMethodName = "SelectSelfCar";
-		EngineHost.Place(box);
 
 		carButton.HostPress();
 
@@ -60,12 +74,12 @@ public class FightClassesTests
 	[Fact]
 	public void LaserBaseFiresWhereItIsDragged()
 	{
-		FightScene.Lay();
+		Host.Fight(1, door: true);
 		Base laserBase = BuildBase(106151, 5, new Vector3(150, -200, 0));
 		LaserPlatform platform = laserBase.GetComponent<LaserPlatform>();
 		bool launched = false;
 		platform.LaunchEventCall += () => launched = true;
-		Weapon enemy = FightScene.Enemy(218101, new Vector3(0, 10, 0));
+		Weapon enemy = Enemy(218101, new Vector3(0, 10, 0));
 
 		Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(150, -200, 0));
 		Input.SetMouseButton(0, true);
@@ -87,17 +101,12 @@ public class FightClassesTests
 	[Fact]
 	public void MainBaseGunShootsAnEnemyInRange()
 	{
-		FightScene.Lay();
-		MainBase mainBase = FightScene.Building<MainBase>("MainBase");
-		mainBase.WeaponFactoryScript = mainBase.gameObject.AddComponent<WeaponFactory>();
-		mainBase.MineWeaponFactoryScript = mainBase.gameObject.AddComponent<MineWeaponFactory>();
+		Host.Fight(1, door: true);
+		MainBase mainBase = FightScene.MainBase;
 		GameObject head = mainBase.Guns.GetChild(0).gameObject;
-		WeaponMachieAttack gun = head.AddComponent<WeaponMachieAttack>();
-		head.AddComponent<BaseScope>();
-		head.AddComponent<SphereCollider>();
-		EngineHost.Place(mainBase.gameObject);
+		WeaponMachieAttack gun = head.GetComponent<WeaponMachieAttack>();
 		mainBase.InitBase(Vector3.zero, 0, 100001);
-		Weapon enemy = FightScene.Enemy(218101, new Vector3(100, 250, 0));
+		Weapon enemy = Enemy(218101, new Vector3(100, 250, 0));
 
 		EngineHost.RunSeconds(0.3f);
 
@@ -110,11 +119,11 @@ public class FightClassesTests
 	[Fact]
 	public void PlaneFiresItsParkedMissileAtAnEnemy()
 	{
-		FightScene.Lay();
+		Host.Fight(1, door: true);
 		Base planeBase = BuildBase(103101, 2, new Vector3(0, -200, 0));
 		EngineHost.RunSeconds(1);
 		Weapon plane = planeBase.GetComponent<WeaponFactory>().WeaponList[0];
-		Weapon enemy = FightScene.Enemy(213101, plane.transform.position + new Vector3(0, 100, 0));
+		Weapon enemy = Enemy(213101, plane.transform.position + new Vector3(0, 100, 0));
 		Transform firePos = plane.Heads.GetChild(0).GetChild(0);
 		MissileBullet missile = firePos.GetChild(0).GetComponent<MissileBullet>();
 

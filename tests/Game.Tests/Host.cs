@@ -4,7 +4,8 @@ using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
 
-// Plays the engine's part for the tests: a fresh process, a fresh device folder, a scene laid out by hand.
+// Plays the engine's part for the tests: a fresh process, a fresh device folder, a scene laid out by hand
+// or, for the fight, by the example.
 public static class Host
 {
 	static int runs;
@@ -39,6 +40,25 @@ public static class Host
 	public static void Player()
 	{
 		PlayerData.Instance.RefreshNowGameDataToBeRead();
+	}
+
+	// A fight as the game reaches it: a fresh start, the player's record at this level (the furthest
+	// reached and the one played) with this main base, the FightScene loaded and laid out by the
+	// example (`before` may change its layout first), and one frame so that Start ran. With door,
+	// the loading door stands as the lobby left it: the start banner waits for it to open, so the
+	// field stays still until a test starts what it needs.
+	public static GameUIControl Fight(int level, int mainBaseId = 100001, bool door = false, Action<GameUIControl> before = null)
+	{
+		Start();
+		Player();
+		PlayerData.Instance.SetGameLevel(level);
+		PlayerData.Instance.SetCurrentLevel(level);
+		PlayerData.Instance.SetMainBaseState(mainBaseId);
+		EngineHost.SceneLayout = name => { if (name == "FightScene") FightScene.Lay(before); };
+		Application.LoadLevel("FightScene");
+		if (door) EngineHost.Place(Add<LoadingDor>("LoadingDor").gameObject);
+		EngineHost.RunFrames(1);
+		return FightScene.UI;
 	}
 
 	// A scene object: built outside the scene, then placed so that Awake runs with its fields wired.

@@ -12,16 +12,18 @@ public class SlipTests
 	[Fact]
 	public void ARevivedMainBaseHealsAtTheSkillsRate()
 	{
-		FightField.Lay(11);
-		int[] skills = PlayerData.Instance.GetSkillState();
-		skills[6] = 701;
-		PlayerData.Instance.SetSkillState(skills);
+		Host.Fight(11, before: ui =>
+		{
+			int[] skills = PlayerData.Instance.GetSkillState();
+			skills[6] = 701;
+			PlayerData.Instance.SetSkillState(skills);
+		});
 		FightField.StartFight();
 		GameControl.Instance.Reborn();
 		EngineHost.RunFrames(1);
 
-		WeaponDamageCal cal = FightField.MainBase.DamageCal;
-		cal.CalculateHp(300, 211101, FightField.MainBase.transform);
+		WeaponDamageCal cal = FightScene.MainBase.DamageCal;
+		cal.CalculateHp(300, 211101, FightScene.MainBase.transform);
 		float hurt = cal.Hp;
 		EngineHost.RunSeconds(5);
 
@@ -35,12 +37,12 @@ public class SlipTests
 	[Fact]
 	public void TheGuidedBuildShowsTheFreeSpotItChose()
 	{
-		FightField.Lay(3);
+		FightField.LeaveOutLessons(Host.Fight(3));
 		FightField.StartFight();
-		Transform spots = FightField.Builds.Positions.transform;
+		Transform spots = FightScene.Builds.Positions.transform;
 		spots.GetChild(0).GetComponent<tk2dUIItem>().HostPress();
 		EngineHost.RunSeconds(0.6f);
-		FightField.Builds.BaseChooseList.GetChild(0).GetComponent<tk2dUIItem>().HostPress();
+		FightScene.Builds.BaseChooseList.GetChild(0).GetComponent<tk2dUIItem>().HostPress();
 		EngineHost.RunSeconds(0.2f);
 		Assert.False(spots.GetChild(0).gameObject.activeSelf);
 
@@ -59,7 +61,7 @@ public class SlipTests
 	[Fact]
 	public void ATransportLandsTiltedAndShotDownIsCountedAndPooled()
 	{
-		FightField.Lay(11);
+		Host.Fight(11, door: true);
 		FightScene.WeaponPool.AddPrefab(Transport());
 		EnemyWeapon transport = FightField.Enemy(217101, new Vector3(0, 600, 0));
 		transport.Move.MoveToFormatGuidPoint();
@@ -124,7 +126,7 @@ public class SlipTests
 	[Fact]
 	public void ARevivePaidThroughTheShopLeavesItsCloseAlone()
 	{
-		GameUIControl ui = FightTests2.Hud(11, false);
+		GameUIControl ui = Host.Fight(11);
 		EngineHost.RunSeconds(2.6f);
 		PlayerData.Instance.SetJewel(10);
 		GameControl.Instance.MainBaseEndExplosion();
@@ -187,29 +189,15 @@ public class SlipTests
 		Assert.Empty(Debug.Errors);
 	}
 
-	// The "Public/TutorialPrefab" prefab that GameTutorial instantiates: finger, click box, back
-	// box, focus frame and dialogue.
+	// The "Public/TutorialPrefab" prefab that GameTutorial instantiates.
 	static TutorialPrefab Tip()
 	{
-		TutorialPrefab tip = Host.Add<TutorialPrefab>("TutorialPrefab");
-		tip.Finger = Host.Obj("Finger", tip.transform);
-		tip.ClickBox = Host.Obj("ClickBox", tip.transform);
-		tip.ClickBox.AddComponent<BoxCollider>();
-		tip.ClickBox.AddComponent<TutorialClickBox>();
-		tip.BackBox = Host.Obj("BackBox", tip.transform);
-		tip.FocusBox = Host.Obj("FocusBox", tip.transform);
-		tip.Dialogue = Host.Add<TutorialDialogue>("Dialogue", tip.transform);
-		GameObject text = Host.Obj("Text", tip.Dialogue.transform);
-		text.AddComponent<MeshRenderer>();
-		tip.Dialogue.Text = text.AddComponent<TextMesh>();
-		text.AddComponent<TextLayer>();
-		tip.Dialogue.Actor = Host.Add<tk2dSprite>("Actor", tip.Dialogue.transform);
-		return tip;
+		return FightScene.TutorialPrefab().GetComponent<TutorialPrefab>();
 	}
 
 	// The "EnemyTransport" prefab: an enemy body with no guns.
 	static Transform Transport()
 	{
-		return FightField.EnemyBody<WeaponTransportMove>("EnemyTransport").transform;
+		return FightScene.EnemyBody<WeaponTransportMove>("EnemyTransport").transform;
 	}
 }
