@@ -28,8 +28,9 @@ public static class FightScene
 		EngineHost.AddPrefab("FightScene/UI/JewelShopItem", JewelShopItem());
 		EngineHost.AddPrefab("Public/TutorialPrefab", TutorialPrefab());
 
-		LayCamera();
+		tk2dCamera view = LayCamera();
 		Map = Add<MapMoveManager>("GameMap");
+		Map.Tk2dCamera = view;
 		EngineHost.Place(Map.gameObject);
 		EngineHost.Place(Obj("GameControl").AddComponent<GameControl>().gameObject);
 		LayPositions();
@@ -41,22 +42,23 @@ public static class FightScene
 		EngineHost.Place(EnemyPanel.gameObject);
 		EngineHost.Place(Obj("BulletPool"));
 		LayBuilds();
-		LayStart();
+		EnemyControl waves = LayStart();
 
 		EngineHost.Place(Add<tk2dUICamera>("UICamera").gameObject);
 		EngineHost.Place(Obj("MapScaleCollider"));
 		UI = LayHud();
+		waves.StoryDialog = UI.StoryDialog;
 		if (before != null) before(UI);
 		EngineHost.Place(UI.gameObject);
 	}
 
 	// The fight camera "tk2dCamera": the lines of the drawn paths, the hurt flash, the taps on the map.
-	static void LayCamera()
+	static tk2dCamera LayCamera()
 	{
 		GameObject cam = Obj("tk2dCamera");
 		cam.transform.position = new Vector3(0, 0, -10);
 		cam.AddComponent<Camera>();
-		cam.AddComponent<tk2dCamera>();
+		tk2dCamera view = cam.AddComponent<tk2dCamera>();
 		LinesGL lines = cam.AddComponent<LinesGL>();
 		lines.CirclePointPrefable = EngineHost.NewPrefab("CirclePoint").AddComponent<tk2dSprite>().transform;
 		lines.CirclePointPanel = Obj("CirclePointPanel", cam.transform).transform;
@@ -64,6 +66,7 @@ public static class FightScene
 		cam.AddComponent<HurtEffect>().HurtEffectObj = Obj("Hurt", cam.transform);
 		cam.AddComponent<tk2dUICamera>();
 		EngineHost.Place(cam);
+		return view;
 	}
 
 	// "EnemyPosition": formation points along the top of the map, unit start points along the
@@ -93,6 +96,9 @@ public static class FightScene
 		WeaponPool.AddPrefab(EngineHost.NewPrefab("EnptyObject").transform);
 		WeaponPool.AddPrefab(EngineHost.NewPrefab("SelfShadow").AddComponent<tk2dSprite>().transform);
 		WeaponPool.AddPrefab(Enemy("EnemyCarWeapon"));
+		WeaponPool.AddPrefab(EnemyPlane("EnemyPlaneWeapon"));
+		WeaponPool.AddPrefab(EnemyBody<WeaponTransportMove>("EnemyTransport").transform);
+		WeaponPool.AddPrefab(ComBoss());
 		WeaponPool.AddPrefab(EngineHost.NewPrefab("EnemyFormation").AddComponent<EnemyFormation>().transform);
 		WeaponPool.AddPrefab(EngineHost.NewPrefab("EnemyShadow").AddComponent<tk2dSprite>().transform);
 		WeaponPool.AddPrefab(Deposit());
@@ -219,7 +225,7 @@ public static class FightScene
 	}
 
 	// The start banner and the wave control.
-	static void LayStart()
+	static EnemyControl LayStart()
 	{
 		GameObject barObj = Obj("StartGameBar");
 		Bar = barObj.AddComponent<StartGameBar>();
@@ -240,6 +246,7 @@ public static class FightScene
 		waves.EnemyPanel = EnemyPanel;
 		waves.FightNextSection = Obj("FightNextSection", waves.transform);
 		EngineHost.Place(waves.gameObject);
+		return waves;
 	}
 
 	// The HUD as the scene wires it: "GameUI" [GameUIControl] with the HUD box, the pause,
@@ -471,18 +478,25 @@ public static class FightScene
 		if (plane)
 		{
 			w.Heads = w.Shape.Heads = Obj("Heads", go.transform).transform;
-			GameObject head = Obj("Head0", w.Heads);
-			Obj("FirePos", head.transform);
-			head.AddComponent<SphereCollider>().isTrigger = true;
-			WeaponMissieAttack attack = head.AddComponent<WeaponMissieAttack>();
-			SelfWeaponScope scope = head.AddComponent<SelfWeaponScope>();
-			scope.WeaponScript = w;
-			scope.Attack = attack;
-			CheckMissile reload = head.AddComponent<CheckMissile>();
-			reload.weapon = w;
-			reload.MissiAttack = attack;
+			MissileHead<SelfWeaponScope>(w);
 		}
 		return go.transform;
+	}
+
+	// A plane's missile head "Head0": muzzle, reach, launcher, scope, and the reloader that parks a
+	// missile on the muzzle.
+	static void MissileHead<TScope>(Weapon w) where TScope : WeaponScope
+	{
+		GameObject head = Obj("Head0", w.Heads);
+		Obj("FirePos", head.transform);
+		head.AddComponent<SphereCollider>().isTrigger = true;
+		WeaponMissieAttack attack = head.AddComponent<WeaponMissieAttack>();
+		TScope scope = head.AddComponent<TScope>();
+		scope.WeaponScript = w;
+		scope.Attack = attack;
+		CheckMissile reload = head.AddComponent<CheckMissile>();
+		reload.weapon = w;
+		reload.MissiAttack = attack;
 	}
 
 	// "MineWeapon": an own miner, with its load of ore and its dust.
@@ -499,12 +513,20 @@ public static class FightScene
 	// An enemy unit prefab: body, shield, health bar, gun heads (none yet) and the edge mark.
 	public static EnemyWeapon EnemyBody<M>(string name) where M : WeaponMove
 	{
-		GameObject go = EngineHost.NewPrefab(name);
+		return EnemyBody(EngineHost.NewPrefab(name), go => go.AddComponent<M>());
+	}
+
+	// The same on go, moved by what move adds; a part of a bigger enemy (null) moves with it.
+	static EnemyWeapon EnemyBody(GameObject go, Func<GameObject, WeaponMove> move)
+	{
 		go.tag = "EnemyWeapon";
 		Shape(go, 30);
 		EnemyWeapon w = go.AddComponent<EnemyWeapon>();
-		w.Move = go.AddComponent<M>();
-		w.Move.MyWeapon = w;
+		if (move != null)
+		{
+			w.Move = move(go);
+			w.Move.MyWeapon = w;
+		}
 		w.Shape = go.AddComponent<WeaponShape>();
 		w.Shape.WeaponSprite = go.AddComponent<tk2dSprite>();
 		w.Shape.AnimController = go.AddComponent<tk2dSpriteAnimator>();
@@ -538,6 +560,62 @@ public static class FightScene
 		EnemyWeapon w = EnemyBody<EnemyStraightMove>(name);
 		Gun<EnemyWeaponScope>(w, "Head0");
 		return w.transform;
+	}
+
+	// An enemy plane (213101): the body with a missile head and the two propellers its shape sets.
+	static Transform EnemyPlane(string name)
+	{
+		EnemyWeapon w = EnemyBody<EnemyPlaneMove>(name);
+		MissileHead<EnemyWeaponScope>(w);
+		Propellers(w);
+		return w.transform;
+	}
+
+	// The two propellers a plane's shape sets.
+	static void Propellers(Weapon w)
+	{
+		w.Shape.Propeller = new[] { Obj("Propeller0", w.transform).transform, Obj("Propeller1", w.transform).transform };
+	}
+
+	// "EnemyComBoss" (218101) [EnemyConBoss, EnemyComMove]: three escort planes (213101) under
+	// "Children" turning round the centre, which merge into the boss ship "EnemyPlaneBoss" with its
+	// three guns (its child 3 is its shadow); the merge bar and its particles.
+	static Transform ComBoss()
+	{
+		GameObject go = EngineHost.NewPrefab("EnemyComBoss");
+		EnemyConBoss boss = go.AddComponent<EnemyConBoss>();
+		boss.Move = go.AddComponent<EnemyComMove>();
+		boss.Move.MyWeapon = boss;
+		go.AddComponent<EnemyMarkMove>();
+		boss.CenterPoint = Obj("CenterPoint", go.transform).transform;
+		boss.TimeArticle = Add<tk2dClippedSprite>("TimeArticle", Obj("TimeBar", go.transform).transform);
+		boss.ParticleEffect = Add<ParticleSystem>("Particle", go.transform);
+
+		EnemyWeapon ship = EnemyBody(Obj("EnemyPlaneBoss", go.transform), null);
+		for (int i = 0; i < 3; i++)
+			Gun<EnemyWeaponScope>(ship, "Head" + i);
+		Add<tk2dSprite>("Shadow", ship.transform);
+		boss.EnemyPlaneBoss = ship.transform;
+		boss.BossWeapon = ship;
+		boss.BossSprite = new[] { ship.Shape.WeaponSprite };
+
+		boss.Children = Obj("Children", go.transform).transform;
+		boss.ChildrenWeapon = new EnemyWeapon[3];
+		boss.ChildrenSprite = new tk2dSprite[3];
+		for (int i = 0; i < 3; i++)
+		{
+			EnemyWeapon escort = boss.ChildrenWeapon[i] = EnemyBody(Obj("Child" + i, boss.Children), null);
+			MissileHead<EnemyWeaponScope>(escort);
+			Propellers(escort);
+			boss.ChildrenSprite[i] = escort.Shape.WeaponSprite;
+		}
+		foreach (EnemyWeapon part in new[] { ship, boss.ChildrenWeapon[0], boss.ChildrenWeapon[1], boss.ChildrenWeapon[2] })
+		{
+			EnemyWeaponDamageCal cal = (EnemyWeaponDamageCal)part.DamageCal;
+			cal.EnemyBossChildren = boss.Children;
+			cal.EnemyBoss = ship.transform;
+		}
+		return go.transform;
 	}
 
 	// "EnemyMark": an enemy's mark on the edge of the screen.

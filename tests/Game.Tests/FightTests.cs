@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // The fight at work: waves launched from the level's data, building and recycling on a build spot,
-// combat through bullets and the damage table, cannons fired by a tap, and mining.
+// combat through bullets and the damage table, cannons fired by a tap, mining, and the combined boss.
 public class FightTests
 {
 	[Fact]
@@ -166,6 +166,30 @@ public class FightTests
 		Assert.Null(factory.TargetMineSup);
 		for (int i = 0; i < factory.CurWeaponMaxCount; i++)
 			Assert.True(Vector3.Distance(factory.WeaponList[i].Move.FormatGuidPoint.position, factory.WeaponList[i].Move.GuidPoint) < 1);
+		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
+	}
+
+	// Level 10's third wave brings the combined boss (218101): its three escort planes (213101)
+	// fly in, turn round its centre and merge into its ship, which then takes part. A lone enemy
+	// plane comes from the pool too.
+	[Fact]
+	public void TheCombinedBossMergesItsEscortsIntoItsShip()
+	{
+		Host.Fight(10);
+		FightField.StartFight();
+		EngineHost.RunSeconds(10.5f);
+		EnemyConBoss boss = Object.FindObjectOfType<EnemyConBoss>();
+		Assert.All(boss.ChildrenWeapon, e => Assert.Equal(213101, e.Id));
+		Assert.False(boss.EnemyPlaneBoss.gameObject.activeSelf);
+		EnemyWeapon plane = FightField.Enemy(213101, new Vector3(0, -800, 0));
+		Assert.Equal("EnemyPlaneWeapon(Clone)001", plane.name);
+
+		for (int frame = 0; frame < 2000 && boss.BossWeapon.IsDead; frame++)
+			EngineHost.RunFrames(1);
+		Assert.False(boss.BossWeapon.IsDead);
+		Assert.True(boss.EnemyPlaneBoss.gameObject.activeSelf);
+		Assert.False(boss.Children.gameObject.activeSelf);
+		Assert.Equal(218101, boss.BossWeapon.Id);
 		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
 	}
 }

@@ -62,7 +62,6 @@ public class SlipTests
 	public void ATransportLandsTiltedAndShotDownIsCountedAndPooled()
 	{
 		Host.Fight(11, door: true);
-		FightScene.WeaponPool.AddPrefab(Transport());
 		EnemyWeapon transport = FightField.Enemy(217101, new Vector3(0, 600, 0));
 		transport.Move.MoveToFormatGuidPoint();
 		// It lands, then drops its formation (formation 1: one car).
@@ -193,11 +192,5 @@ public class SlipTests
 	static TutorialPrefab Tip()
 	{
 		return FightScene.TutorialPrefab().GetComponent<TutorialPrefab>();
-	}
-
-	// The "EnemyTransport" prefab: an enemy body with no guns.
-	static Transform Transport()
-	{
-		return FightScene.EnemyBody<WeaponTransportMove>("EnemyTransport").transform;
 	}
 }
