@@ -94,7 +94,6 @@ public static class LoadingScene
 		return door.gameObject;
 	}
 
-	// A child of that name, built outside the scene (UIScene lays the lobby out with it too).
 	// Puts a hierarchy on the layer whose taps the UI cameras' event masks let through.
 	internal static void Layer(GameObject root, int layer)
 	{
@@ -102,6 +101,7 @@ public static class LoadingScene
 			t.gameObject.layer = layer;
 	}
 
+	// A child of that name, built outside the scene (UIScene and FightScene lay theirs out with it too).
 	internal static Transform Child(string name, Transform parent)
 	{
 		GameObject go = EngineHost.NewPrefab(name);
@@ -109,7 +109,7 @@ public static class LoadingScene
 		return go.transform;
 	}
 
-	static TextMesh Text(string name, Transform parent)
+	internal static TextMesh Text(string name, Transform parent)
 	{
 		GameObject go = Child(name, parent).gameObject;
 		go.AddComponent<MeshRenderer>();

@@ -56,6 +56,7 @@ public static class Program
 	{
 		if (name == "LoadingScene") LoadingScene.Lay();
 		else if (name == "UIScene") UIScene.Lay();
+		else if (name == "FightScene") FightScene.Lay();
 	}
 
 	// A finger on the shown object of that name ("a/b" for b under a): its tk2dUIItem takes the tap
