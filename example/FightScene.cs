@@ -31,6 +31,10 @@ public static class FightScene
 		tk2dCamera view = LayCamera();
 		Map = Add<MapMoveManager>("GameMap");
 		Map.Tk2dCamera = view;
+		// The marks a tap on the map leaves: one for cars, one for tanks, one for the rest.
+		Map.ClickEffect = Obj("ClickEffect", Map.transform).transform;
+		for (int i = 0; i < 3; i++)
+			Add<ParticleSystem>("ClickEffect" + i, Map.ClickEffect).gameObject.SetActive(false);
 		EngineHost.Place(Map.gameObject);
 		EngineHost.Place(Obj("GameControl").AddComponent<GameControl>().gameObject);
 		LayPositions();
@@ -221,6 +225,9 @@ public static class FightScene
 
 		Map.creatBaseManage = Builds;
 		Button(Map.gameObject, Map.gameObject, "OnClick", "OnDown");
+		// The map and what is built on it take taps on the game camera's layer.
+		LoadingScene.Layer(Map.gameObject, 12);
+		LoadingScene.Layer(root, 12);
 		EngineHost.Place(root);
 	}
 
@@ -275,8 +282,17 @@ public static class FightScene
 		hud.SelfCar = Obj("SelfCar", hud.transform).transform;
 		hud.SelfTank = Obj("SelfTank", hud.transform).transform;
 		hud.SelfPlane = Obj("SelfPlane", hud.transform).transform;
+		// The buttons along the screen's edges: the unit buttons bottom left, speed-up, nuke and pause right.
+		hud.SpeedUp.transform.position = new Vector3(420, -300, 0);
+		hud.AllKill.transform.position = new Vector3(420, -200, 0);
+		hud.Pause.position = new Vector3(420, 280, 0);
+		int slot = 0;
 		foreach (Transform icon in new[] { hud.SelfCar, hud.SelfTank, hud.SelfPlane })
+		{
+			icon.position = new Vector3(-420 + 100 * slot++, -300, 0);
 			Obj("Chosen", icon);
+			HudButton(icon.name + "Btn", icon, hud.gameObject, "Select" + icon.name);
+		}
 
 		PauseDataManage pause = Add<PauseDataManage>("PauseBox", root);
 		ui.PauseBox = pause.gameObject;
@@ -304,6 +320,10 @@ public static class FightScene
 
 		ui.ScoreBox = Add<ScoreDataManage>("ScoreBox", root).gameObject;
 		ScoreBox(ui);
+		// The HUD takes taps on the UI layer, its dialogs on the dialog layer.
+		LoadingScene.Layer(ui.gameObject, 9);
+		foreach (GameObject box in new[] { ui.PauseBox, ui.JewelShop, ui.RebornBox, ui.ScoreBox, ui.StoryDialog })
+			LoadingScene.Layer(box, 10);
 		foreach (GameObject box in new[] { ui.PauseBox, ui.JewelShop, ui.RebornBox, ui.ScoreBox })
 			box.SetActive(false);
 		return ui;
@@ -395,6 +415,7 @@ public static class FightScene
 		GameObject go = EngineHost.NewPrefab("TutorialPrefab");
 		TutorialPrefab parts = go.AddComponent<TutorialPrefab>();
 		parts.Finger = Obj("Finger", go.transform);
+		Obj("Hand", Add<Animator>("Animation", parts.Finger.transform).transform);
 		parts.ClickBox = HudButton("ClickBox", go.transform, null, "OnClick").gameObject;
 		parts.ClickBox.AddComponent<TutorialClickBox>();
 		parts.BackBox = Obj("BackBox", go.transform);
@@ -402,6 +423,7 @@ public static class FightScene
 		parts.Dialogue = Add<TutorialDialogue>("Dialogue", go.transform);
 		parts.Dialogue.Text = LoadingScene.Text("Text", parts.Dialogue.transform);
 		parts.Dialogue.Actor = Add<tk2dSprite>("Actor", parts.Dialogue.transform);
+		LoadingScene.Layer(go, 8);
 		return go;
 	}
 

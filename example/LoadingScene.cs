@@ -106,6 +106,7 @@ public static class LoadingScene
 	{
 		GameObject go = EngineHost.NewPrefab(name);
 		go.transform.parent = parent;
+		go.transform.localPosition = Vector3.zero;
 		return go.transform;
 	}
 

@@ -65,23 +65,23 @@ public static class Program
 	public static string Tap(string name)
 	{
 		string[] path = name.Split('/');
-		bool shown = false;
+		string said = "(no shown object of that name) ";
 		foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
 		{
 			Transform t = item.transform;
 			int i = path.Length - 1;
 			while (i >= 0 && t != null && t.name == path[i]) { t = t.parent; i--; }
 			if (i >= 0) continue;
-			shown = true;
 			bool reached = false;
 			foreach (tk2dUICamera camera in UnityEngine.Object.FindObjectsOfType<tk2dUICamera>())
 				if ((camera.raycastLayerMask & (1 << item.gameObject.layer)) != 0) reached = true;
-			if (!reached || item.collider != null && !item.collider.enabled) continue;
+			if (!reached) { said = "(the tap does nothing: the input is held elsewhere) "; continue; }
+			if (item.collider != null && !item.collider.enabled) { said = "(the tap does nothing: the button is off) "; continue; }
 			item.HostPress();
 			EngineHost.RunFrames(1);
 			return "";
 		}
-		return shown ? "(the tap does nothing: the input is held elsewhere) " : "(no shown object of that name) ";
+		return said;
 	}
 
 	// One line of what the screen shows.
@@ -91,6 +91,9 @@ public static class Program
 		string line = Application.loadedLevelName;
 		if (UnityEngine.Object.FindObjectOfType<LimitApp>() != null)
 			line += ", LimitApp shown";
+		NoticeManager notice = UnityEngine.Object.FindObjectOfType<NoticeManager>();
+		if (notice != null)
+			line += ", notice: \"" + notice.Title.text + "\"";
 		if (player.JsonDataDesStr != null)
 			line += ", gold " + player.GetGolden() + ", jewels " + player.GetJewel() + ", level " + player.GetGameLevel();
 		if (Application.loadedLevelName == "FightScene" && GameControl.Instance != null)
@@ -115,12 +118,13 @@ public static class Program
 		return line;
 	}
 
-	// The shown button under the tutorial's click box.
+	// The shown button under the tutorial's click box, a screen button before the map (layer 12).
 	static string Pointed(Vector3 position)
 	{
+		string pointed = "ClickBox";
 		foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
-			if (item.name != "ClickBox" && Vector3.Distance(item.transform.position, position) < 1f)
-				return item.name;
-		return "ClickBox";
+			if (item.name != "ClickBox" && Vector3.Distance(item.transform.position, position) < 1f && (pointed == "ClickBox" || item.gameObject.layer != 12))
+				pointed = item.name;
+		return pointed;
 	}
 }

@@ -59,9 +59,7 @@ public class FightClassesTests
 		Base tankBase = BuildBase(102101, 1, new Vector3(100, -200, 0));
 		GameUIDataManage hud = FightScene.UI.GameUIbox.GetComponent<GameUIDataManage>();
 		hud.SelfCar.GetChild(0).gameObject.SetActive(false);
-		tk2dUIItem carButton = Host.Add<tk2dUIItem>("SelfCarBtn", hud.transform);
-		carButton.sendMessageTarget = hud.gameObject;
-		carButton.SendMessageOnClickMethodName = "SelectSelfCar";
+		tk2dUIItem carButton = hud.SelfCar.FindChild("SelfCarBtn").GetComponent<tk2dUIItem>();
 
 		carButton.HostPress();
 
