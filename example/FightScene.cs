@@ -357,6 +357,8 @@ public static class FightScene
 		ScoreDataManage score = ui.ScoreBox.GetComponent<ScoreDataManage>();
 		score.ResultSprite = Add<tk2dSprite>("Result", score.transform);
 		score.BottomBtn = Obj("BottomBtn", score.transform).transform;
+		foreach (string button in new[] { "NextLevel", "ReplayGame", "MainMenu", "UpgradeWeapon" })
+			HudButton(button, score.BottomBtn, score.gameObject, button + "OnClick");
 		score.SpeedUpBox = Add<BoxCollider>("SpeedUpBox", score.transform);
 		WinDataManage win = score.winData = Add<WinDataManage>("Win", score.transform);
 		win.TipSprite = Add<tk2dSprite>("Tip", win.transform);

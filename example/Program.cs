@@ -118,13 +118,15 @@ public static class Program
 		return line;
 	}
 
-	// The shown button under the tutorial's click box, a screen button before the map (layer 12).
+	// The shown button under the tutorial's click box: the HUD's (layer 9) before the map's (layer 12).
 	static string Pointed(Vector3 position)
 	{
-		string pointed = "ClickBox";
+		tk2dUIItem pointed = null;
 		foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
-			if (item.name != "ClickBox" && Vector3.Distance(item.transform.position, position) < 1f && (pointed == "ClickBox" || item.gameObject.layer != 12))
-				pointed = item.name;
-		return pointed;
+			if (item.name != "ClickBox" && Vector3.Distance(item.transform.position, position) < 1f && (pointed == null || Rank(item) < Rank(pointed)))
+				pointed = item;
+		return pointed == null ? "the point " + position : pointed.name;
 	}
+
+	static int Rank(tk2dUIItem item) { return item.gameObject.layer == 9 ? 0 : item.gameObject.layer == 12 ? 1 : 2; }
 }
