@@ -2,7 +2,8 @@ using cn.bmob.api;
 using UnityEngine;
 
 // The engine's part for the LoadingScene: the objects its scripts look up or are wired to, and the
-// prefabs it loads. The lobby's are UIScene's; the fight scene is not laid out: loading it leaves it empty.
+// prefabs it loads; in local mode without what only the cloud uses. The lobby's are UIScene's, the
+// fight's FightScene's; Program.Layout lays out whichever scene the game loads.
 public static class LoadingScene
 {
 	public static LoadingPage Page;

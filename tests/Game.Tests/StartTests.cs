@@ -75,4 +75,22 @@ public class StartTests
 		EngineHost.RunSeconds(1f);
 		Assert.True(UIScene.UI.QuitGameBox.activeSelf);
 	}
+
+	// The first start plays level 1: StartGame opens the FightScene as the example lays it out, and
+	// its first lesson holds the input: only the lesson's click box takes a tap, and moves it on.
+	[Fact]
+	public void TheFirstStartOpensTheFightWhoseLessonHoldsTheInput()
+	{
+		Host.Start();
+		Launch();
+		Assert.Equal("", Program.Tap("StartGame"));
+		EngineHost.RunSeconds(10);
+
+		Assert.Equal("FightScene", Application.loadedLevelName);
+		Assert.EndsWith("tutorial: \"点击主基地发射战车\" at SelfCarBtn", Program.Screen());
+		Assert.Equal("(the tap does nothing: the input is held elsewhere) ", Program.Tap("SelfCarBtn"));
+		Assert.Equal("", Program.Tap("ClickBox"));
+		Assert.Contains("点击地图让战车开过去", Program.Screen());
+		Assert.Empty(Debug.Errors);
+	}
 }
