@@ -119,6 +119,11 @@ public static class FightScene
 		BulletPool.AddPrefab(Shot<OrdinaryBullet>("EnemyCarBullet"));
 		BulletPool.AddPrefab(Shot<OrdinaryBullet>("SelfCarBullet"));
 		BulletPool.AddPrefab(Shot<PlaneBossBullet>("PlaneBossBullet"));
+		// The tanks' shot jumps to its target and bursts there.
+		Transform sniper = Bullet<SniperGun>("SniperGun");
+		Add<ParticleSystem>("BulletBody", sniper);
+		Add<ParticleSystem>("Explosion", sniper).gameObject.SetActive(false);
+		BulletPool.AddPrefab(sniper);
 		Transform shell = Shot<Cannon>("Cannon");
 		Obj("Body", shell);
 		BulletPool.AddPrefab(shell);
@@ -494,16 +499,17 @@ public static class FightScene
 		return c;
 	}
 
-	// An own unit prefab. Planes carry one missile head, with the scope, launcher and reloader.
+	// An own unit prefab: cars and tanks carry one gun head, planes one missile head with the scope,
+	// launcher and reloader.
 	static Transform Unit(string name, bool plane)
 	{
 		GameObject go = EngineHost.NewPrefab(name);
 		Weapon w = plane ? Body<Weapon, PlaneMove>(go) : Body<Weapon, WeaponMove>(go);
+		w.Heads = w.Shape.Heads = Obj("Heads", go.transform).transform;
 		if (plane)
-		{
-			w.Heads = w.Shape.Heads = Obj("Heads", go.transform).transform;
 			MissileHead<SelfWeaponScope>(w);
-		}
+		else
+			Gun<SelfWeaponScope>(w, "Head0");
 		return go.transform;
 	}
 
