@@ -90,6 +90,10 @@ public static class UIScene
 		Button(achieve.GetAwardBtn, "GetBottomAwardOnClick", achieve.gameObject);
 		Kids(UI.SignInBox.GetComponent<SignInDataManage>().SignInContain, 7, i => "SignInItem" + i, typeof(Shake), typeof(SignInItem));
 		UI.LockBox.GetComponent<LockDataManage>().DescText.AddComponent<EasyFontTextMesh>();
+		Button(Kids(UI.SignInBox.transform, "GetAwardBtn").gameObject, "GetSignInAwardOnClick", UI.SignInBox);
+		SettingDataManage setting = UI.SettingBox.GetComponent<SettingDataManage>();
+		foreach (ToggleButtonControl toggle in new[] { setting.MusicToggle, setting.SoundEffectToggle })
+			Button(toggle.gameObject, "ToggleButton");
 
 		// Only the level map is up when the scene opens; boxes, boards and the detail box wait, as do
 		// the package's confirm bar and box.
@@ -112,8 +116,8 @@ public static class UIScene
 	{
 		EngineHost.AddPrefab("Public/TextShadow", Text(EngineHost.NewPrefab("TextShadow")).gameObject);
 		EngineHost.AddPrefab("Public/TextOutline", Text(EngineHost.NewPrefab("TextOutline")).gameObject);
-		Prefab<JewelShopItem>("UIScene/JewelShop/JewelShopItem");
-		Prefab<GoldenShopItem>("UIScene/GoldenShop/GoldenShopItem");
+		Button(Prefab<JewelShopItem>("UIScene/JewelShop/JewelShopItem").gameObject, "JewelShopItemOnClick");
+		Button(Prefab<GoldenShopItem>("UIScene/GoldenShop/GoldenShopItem").gameObject, "GoldenShopItemOnClick");
 		NewAchievementItem achieve = Prefab<NewAchievementItem>("UIScene/NewAchievement/NewAchieveItem");
 		Button(achieve.GetAwardBtn, "GetAwardOnClick", achieve.gameObject);
 		Button(Prefab<WreckageItem>("UIScene/Package/WreckageItem").gameObject, "WreckageItemOnClick");

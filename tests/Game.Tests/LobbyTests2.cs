@@ -7,13 +7,7 @@ public class LobbyTests2
 	[Fact]
 	public void ASkillRowIsUpgradedForGoldAndALockedStepTopShowsItsUnlockLevel()
 	{
-		Host.Start();
-		Host.Player();
-		PlayerData.Instance.SetSkillState(new[] { 100, 105, 300, 400, 500, 600, 700, 800, 900, 1000, 1100, 1200 });
-		SkillItemPrefab();
-		SkillDataManage skills = UIScene.Wire(Host.Add<SkillDataManage>("SkillBox"));
-		EngineHost.Place(skills.gameObject);
-		skills.InitSkillData(null);
+		SkillDataManage skills = SkillBox(new[] { 100, 105, 300, 400, 500, 600, 700, 800, 900, 1000, 1100, 1200 });
 		Assert.Equal(12, skills.SkillItemContainer.childCount);
 		Assert.Equal((12 - 5) * 135f, skills.ScrollableArea.ContentLength);
 
@@ -43,13 +37,10 @@ public class LobbyTests2
 	[Fact]
 	public void MusicAndSoundSwitchedOffAreSavedAndTheAudioObeysThem()
 	{
-		Host.Start();
-		Host.Player();
-		SettingDataManage setting = UIScene.Wire(Host.Add<SettingDataManage>("SettingBox"));
-		Toggle(setting.MusicToggle);
-		Toggle(setting.SoundEffectToggle);
-		EngineHost.Place(setting.gameObject);
-		setting.InitSettingData();
+		Host.Lobby();
+		UIScene.UI.ShowBox(UIControl.BoxType.SettingBox);
+		EngineHost.RunSeconds(0.5f);
+		SettingDataManage setting = UIScene.UI.SettingBox.GetComponent<SettingDataManage>();
 		Assert.StartsWith("版本号：1.0.0", setting.InfoText.GetComponent<TextMesh>().text);
 		Assert.Equal(new Vector3(92, 0, 0), setting.MusicToggle.Toggle.localPosition);
 		AudioManger.Instance.PlayMusic("Background");
@@ -182,7 +173,6 @@ public class LobbyTests2
 		Host.Lobby(ui =>
 		{
 			sign = ui.SignInBox.GetComponent<SignInDataManage>();
-			Button("GetAwardBtn", ui.SignInBox.transform, ui.SignInBox, "GetSignInAwardOnClick");
 			// The loading door over the scene, opening as it does once the lobby has loaded.
 			LoadingDor door = UIScene.Wire(Host.Add<LoadingDor>("LoadingDor"));
 			EngineHost.Place(door.gameObject);
@@ -215,22 +205,6 @@ public class LobbyTests2
 		Assert.Empty(Debug.Errors);
 	}
 
-	// ---- layout helpers (beside UIScene's Wire, Prefab and Text) ----
-
-	static tk2dUIItem Button(string name, Transform parent, GameObject target, string onClick)
-	{
-		tk2dUIItem button = UIScene.Kids(parent, name).gameObject.AddComponent<tk2dUIItem>();
-		button.sendMessageTarget = target;
-		button.SendMessageOnClickMethodName = onClick;
-		return button;
-	}
-
-	// A switch tapped on itself.
-	static void Toggle(ToggleButtonControl toggle)
-	{
-		Button(toggle.name, toggle.transform.parent, toggle.gameObject, "ToggleButton");
-	}
-
 	// The lobby loaded after the LoadingScene, its mail box opened.
 	static EMailDataManage ToLobby()
 	{
@@ -251,13 +225,12 @@ public class LobbyTests2
 		return skills.SkillItemContainer.FindChild("NewSkillItem" + i);
 	}
 
-	internal static void SkillItemPrefab()
+	// The lobby with the skills at these levels, its skill box open.
+	internal static SkillDataManage SkillBox(int[] skills)
 	{
-		SkillItem item = UIScene.Prefab<SkillItem>("UIScene/Skill/NewSkillItem");
-		UIScene.Kids(item.SkillLevelFront, 5, i => "Level" + i);
-		item.Cost.AddComponent<tk2dTextMesh>();
-		tk2dUIItem button = Button("SkillUpgradeBtn", item.transform, item.gameObject, "SkillItemUpdateOnClick");
-		button.gameObject.AddComponent<tk2dUITweenItem>();
-		item.MaxLevelObj.transform.parent = button.transform;
+		Host.Lobby(ui => PlayerData.Instance.SetSkillState(skills));
+		UIScene.UI.ShowBox(UIControl.BoxType.SkillBox);
+		EngineHost.RunSeconds(0.5f);
+		return UIScene.UI.SkillBox.GetComponent<SkillDataManage>();
 	}
 }

@@ -136,22 +136,12 @@ public class ShopNetTests
 		Assert.Empty(UnityEngine.Debug.Errors);
 	}
 
-	// The lobby with the shop rows tapped through their tk2dUIItem, and that shop opened as its
-	// "+" button on the money bar does.
+	// The lobby with that shop opened as its "+" button on the money bar does.
 	internal static void Lobby(UIControl.BoxType shop)
 	{
-		Host.Lobby(ui =>
-		{
-			Row<GoldenShopItem>("UIScene/GoldenShop/GoldenShopItem", "GoldenShopItemOnClick");
-			Row<JewelShopItem>("UIScene/JewelShop/JewelShopItem", "JewelShopItemOnClick");
-		});
+		Host.Lobby();
 		UIScene.UI.ShowBox(shop);
 		EngineHost.RunSeconds(0.5f);
-	}
-
-	static void Row<T>(string path, string click) where T : Component
-	{
-		UIScene.Button(UIScene.Prefab<T>(path).gameObject, click);
 	}
 
 	[Fact]

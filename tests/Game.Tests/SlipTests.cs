@@ -100,13 +100,7 @@ public class SlipTests
 	[Fact]
 	public void ALockedRowPastNineHidesTheOtherRowsTip()
 	{
-		Host.Start();
-		Host.Player();
-		PlayerData.Instance.SetSkillState(new[] { 105, 200, 300, 400, 500, 600, 700, 800, 900, 1000, 1105, 1200 });
-		LobbyTests2.SkillItemPrefab();
-		SkillDataManage skills = UIScene.Wire(Host.Add<SkillDataManage>("SkillBox"));
-		EngineHost.Place(skills.gameObject);
-		skills.InitSkillData(null);
+		SkillDataManage skills = LobbyTests2.SkillBox(new[] { 105, 200, 300, 400, 500, 600, 700, 800, 900, 1000, 1105, 1200 });
 		SkillItem first = LobbyTests2.Row(skills, 0).GetComponent<SkillItem>();
 		SkillItem tenth = LobbyTests2.Row(skills, 10).GetComponent<SkillItem>();
 
