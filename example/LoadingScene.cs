@@ -59,6 +59,11 @@ public static class LoadingScene
 		NetDialogue dialogue = EngineHost.NewPrefab("NetDialogue").AddComponent<NetDialogue>();
 		dialogue.Connecting = Child("Connecting", dialogue.transform).gameObject;
 		dialogue.ReConnect = Child("ReConnect", dialogue.transform).gameObject;
+		tk2dUIItem reconnect = dialogue.ReConnect.AddComponent<tk2dUIItem>();
+		reconnect.sendMessageTarget = dialogue.gameObject;
+		reconnect.SendMessageOnClickMethodName = "ReConnectBtn";
+		// The dialog holds the input on its own layer while it shows.
+		Layer(dialogue.gameObject, 15);
 		dialogue.NetDialogBg = Child("NetDialogBg", dialogue.transform).gameObject;
 
 		Notice = EngineHost.NewPrefab("NoticeBoard").AddComponent<NoticeManager>();

@@ -206,7 +206,7 @@ public class ShopNetTests
 	{
 		NetDialogue dialog = Net();
 		Assert.True(dialog.Connecting.activeSelf);
-		Assert.Equal(32768, (int)NetCamera.raycastLayerMask);
+		Assert.Equal(32768, (int)LoadingScene.Page.UICamera.raycastLayerMask);
 
 		// A failed request asks for a reconnect: the connecting spinner gives way to the button.
 		dialog.ShowReConnect();
@@ -218,7 +218,7 @@ public class ShopNetTests
 		Assert.True(BmobUnityNet.Instance.IsLogin);
 		Assert.Single(cn.bmob.tools.BmobTables.Load().Rows("_User"), r => r["username"] == "test-device");
 		Assert.False(dialog.Connecting.activeSelf || dialog.ReConnect.activeSelf || dialog.NetDialogBg.activeSelf);
-		Assert.Equal(3072, (int)NetCamera.raycastLayerMask);
+		Assert.Equal(-1, (int)LoadingScene.Page.UICamera.raycastLayerMask);
 		Assert.True(BmobUnityNet.Instance.NoticeMana.gameObject.activeSelf);
 		Assert.Empty(UnityEngine.Debug.Errors);
 	}
@@ -240,38 +240,15 @@ public class ShopNetTests
 		Assert.Empty(UnityEngine.Debug.Errors);
 	}
 
-	static tk2dUICamera NetCamera;
-
-	// The lobby's camera and the persistent network objects (BmobUnityNet with its dialog and notice
-	// board wired) in a network-mode game; one frame runs so that their Start ran.
+	// The LoadingScene of a network-mode game: the persistent network objects (BmobUnityNet with its
+	// dialog and notice board) and the camera whose input the dialog holds; one frame runs so that
+	// their Start ran.
 	static NetDialogue Net()
 	{
 		Host.Start();
-		NetDialogue dialog = Host.Add<NetDialogue>("NetDialogue");
-		dialog.Connecting = Host.Obj("Connecting", dialog.transform);
-		dialog.ReConnect = Host.Obj("ReConnect", dialog.transform);
-		UIScene.Button(dialog.ReConnect, "ReConnectBtn", dialog.gameObject);
-		dialog.NetDialogBg = Host.Obj("NetDialogBg", dialog.transform);
-		NoticeManager notice = Host.Add<NoticeManager>("NoticeBoard");
-		notice.Title = UIScene.Text(Host.Obj("Title", notice.transform));
-		notice.Content = UIScene.Text(Host.Obj("Content", notice.transform));
-		notice.BackBoard = Host.Add<tk2dSprite>("BackBoard", notice.transform).gameObject;
-		notice.gameObject.SetActive(false);
-		GameObject bmob = Host.Obj("BmobUnity");
-		bmob.AddComponent<cn.bmob.api.BmobUnity>();
-		BmobUnityNet net = bmob.AddComponent<BmobUnityNet>();
-		net.Dialogue = dialog;
-		net.NoticeMana = notice;
-		EngineHost.SceneLayout = name =>
-		{
-			NetCamera = Host.Add<tk2dUICamera>("tk2dCamera");
-			NetCamera.raycastLayerMask = 3072;
-			foreach (GameObject root in new[] { NetCamera.gameObject, dialog.gameObject, notice.gameObject, bmob })
-				EngineHost.Place(root);
-		};
-		Application.LoadLevel("UIScene");
-		EngineHost.RunFrames(2);
-		return dialog;
+		LoadingScene.Load();
+		EngineHost.RunFrames(1);
+		return UnityEngine.Object.FindObjectOfType<NetDialogue>();
 	}
 
 	// Runs frames until the condition holds, at most ten seconds of real time.
