@@ -96,6 +96,10 @@ public static class Program
 			line += ", notice: \"" + notice.Title.text + "\"";
 		if (player.JsonDataDesStr != null)
 			line += ", gold " + player.GetGolden() + ", jewels " + player.GetJewel() + ", level " + player.GetGameLevel();
+		if (Application.loadedLevelName == "UIScene")
+			foreach (GameObject box in UIScene.Boxes)
+				if (box.activeSelf)
+					line += ", " + box.name + " shown";
 		if (Application.loadedLevelName == "FightScene" && GameControl.Instance != null)
 		{
 			GameControl fight = GameControl.Instance;
@@ -125,7 +129,13 @@ public static class Program
 		foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
 			if (item.name != "ClickBox" && Vector3.Distance(item.transform.position, position) < 1f && (pointed == null || Rank(item) < Rank(pointed)))
 				pointed = item;
-		return pointed == null ? "the point " + position : pointed.name;
+		if (pointed == null)
+			return "the point " + position;
+		// A name that another shown button holds too goes with its parent's.
+		int same = 0;
+		foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
+			if (item.name == pointed.name) same++;
+		return same == 1 ? pointed.name : pointed.transform.parent.name + "/" + pointed.name;
 	}
 
 	static int Rank(tk2dUIItem item) { return item.gameObject.layer == 9 ? 0 : item.gameObject.layer == 12 ? 1 : 2; }

@@ -11,6 +11,8 @@ using UnityEngine;
 public static class UIScene
 {
 	public static UIControl UI;
+	// The lobby's boxes, one up at a time over the level map.
+	public static GameObject[] Boxes;
 
 	// Components put on the child made for a GameObject/Transform field of this name.
 	static readonly Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>
@@ -97,18 +99,28 @@ public static class UIScene
 
 		// Only the level map is up when the scene opens; boxes, boards and the detail box wait, as do
 		// the package's confirm bar and box.
-		foreach (GameObject box in new[] { UI.JewelShop, UI.GoldenShop, UI.Achievement, UI.SettingBox, UI.AwardBox,
+		Boxes = new[] { UI.JewelShop, UI.GoldenShop, UI.Achievement, UI.SettingBox, UI.AwardBox,
 			UI.SkillBox, UI.SignInBox, UI.UpgradeBox, UI.QuitGameBox, UI.PleaseWaitBox, UI.StartGameBox, UI.LotteryBox,
-			UI.PackageBox, UI.GiftBox, UI.LockBox, UI.UpgradeNeedBox, UI.LevelSelectBoxBoard, UI.UIBoxBoard,
-			UI.DialogBoxBoard, UI.NewDialogBoxBoard, UI.ObjectDetailScript.gameObject, UI.GiftEffectBox,
-			shared[typeof(LevelLockBoard)].gameObject, package.SurePart.gameObject, package.SureBox.gameObject })
+			UI.PackageBox, UI.GiftBox, UI.LockBox, UI.UpgradeNeedBox, UI.ObjectDetailScript.gameObject };
+		foreach (GameObject box in Boxes)
+			box.SetActive(false);
+		foreach (GameObject box in new[] { UI.LevelSelectBoxBoard, UI.UIBoxBoard, UI.DialogBoxBoard, UI.NewDialogBoxBoard,
+			UI.GiftEffectBox, shared[typeof(LevelLockBoard)].gameObject, package.SurePart.gameObject, package.SureBox.gameObject })
 			box.SetActive(false);
 		// The dialogs, the detail box and the energy confirm box take taps on the dialog layer.
 		foreach (GameObject box in new[] { UI.JewelShop, UI.GoldenShop, UI.SignInBox, UI.QuitGameBox, UI.PleaseWaitBox,
 			UI.LockBox, UI.UpgradeNeedBox, UI.StartGameBox, UI.ObjectDetailScript.gameObject, package.SureBox.gameObject })
 			LoadingScene.Layer(box, 10);
+		// The lessons: UITutorial starts the one of the player's level.
+		EngineHost.AddPrefab("Public/TutorialPrefab", FightScene.TutorialPrefab());
+		UITutorial lessons = Wire(EngineHost.NewPrefab("UITutorial").AddComponent<UITutorial>());
+		Kids(lessons.WeaponStars, 5, i => "Star" + i);
+		Kids(lessons.UpgradeTips.transform, "UpgradeTipsBtn").position = new Vector3(120, -300, 0);
+		lessons.EquitmentTips.SetActive(false);
+		lessons.UpgradeTips.SetActive(false);
 		if (before != null) before(UI);
 		EngineHost.Place(UI.gameObject);
+		EngineHost.Place(lessons.gameObject);
 	}
 
 	// The prefabs the lobby loads: text copies and the list items with their buttons.
@@ -142,17 +154,21 @@ public static class UIScene
 	// ("AchievementBtn" and so on, the button as child 0).
 	static void Menus()
 	{
+		// The bottom bar's buttons along the screen's foot, the level box's down its right side.
 		Transform bar = UI.ButtomBox.transform;
-		Menu(bar, "Equitment", "UpgradeClick");
-		Menu(bar, "Package", "PackageClick");
-		Menu(bar, "Lottery", "LotteryClick");
+		Menu(bar, "Equitment", "UpgradeClick").transform.position = new Vector3(-200, -280, 0);
+		Menu(bar, "Package", "PackageClick").transform.position = new Vector3(0, -280, 0);
+		Menu(bar, "Lottery", "LotteryClick").transform.position = new Vector3(200, -280, 0);
 		Text(LoadingScene.Child("Num", LoadingScene.Child("LotteryNotePoint", bar.FindChild("Lottery"))).gameObject);
 		FunctionDataManage badges = UI.LevelSelectBox.GetComponent<FunctionDataManage>();
 		badges.PackageNotePoint.transform.parent = bar.FindChild("Package");
+		int row = 0;
 		foreach (var b in new[] { ("AchievementBtn", "AcheivementClick", badges.AchievementNotePoint),
 			("AwardBtn", "AwardClick", badges.AwardNotePoint), ("SkillBtn", "SkillClick", badges.SkillNotePoint) })
 		{
-			ButtonControl btn = Menu(LoadingScene.Child(b.Item1, UI.LevelSelectBox.transform), "Button", b.Item2);
+			Transform spot = LoadingScene.Child(b.Item1, UI.LevelSelectBox.transform);
+			spot.position = new Vector3(400, 200 - 100 * row++, 0);
+			ButtonControl btn = Menu(spot, "Button", b.Item2);
 			btn.gameObject.AddComponent<PingPongEffect>();
 			b.Item3.transform.parent = btn.transform;
 		}
@@ -218,7 +234,7 @@ public static class UIScene
 		}
 		Button(box.HardBtn, "HardBtnOnClick", UI.StartGameBox);
 		Button(box.CommonBtn, "CommonBtnOnClick", UI.StartGameBox);
-		Menu(UI.StartGameBox.transform, "StartGame", "StartGame");
+		Menu(UI.StartGameBox.transform, "StartGame", "StartGame").transform.localPosition = new Vector3(0, -200, 0);
 	}
 
 	// The object detail box: its star rows and its buttons.

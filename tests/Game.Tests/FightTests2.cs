@@ -207,18 +207,11 @@ public class FightTests2
 	[Fact]
 	public void LobbyTutorialPointsAtTheUpgradeTipsAndEnds()
 	{
-		Host.Start();
-		Host.Player();
-		PlayerData.Instance.SetGameLevel(5);
-		EngineHost.AddPrefab("Public/TutorialPrefab", FightScene.TutorialPrefab());
-		UITutorial lobby = Host.Add<UITutorial>("UITutorial");
-		lobby.UpgradeTips = Host.Obj("UpgradeTips", lobby.transform);
-		Transform button = Host.Obj("UpgradeTipsBtn", lobby.UpgradeTips.transform).transform;
-		button.position = new Vector3(120, -300, 0);
-		lobby.UpgradeTips.SetActive(false);
-		EngineHost.Place(lobby.gameObject);
+		Host.Lobby(ui => PlayerData.Instance.SetGameLevel(5));
+		UITutorial lobby = UnityEngine.Object.FindObjectOfType<UITutorial>();
+		Transform button = lobby.UpgradeTips.transform.FindChild("UpgradeTipsBtn");
 
-		EngineHost.RunFrames(2);
+		EngineHost.RunFrames(1);
 		TutorialPrefab tip = UnityEngine.Object.FindObjectOfType<TutorialPrefab>();
 		Assert.Equal("0|0|0|1|0|0|0|0", PlayerData.Instance.GetUITutorial());
 		Assert.True(lobby.UpgradeTips.activeSelf);
