@@ -100,6 +100,34 @@ public class FightTests2
 		Assert.Empty(Debug.Errors);
 	}
 
+	// Each load lays its scene out through the example: the lobby's StartGame loads the fight, the
+	// result box's next level loads it again for that level, and its pause box's main menu the lobby.
+	[Fact]
+	public void FromTheLobbyAFightGoesOnToTheNextLevelAndBackToTheLobby()
+	{
+		Host.Lobby(ui => PlayerData.Instance.SetGameLevel(11));
+		Assert.Equal("", Program.Tap("LevelItem011"));
+		EngineHost.RunSeconds(1);
+		Assert.Equal("", Program.Tap("StartGame"));
+		EngineHost.RunSeconds(3);
+		Assert.Equal(11, GameControl.Instance.GetCurLevel());
+
+		GameControl.Instance.EndGame(true);
+		EngineHost.RunSeconds(9);
+		Assert.Equal("", Program.Tap("NextLevel"));
+		EngineHost.RunSeconds(4);
+		Assert.Equal(12, GameControl.Instance.GetCurLevel());
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<GameUIControl>());
+
+		Assert.Equal("", Program.Tap("Pause"));
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("", Program.Tap("MainMenu"));
+		EngineHost.RunSeconds(2);
+		Assert.Equal("UIScene", Application.loadedLevelName);
+		Assert.True(UIScene.UI.GameMap.activeSelf);
+		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
+	}
+
 	[Fact]
 	public void RefusedReviveLosesTheLevel()
 	{
