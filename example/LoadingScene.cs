@@ -23,11 +23,8 @@ public static class LoadingScene
 		EngineHost.AddPrefab("LoadingScene/LoadingDor", Door());
 		GameObject limit = EngineHost.NewPrefab("LimitApp");
 		limit.AddComponent<LimitApp>();
-		limit.layer = 10;
-		tk2dUIItem sure = Child("SureBtn", limit.transform).gameObject.AddComponent<tk2dUIItem>();
-		sure.gameObject.layer = 10;
-		sure.sendMessageTarget = limit;
-		sure.SendMessageOnClickMethodName = "SureOnClick";
+		UIScene.Button(Child("SureBtn", limit.transform).gameObject, "SureOnClick", limit);
+		Layer(limit, 10);
 		EngineHost.AddPrefab("LoadingScene/LimitApp", limit);
 		EngineHost.AddPrefab("Audio/AudioController", EngineHost.NewPrefab("AudioController").AddComponent<AudioController>().gameObject);
 
@@ -59,9 +56,7 @@ public static class LoadingScene
 		NetDialogue dialogue = EngineHost.NewPrefab("NetDialogue").AddComponent<NetDialogue>();
 		dialogue.Connecting = Child("Connecting", dialogue.transform).gameObject;
 		dialogue.ReConnect = Child("ReConnect", dialogue.transform).gameObject;
-		tk2dUIItem reconnect = dialogue.ReConnect.AddComponent<tk2dUIItem>();
-		reconnect.sendMessageTarget = dialogue.gameObject;
-		reconnect.SendMessageOnClickMethodName = "ReConnectBtn";
+		UIScene.Button(dialogue.ReConnect, "ReConnectBtn", dialogue.gameObject);
 		// The dialog holds the input on its own layer while it shows.
 		Layer(dialogue.gameObject, 15);
 		dialogue.NetDialogBg = Child("NetDialogBg", dialogue.transform).gameObject;
@@ -72,9 +67,7 @@ public static class LoadingScene
 		Notice.BackBoard = Child("BackBoard", Notice.transform).gameObject;
 		Notice.BackBoard.AddComponent<tk2dSprite>();
 		Notice.BackBoard.SetActive(false);
-		NoticeButton = Child("SureBtn", Notice.transform).gameObject.AddComponent<tk2dUIItem>();
-		NoticeButton.sendMessageTarget = Notice.gameObject;
-		NoticeButton.SendMessageOnClickMethodName = "SureOnClick";
+		NoticeButton = UIScene.Button(Child("SureBtn", Notice.transform).gameObject, "SureOnClick", Notice.gameObject);
 		Notice.gameObject.SetActive(false);
 
 		GameObject bmob = EngineHost.NewPrefab("BmobUnity");

@@ -107,9 +107,11 @@ public static class Program
 			line += ", wave " + fight.GetCurWave() + "/" + fight.GetWaveCount() + ", ore " + fight.GetCurMine();
 			if (mainBase != null)
 				line += ", main base HP " + mainBase.DamageCal.Hp;
-			ScoreDataManage score = UnityEngine.Object.FindObjectOfType<ScoreDataManage>();
 			if (fight.IsGameEnd)
+			{
+				ScoreDataManage score = UnityEngine.Object.FindObjectOfType<ScoreDataManage>();
 				line += score == null ? ", ended" : score.winData.gameObject.activeSelf ? ", won" : ", lost";
+			}
 		}
 		StoryDialog story = UnityEngine.Object.FindObjectOfType<StoryDialog>();
 		if (story != null)
@@ -125,15 +127,16 @@ public static class Program
 	// The shown button under the tutorial's click box: the HUD's (layer 9) before the map's (layer 12).
 	static string Pointed(Vector3 position)
 	{
+		tk2dUIItem[] items = UnityEngine.Object.FindObjectsOfType<tk2dUIItem>();
 		tk2dUIItem pointed = null;
-		foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
+		foreach (tk2dUIItem item in items)
 			if (item.name != "ClickBox" && Vector3.Distance(item.transform.position, position) < 1f && (pointed == null || Rank(item) < Rank(pointed)))
 				pointed = item;
 		if (pointed == null)
 			return "the point " + position;
 		// A name that another shown button holds too goes with its parent's.
 		int same = 0;
-		foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
+		foreach (tk2dUIItem item in items)
 			if (item.name == pointed.name) same++;
 		return same == 1 ? pointed.name : pointed.transform.parent.name + "/" + pointed.name;
 	}
