@@ -7,8 +7,9 @@ using UnityEngine;
 
 // Runs the game as the engine would, from the LoadingScene: `dotnet run --project example` signs the
 // device up or logs it in through the cloud stand-in; `-- local` runs the local mode, where the expiry
-// check decides. The player's taps follow the mode: a name taps the shown object of that name, a
-// number lets that many seconds pass; after each step one line tells what the screen shows.
+// check decides. The player's taps follow the mode: a name taps the shown object of that name (`name@x,y`
+// with the finger at that screen point), `Escape` presses the back key, a number lets that many seconds
+// pass; after each step one line tells what the screen shows.
 public static class Program
 {
 	public static void Main(string[] args)
@@ -38,6 +39,8 @@ public static class Program
 			string done = "";
 			if (float.TryParse(args[i], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
 				EngineHost.RunSeconds(seconds);
+			else if (args[i] == "Escape")
+				BackKey();
 			else
 				done = Tap(args[i]);
 			Console.WriteLine(args[i] + ": " + done + Screen());
@@ -62,8 +65,16 @@ public static class Program
 	// A finger on the shown object of that name ("a/b" for b under a): its tk2dUIItem takes the tap
 	// unless the UI cameras' event masks leave its layer out (a dialog or tutorial holds the input)
 	// or its collider is off. Says so where the tap does nothing.
+	// "name@x,y" taps with the finger at that screen point (Input.mousePosition).
 	public static string Tap(string name)
 	{
+		int at = name.IndexOf('@');
+		if (at >= 0)
+		{
+			string[] xy = name.Substring(at + 1).Split(',');
+			Input.mousePosition = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0);
+			name = name.Substring(0, at);
+		}
 		string[] path = name.Split('/');
 		string said = "(no shown object of that name) ";
 		foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
@@ -82,6 +93,15 @@ public static class Program
 			return "";
 		}
 		return said;
+	}
+
+	// Android's back button: the Escape key down for one frame, then up.
+	public static void BackKey()
+	{
+		Input.SetKey(KeyCode.Escape, true);
+		EngineHost.RunFrames(1);
+		Input.SetKey(KeyCode.Escape, false);
+		EngineHost.RunFrames(1);
 	}
 
 	// One line of what the screen shows.
