@@ -77,6 +77,8 @@ public static class UIScene
 		StartGameBox();
 		UpgradeBox(UI.UpgradeBox.GetComponent<UpgradeDataManage>());
 		DetailBox(UI.ObjectDetailScript);
+		// The lock board the panels share shows over whichever of them is up.
+		shared[typeof(LevelLockBoard)].transform.parent = UI.transform;
 		PackageDataManage package = UI.PackageBox.GetComponent<PackageDataManage>();
 		LoadingScene.Child("GetEneryWord", package.GetEnergySprite.transform).gameObject.AddComponent<tk2dSprite>();
 		package.GetEnergySprite.gameObject.AddComponent<BoxCollider>();
@@ -90,12 +92,25 @@ public static class UIScene
 		foreach (Transform list in new[] { achieve.XinShouItemContainer, achieve.TiaoZhanItemContainer, achieve.MeiriItemContainer })
 			Scroll(list);
 		Button(achieve.GetAwardBtn, "GetBottomAwardOnClick", achieve.gameObject);
+		// The achievement tabs: each title on its tab button, the first tab's list shown.
+		foreach (var tab in new[] { ("TitleOne", achieve.TitleOneText, "TitleOneOnClick"), ("TitleTwo", achieve.TitleTwoText, "TitleTwoOnClick") })
+		{
+			Transform btn = Kids(UI.Achievement.transform, tab.Item1);
+			btn.gameObject.AddComponent<BoxCollider>();
+			Button(btn.gameObject, tab.Item3, UI.Achievement);
+			tab.Item2.transform.parent = btn;
+		}
+		achieve.TitleOneText.transform.parent.collider.enabled = false;
+		achieve.TiaoZhanItemContainer.gameObject.SetActive(false);
 		Kids(UI.SignInBox.GetComponent<SignInDataManage>().SignInContain, 7, i => "SignInItem" + i, typeof(Shake), typeof(SignInItem));
 		UI.LockBox.GetComponent<LockDataManage>().DescText.AddComponent<EasyFontTextMesh>();
 		Button(Kids(UI.SignInBox.transform, "GetAwardBtn").gameObject, "GetSignInAwardOnClick", UI.SignInBox);
 		SettingDataManage setting = UI.SettingBox.GetComponent<SettingDataManage>();
 		foreach (ToggleButtonControl toggle in new[] { setting.MusicToggle, setting.SoundEffectToggle })
 			Button(toggle.gameObject, "ToggleButton");
+		Leaving();
+		PackagePages(UI.PackageBox.GetComponent<PackageWreckageDataManage>(), package, UI.PackageBox.GetComponent<WreckageDataManage>());
+		Lottery(UI.LotteryBox.GetComponent<LotteryDataManage>(), UI.GiftBox.GetComponent<GiftDataManage>());
 
 		// Only the level map is up when the scene opens; boxes, boards and the detail box wait, as do
 		// the package's confirm bar and box.
@@ -116,11 +131,15 @@ public static class UIScene
 		UITutorial lessons = Wire(EngineHost.NewPrefab("UITutorial").AddComponent<UITutorial>());
 		Kids(lessons.WeaponStars, 5, i => "Star" + i);
 		Kids(lessons.UpgradeTips.transform, "UpgradeTipsBtn").position = new Vector3(120, -300, 0);
+		// The lessons' focus on the weapon tip's sure button; their ClickBox takes the tap.
+		Kids(lessons.EquitmentTips.transform, "EquitmentTipsSure").gameObject.AddComponent<tk2dUIItem>().transform.localPosition = new Vector3(0, -120, 0);
 		lessons.EquitmentTips.SetActive(false);
 		lessons.UpgradeTips.SetActive(false);
 		if (before != null) before(UI);
 		EngineHost.Place(UI.gameObject);
 		EngineHost.Place(lessons.gameObject);
+		// The lobby's own back key.
+		EngineHost.Place(EngineHost.NewPrefab("PublicSceneObject").AddComponent<PublicSceneObject>().gameObject);
 	}
 
 	// The prefabs the lobby loads: text copies and the list items with their buttons.
@@ -128,8 +147,9 @@ public static class UIScene
 	{
 		EngineHost.AddPrefab("Public/TextShadow", Text(EngineHost.NewPrefab("TextShadow")).gameObject);
 		EngineHost.AddPrefab("Public/TextOutline", Text(EngineHost.NewPrefab("TextOutline")).gameObject);
-		Button(Prefab<JewelShopItem>("UIScene/JewelShop/JewelShopItem").gameObject, "JewelShopItemOnClick");
-		Button(Prefab<GoldenShopItem>("UIScene/GoldenShop/GoldenShopItem").gameObject, "GoldenShopItemOnClick");
+		// The shop rows take taps on the dialog layer, as the open shop lets only it through.
+		LoadingScene.Layer(Button(Prefab<JewelShopItem>("UIScene/JewelShop/JewelShopItem").gameObject, "JewelShopItemOnClick").gameObject, 10);
+		LoadingScene.Layer(Button(Prefab<GoldenShopItem>("UIScene/GoldenShop/GoldenShopItem").gameObject, "GoldenShopItemOnClick").gameObject, 10);
 		NewAchievementItem achieve = Prefab<NewAchievementItem>("UIScene/NewAchievement/NewAchieveItem");
 		Button(achieve.GetAwardBtn, "GetAwardOnClick", achieve.gameObject);
 		Button(Prefab<WreckageItem>("UIScene/Package/WreckageItem").gameObject, "WreckageItemOnClick");
@@ -175,7 +195,8 @@ public static class UIScene
 	}
 
 	// The upgrade box: weapon buttons "WeaponItem01".."05", the main base panel with its button
-	// "MainBaseUpGradeBtn", the weapon panel with "UpGradeBtn"; heads, stars and shadowed gains.
+	// "MainBaseUpGradeBtn", the weapon panel with "UpGradeBtn" and the arrows "LeftBtn"/"RightBtn"
+	// through the weapons of a kind; heads, stars and shadowed gains.
 	static void UpgradeBox(UpgradeDataManage upgrade)
 	{
 		foreach (Transform t in Kids(upgrade.Weapon.ItemContainer, 5, i => "WeaponItem0" + (i + 1), typeof(BoxCollider), typeof(WeaponItem)))
@@ -196,6 +217,8 @@ public static class UIScene
 		Kids(info.ShengjieWeaponStars, 5, i => "Star" + i);
 		info.Base.gameObject.AddComponent<Shake>();
 		Button(LoadingScene.Child("UpGradeBtn", info.transform).gameObject, "BaseUpgradeOnClick", info.gameObject);
+		Button(info.LeftBtn, "LeftBtnOnClick", info.gameObject);
+		Button(info.RightBtn, "RightBtnOnClick", info.gameObject);
 	}
 
 	// The level map: 40 level buttons "LevelItem01".. down the map content, 100 apart, and the four
@@ -235,6 +258,70 @@ public static class UIScene
 		Button(box.HardBtn, "HardBtnOnClick", UI.StartGameBox);
 		Button(box.CommonBtn, "CommonBtnOnClick", UI.StartGameBox);
 		Menu(UI.StartGameBox.transform, "StartGame", "StartGame").transform.localPosition = new Vector3(0, -200, 0);
+	}
+
+	// The buttons that leave or close a box, the shops' "+" on the money bar, the setting and
+	// sign-in buttons: the back button "BackBtn/BackButton" (its ButtonControl on BackBtn, as the
+	// back key runs it), each box's own "SureBtn", "CancelBtn"/"CancleBtn", "CloseBtn".
+	static void Leaving()
+	{
+		Button(Kids(UI.BackBtn.transform, "BackButton").gameObject, "Click", UI.BackBtn.gameObject);
+		foreach (var b in new[] { (UI.BackBtn.gameObject, "SettingButton", "SettingClick"), (UI.SettingBox, "CloseBtn", "SettingCloseClick"),
+			(UI.LockBox, "SureBtn", "LockBoxSureClick"), (UI.StartGameBox, "CloseBtn", "StartGameCloseClick"),
+			(UI.QuitGameBox, "SureBtn", "QuitGameSureClick"), (UI.QuitGameBox, "CancelBtn", "QuitGameCancelClick"),
+			(UI.PleaseWaitBox, "SureBtn", "PleaseWaitSureClick"), (UI.LevelSelectBox, "SignInBtn", "SignInClick"),
+			(UI.MoneyBox, "GoldenPlus", "GoldenPlusClick"), (UI.MoneyBox, "JewelPlus", "JewelPlusClick"),
+			(UI.GoldenShop, "CloseBtn", "GoldenCloseClick"), (UI.JewelShop, "CloseBtn", "JewelCloseClick") })
+			Menu(b.Item1.transform, b.Item2, b.Item3);
+		// Along the top the back and setting buttons on the left, the shops' "+" on the right; sign-in
+		// under the level box's menu buttons.
+		UI.BackBtn.transform.position = new Vector3(-420, 280, 0);
+		Kids(UI.BackBtn.transform, "SettingButton").localPosition = new Vector3(100, 0, 0);
+		Kids(UI.MoneyBox.transform, "GoldenPlus").position = new Vector3(150, 280, 0);
+		Kids(UI.MoneyBox.transform, "JewelPlus").position = new Vector3(350, 280, 0);
+		Kids(UI.LevelSelectBox.transform, "SignInBtn").position = new Vector3(400, -100, 0);
+		Button(Kids(UI.UpgradeNeedBox.transform, "SureBtn").gameObject, "SureOnClick", UI.UpgradeNeedBox);
+		Button(Kids(UI.UpgradeNeedBox.transform, "CancleBtn").gameObject, "CancleOnClick", UI.UpgradeNeedBox);
+	}
+
+	// The package's two pages, each list on its page (the wreckage page waits off to the right), the
+	// tabs "ToPackage"/"ToWreckage" with the colliders they switch, the page arrows the pages share,
+	// the back button "Back" and the energy confirm box's "CancleBtn".
+	static void PackagePages(PackageWreckageDataManage box, PackageDataManage package, WreckageDataManage wreckage)
+	{
+		foreach (Transform t in new[] { package.ScrollableArea.transform, package.PackageItemContainer, package.PagePoint })
+			t.parent = box.Package;
+		foreach (Transform t in new[] { wreckage.ScrollableArea.transform, wreckage.WreckageContainer, wreckage.PagePoint })
+			t.parent = box.Wreckage;
+		box.Wreckage.localPosition = new Vector3(1000, 0, 0);
+		box.Wreckage.gameObject.SetActive(false);
+		package.Left = wreckage.Left = box.LeftBtn;
+		package.Right = wreckage.Right = box.RightBtn;
+		box.LeftBtn.SetActive(false);
+		foreach (var b in new[] { (box.ToPackage, "ChangeToPackageOnClick"), (box.ToWreckage, "ChangeToWreckageOnClick"),
+			(box.LeftBtn, "LeftBtnOnClick"), (box.RightBtn, "RightBtnOnClick"), (package.Back.gameObject, "BackOnClick") })
+			Button(b.Item1, b.Item2, box.gameObject);
+		box.ToPackage.AddComponent<BoxCollider>().enabled = false;
+		box.ToWreckage.AddComponent<BoxCollider>();
+		Button(LoadingScene.Child("CancleBtn", package.SureBox.transform).gameObject, "CancleOnClick", package.SureBox.gameObject);
+	}
+
+	// The lottery's three draws with their "BuyBtn" and its "BackBtn"; the gift box's prize slots
+	// (OneGift/GiftItem0, TenGift/GiftItem0..9, five stars each), "AgainBtn" and "BackBtn".
+	static void Lottery(LotteryDataManage lottery, GiftDataManage gift)
+	{
+		foreach (var b in new (MonoBehaviour, string, float)[] { (lottery.GoldenLottery, "GoldenLotteryOnClick", -300),
+			(lottery.JewelLottery, "JewelLotteryOnClick", 0), (lottery.TenJewelLottery, "TenJewelLotteryOnClick", 300) })
+		{
+			b.Item1.transform.localPosition = new Vector3(b.Item3, 0, 0);
+			Button(LoadingScene.Child("BuyBtn", b.Item1.transform).gameObject, b.Item2, b.Item1.gameObject).transform.localPosition = new Vector3(0, -150, 0);
+		}
+		Button(LoadingScene.Child("BackBtn", lottery.transform).gameObject, "BackOnClick", lottery.gameObject);
+		foreach (var slots in new[] { (gift.OneGift, 1), (gift.TenGift, 10) })
+			foreach (Transform t in Kids(slots.Item1.transform, slots.Item2, i => "GiftItem" + i, typeof(GiftItemData)))
+				Kids(t.GetComponent<GiftItemData>().StarTran, 5, i => "Star" + i);
+		Button(LoadingScene.Child("AgainBtn", gift.transform).gameObject, "AgainOnClick", gift.gameObject);
+		Button(LoadingScene.Child("BackBtn", gift.transform).gameObject, "BackOnClick", gift.gameObject);
 	}
 
 	// The object detail box: its star rows and its buttons.
