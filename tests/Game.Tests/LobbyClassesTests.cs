@@ -27,19 +27,19 @@ public class LobbyClassesTests
 	}
 
 	[Fact]
-	public void TheWreckageListIsLaidOutInPagesThatTheArrowTurns()
+	public void TheWreckagePageIsLaidOutInPagesThatTheArrowTurns()
 	{
-		Host.Start();
-		Host.Player();
-		UIScene.Prefab<WreckageItem>("UIScene/Package/WreckageItem");
-		WreckageDataManage list = UIScene.Wire(Host.Add<WreckageDataManage>("PackageBox"));
-		Grid grid = list.WreckageContainer.gameObject.AddComponent<Grid>();
-		grid.EachPageItemNum = 6;
-		grid.EachPageItemWidthNum = 3;
-		grid.cellWidth = 150;
-		grid.cellHeight = 150;
-		list.InitWreckageData(null);
-		EngineHost.Place(list.gameObject);
+		Host.Lobby();
+		PackageWreckageDataManage box = UIScene.UI.PackageBox.GetComponent<PackageWreckageDataManage>();
+		WreckageDataManage list = UIScene.UI.PackageBox.GetComponent<WreckageDataManage>();
+		Grid grid = list.WreckageContainer.GetComponent<Grid>();
+		Assert.Equal("", Program.Tap("Package"));
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("", Program.Tap("ToWreckage"));
+		EngineHost.RunSeconds(0.6f);
+		Assert.False(box.Package.gameObject.activeSelf);
+		Assert.True(box.Wreckage.gameObject.activeInHierarchy);
+		Assert.Equal(Vector3.zero, box.Wreckage.localPosition);
 
 		// 20 slots at 6 a page: 4 pages, three of them scrolled to.
 		Assert.Equal(4, grid.PageCount);
@@ -48,10 +48,11 @@ public class LobbyClassesTests
 		Assert.Equal(new Vector3(225, 160, 0), list.WreckageContainer.GetChild(6).localPosition);
 		Assert.Equal(new Vector3(1275, 160, 0), list.WreckageContainer.GetChild(19).localPosition);
 
-		list.RightBtn();
+		Assert.Equal("", Program.Tap("PackageBox/RightBtn"));
 		EngineHost.RunSeconds(0.3f);
 		Assert.Equal(1f / 3, list.ScrollableArea.Value, 3);
 		Assert.Equal(new Vector3(20, 0, 0), list.PagePoint.localPosition);
+		Assert.True(box.LeftBtn.activeSelf);
 		Assert.Empty(Debug.Errors);
 	}
 

@@ -35,10 +35,10 @@ public class LobbyTests2
 	}
 
 	[Fact]
-	public void MusicAndSoundSwitchedOffAreSavedAndTheAudioObeysThem()
+	public void MusicAndSoundSwitchedOffAreSavedAndTheAudioObeysThemAndTheBackKeyLeaves()
 	{
 		Host.Lobby();
-		UIScene.UI.ShowBox(UIControl.BoxType.SettingBox);
+		Assert.Equal("", Program.Tap("SettingButton"));
 		EngineHost.RunSeconds(0.5f);
 		SettingDataManage setting = UIScene.UI.SettingBox.GetComponent<SettingDataManage>();
 		Assert.StartsWith("版本号：1.0.0", setting.InfoText.GetComponent<TextMesh>().text);
@@ -46,8 +46,8 @@ public class LobbyTests2
 		AudioManger.Instance.PlayMusic("Background");
 		Assert.Contains(AudioController.HostPlaying, a => a.IsMusic && a.audioID == "Background");
 
-		setting.MusicToggle.GetComponent<tk2dUIItem>().HostPress();
-		setting.SoundEffectToggle.GetComponent<tk2dUIItem>().HostPress();
+		Assert.Equal("", Program.Tap("MusicToggle"));
+		Assert.Equal("", Program.Tap("SoundEffectToggle"));
 		EngineHost.RunSeconds(1.5f);
 		Assert.False(PlayerData.Instance.GetMusicOn());
 		Assert.False(PlayerData.Instance.GetSoundEffectOn());
@@ -58,10 +58,18 @@ public class LobbyTests2
 		Assert.Empty(AudioController.HostPlaying);
 
 		// Music switched back on starts the lobby's background music again.
-		setting.MusicToggle.GetComponent<tk2dUIItem>().HostPress();
+		Assert.Equal("", Program.Tap("MusicToggle"));
 		EngineHost.RunSeconds(0.5f);
 		Assert.True(PlayerData.Instance.GetMusicOn());
 		Assert.Contains(AudioController.HostPlaying, a => a.IsMusic && a.audioID == "Background");
+
+		// The back key leaves for the level map.
+		Input.SetKey(KeyCode.Escape, true);
+		EngineHost.RunFrames(1);
+		Input.SetKey(KeyCode.Escape, false);
+		EngineHost.RunSeconds(0.5f);
+		Assert.False(UIScene.UI.SettingBox.activeSelf);
+		Assert.True(UIScene.UI.LevelSelectBox.activeSelf);
 		Assert.Empty(Debug.Errors);
 	}
 

@@ -21,7 +21,7 @@ public class ShopNetTests
 		int golden = PlayerData.Instance.GetGolden(), fragments = PlayerData.Instance.GetWreckageObjNum(1);
 
 		UnityEngine.Random.seed = 3;
-		gold.transform.FindChild("BuyBtn").GetComponent<tk2dUIItem>().HostPress();
+		Assert.Equal("", Program.Tap("GoldenLottery/BuyBtn"));
 		EngineHost.RunSeconds(5.2f);
 		Assert.Equal(golden, PlayerData.Instance.GetGolden());
 		Assert.Equal(4, PlayerData.Instance.GetFreeGLotteryCount());
@@ -34,6 +34,14 @@ public class ShopNetTests
 		Assert.Equal(WreckageData.Instance.GetWreckageName(1), prize.GiftName.GetComponent<TextMesh>().text);
 		Assert.Equal(fragments + 1, PlayerData.Instance.GetWreckageObjNum(1));
 		Assert.Equal(1, PlayerData.Instance.GetLotteryTotalCount());
+
+		// Back to the lottery, then to the level map.
+		Assert.Equal("", Program.Tap("GiftBox/BackBtn"));
+		Assert.True(UIScene.UI.LotteryBox.activeSelf);
+		Assert.Equal("", Program.Tap("LotteryBox/BackBtn"));
+		EngineHost.RunSeconds(0.5f);
+		Assert.False(UIScene.UI.LotteryBox.activeSelf);
+		Assert.True(UIScene.UI.LevelSelectBox.activeSelf);
 		Assert.Empty(UnityEngine.Debug.Errors);
 	}
 
@@ -44,7 +52,7 @@ public class ShopNetTests
 		PlayerData.Instance.SetJewel(1000);
 		Assert.Equal("800", lottery.TenJewelLottery.JewelNumber.GetComponent<TextMesh>().text);
 
-		lottery.TenJewelLottery.transform.FindChild("BuyBtn").GetComponent<tk2dUIItem>().HostPress();
+		Assert.Equal("", Program.Tap("TenJewelLottery/BuyBtn"));
 		EngineHost.RunSeconds(5.2f);
 		Assert.Equal(200, PlayerData.Instance.GetJewel());
 		Assert.Equal(10, PlayerData.Instance.GetLotteryTotalCount());
@@ -59,68 +67,72 @@ public class ShopNetTests
 		Assert.Empty(UnityEngine.Debug.Errors);
 	}
 
-	// The lobby of a player past the lottery's unlock level, with the lottery opened from its menu
-	// button; each draw has its "BuyBtn" and each prize slot its five stars.
+	// The lobby of a player past the lottery's unlock level, with the lottery opened from its menu button.
 	static LotteryDataManage LotteryLobby()
 	{
-		Host.Lobby(ui =>
-		{
-			PlayerData.Instance.SetGameLevel(10);
-			LotteryDataManage lottery = ui.LotteryBox.GetComponent<LotteryDataManage>();
-			UIScene.Button(Host.Obj("BuyBtn", lottery.GoldenLottery.transform), "GoldenLotteryOnClick", lottery.GoldenLottery.gameObject);
-			UIScene.Button(Host.Obj("BuyBtn", lottery.JewelLottery.transform), "JewelLotteryOnClick", lottery.JewelLottery.gameObject);
-			UIScene.Button(Host.Obj("BuyBtn", lottery.TenJewelLottery.transform), "TenJewelLotteryOnClick", lottery.TenJewelLottery.gameObject);
-			GiftDataManage gift = ui.GiftBox.GetComponent<GiftDataManage>();
-			foreach (Transform t in UIScene.Kids(gift.OneGift.transform, 1, i => "GiftItem" + i, typeof(GiftItemData)))
-				UIScene.Kids(t.GetComponent<GiftItemData>().StarTran, 5, i => "Star" + i);
-			foreach (Transform t in UIScene.Kids(gift.TenGift.transform, 10, i => "GiftItem" + i, typeof(GiftItemData)))
-				UIScene.Kids(t.GetComponent<GiftItemData>().StarTran, 5, i => "Star" + i);
-		});
-		UIScene.Tap("Lottery");
+		Host.Lobby(ui => PlayerData.Instance.SetGameLevel(10));
+		Assert.Equal("", Program.Tap("Lottery"));
 		EngineHost.RunSeconds(0.5f);
 		return UIScene.UI.LotteryBox.GetComponent<LotteryDataManage>();
 	}
 
 	[Fact]
-	public void TheGoldShopTradesJewelsForGoldAndAShortBalanceOpensTheJewelShop()
+	public void AnUpgradeShortOfGoldOpensTheGoldShopWhichTradesJewelsForGoldAndAShortBalanceOpensTheJewelShop()
 	{
-		Lobby(UIControl.BoxType.GoldenShop);
+		Host.Lobby(ui => PlayerData.Instance.SetGolden(100));
+		Assert.Equal("", Program.Tap("Equitment"));
+		EngineHost.RunSeconds(1);
+		Assert.Equal("", Program.Tap("UpGradeBtn"));
+		Assert.Equal(UpgradeNeedTips.NeedType.Golden, UpgradeNeedTips.Instance.Need);
+		Assert.Equal("", Program.Tap("UpgradeNeedBox/SureBtn"));
+		EngineHost.RunSeconds(0.5f);
+		Assert.False(UIScene.UI.UpgradeNeedBox.activeSelf);
 		Transform list = UIScene.UI.GoldenShop.GetComponent<GoldenShopDataManage>().GoldenShopItemContainer;
 		Assert.Equal(3, list.childCount);
 		GoldenShopItem item = list.FindChild("GoldenShopItem2").GetComponent<GoldenShopItem>();
 		Assert.Equal("+5500", item.Num.GetComponent<TextMesh>().text);
 		Assert.Equal("50", item.NeedNum.GetComponent<TextMesh>().text);
 
-		item.GetComponent<tk2dUIItem>().HostPress();
+		Assert.Equal("", Program.Tap("GoldenShopItem2"));
 		EngineHost.RunSeconds(1.2f);
-		Assert.Equal(6500, PlayerData.Instance.GetGolden());
+		Assert.Equal(5600, PlayerData.Instance.GetGolden());
 		Assert.Equal(50, PlayerData.Instance.GetJewel());
 		MoneyBoxDataManage money = UIScene.UI.MoneyBox.GetComponent<MoneyBoxDataManage>();
-		Assert.Equal("6500", money.GoldenCount.text);
+		Assert.Equal("5600", money.GoldenCount.text);
 		Assert.Equal("50", money.JewelCount.text);
+		Assert.Contains(cn.bmob.tools.BmobTables.Load().Rows("Event"), r => r["Type"] == "Buy_Golden");
 
-		// 12000 gold cost 100 jewels: nothing is taken and the jewel shop comes up.
+		// 12000 gold cost 100 jewels: nothing is taken and the jewel shop comes up; closed, the
+		// upgrade box is back and the upgrade goes through.
 		Assert.False(UIScene.UI.JewelShop.activeSelf);
-		list.FindChild("GoldenShopItem3").GetComponent<tk2dUIItem>().HostPress();
+		Assert.Equal("", Program.Tap("GoldenShopItem3"));
 		EngineHost.RunSeconds(0.5f);
-		Assert.Equal(6500, PlayerData.Instance.GetGolden());
+		Assert.Equal(5600, PlayerData.Instance.GetGolden());
 		Assert.Equal(50, PlayerData.Instance.GetJewel());
 		Assert.True(UIScene.UI.JewelShop.activeSelf);
+		Assert.False(UIScene.UI.GoldenShop.activeSelf);
+		Assert.Equal("", Program.Tap("JewelShop/CloseBtn"));
+		EngineHost.RunSeconds(0.5f);
+		Assert.False(UIScene.UI.JewelShop.activeSelf);
+		Assert.Equal("", Program.Tap("UpGradeBtn"));
+		Assert.Equal(5400, PlayerData.Instance.GetGolden());
 		Assert.Empty(UnityEngine.Debug.Errors);
 	}
 
 	[Fact]
 	public void AJewelPurchaseGoesToBillingWhichAnswersUnpaidAndTheJewelsStay()
 	{
-		Lobby(UIControl.BoxType.JewelShop);
+		Host.Lobby();
+		Assert.Equal("", Program.Tap("JewelPlus"));
+		EngineHost.RunSeconds(0.5f);
 		tk2dUICamera camera = GameObject.Find("tk2dCamera").GetComponent<tk2dUICamera>();
 		Transform list = UIScene.UI.JewelShop.GetComponent<JewelShopDataManage>().JewelShopItemContainer;
 		JewelShopItem item = list.FindChild("JewelShopItem2").GetComponent<JewelShopItem>();
 		Assert.Equal("x300", item.Num.GetComponent<TextMesh>().text);
 		Assert.Equal("30", item.CostNum.GetComponent<TextMesh>().text);
 
-		item.GetComponent<tk2dUIItem>().HostPress();
-		EngineHost.RunFrames(2);
+		Assert.Equal("", Program.Tap("JewelShopItem2"));
+		EngineHost.RunFrames(1);
 		AndroidJavaCall pay = Assert.Single(AndroidJavaObject.Calls, c => c.Method == "Pay");
 		Assert.Equal(new object[] { "30000881097204", "PayManage", "CallBack" }, pay.Args);
 		Assert.Equal(100, PlayerData.Instance.GetJewel());
@@ -130,8 +142,8 @@ public class ShopNetTests
 
 		// Paid, the same item adds its jewels.
 		AndroidJavaObject.PayAnswer = "Success";
-		item.GetComponent<tk2dUIItem>().HostPress();
-		EngineHost.RunFrames(2);
+		Assert.Equal("", Program.Tap("JewelShopItem2"));
+		EngineHost.RunFrames(1);
 		Assert.Equal(400, PlayerData.Instance.GetJewel());
 		Assert.Empty(UnityEngine.Debug.Errors);
 	}
