@@ -59,7 +59,7 @@ public class SniperGun : BaseBullet
 			BeAttackId = basescript.BaseId;
 			DamageCal = basescript.DamageCal;
 
-        } else if (other.CompareTag ("SelfWeapon")) {
+        } else if (other.CompareTag ("SelfWeapon") || other.CompareTag ("EnemyWeapon")) {
 			weaponscript = other.gameObject.GetComponent<Weapon> ();
 			BeAttackId = weaponscript.Id;
 			DamageCal = weaponscript.DamageCal;

@@ -4,7 +4,8 @@ using Xunit;
 // The slips of issue 10 that no other job test reaches: the main base's heal skill after a revive,
 // the guided build's free spot, the transport enemy (its landing tilt, its kill and its pool) and
 // the upgrade lesson's flag. Later slips: the skill box's rows past 9, the revive's
-// shop handler, the gold shop's event keys, a mail without an award and the local mode's input.
+// shop handler, the gold shop's event keys, a mail without an award, the local mode's input, an
+// own tank's shot on an enemy.
 public class SlipTests
 {
 	// A main base with the repair skill (slot 6, 5 HP every 5 s) set up at the start and again by a
@@ -175,6 +176,28 @@ public class SlipTests
 		EMailItem left = Assert.Single(mail.NoticeItemList);
 		Assert.Equal("见面礼", left.Title.text);
 		Assert.Contains("Em5hT2xV", cn.bmob.tools.BmobTables.Load().Rows("_User")[0]["EMailGet"]);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// Level 9 with the tank base built from the choose list: a tank's shot on an enemy takes the
+	// tank's damage off its HP, as on an own unit.
+	[Fact]
+	public void AnOwnTanksShotTakesAnEnemysHp()
+	{
+		Host.Fight(9, before: ui => PlayerData.Instance.SetSelectedBaseIds(new[] { 101101, 102101, 103101, 104100, 105100 }));
+		FightField.StartFight();
+		FightScene.Builds.Positions.transform.GetChild(0).GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(0.6f);
+		FightScene.Builds.BaseChooseList.GetChild(1).GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(12f);
+		Weapon tank = FightScene.Builds.BaseList.transform.GetChild(0).GetComponent<WeaponFactory>().WeaponList[0];
+		EnemyWeapon enemy = FightField.Enemy(211101, tank.transform.position + new Vector3(0, 120, 0));
+		float hp = enemy.DamageCal.Hp;
+		for (int frame = 0; frame < 100 && enemy.DamageCal.Hp == hp; frame++)
+			EngineHost.RunFrames(1);
+
+		Assert.Equal(112101, tank.Id);
+		Assert.Equal(hp - tank.Heads.GetChild(0).GetComponent<WeaponAttack>().Damage, enemy.DamageCal.Hp);
 		Assert.Empty(Debug.Errors);
 	}
 
