@@ -163,6 +163,8 @@ public class NewAchievementItem : MonoBehaviour
 
 		NewAchievementDataManage.CanGetAwardIds.Remove(AchieveId);
 
+		CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Achievement_Get, new string[]{"AchievementID", AchieveId.ToString()});
+
 		//播放获取特效
 		PlayParticle();
 
@@ -207,8 +209,6 @@ public class NewAchievementItem : MonoBehaviour
 		}
 
 		Init(AchieveId);
-
-		CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Achievement_Get, new string[]{"AchievementID", AchieveId.ToString()});
 	}
 
 	void PlayParticle()

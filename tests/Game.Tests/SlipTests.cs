@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,7 +6,7 @@ using Xunit;
 // the guided build's free spot, the transport enemy (its landing tilt, its kill and its pool) and
 // the upgrade lesson's flag. Later slips: the skill box's rows past 9, the revive's
 // shop handler, the gold shop's event keys, a mail without an award, the local mode's input, an
-// own tank's shot on an enemy.
+// own tank's shot on an enemy and the claimed achievement's event.
 public class SlipTests
 {
 	// A main base with the repair skill (slot 6, 5 HP every 5 s) set up at the start and again by a
@@ -198,6 +199,25 @@ public class SlipTests
 
 		Assert.Equal(112101, tank.Id);
 		Assert.Equal(hp - tank.Heads.GetChild(0).GetComponent<WeaponAttack>().Damage, enemy.DamageCal.Hp);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// The lobby's challenge row claimed at its first level (row 21, 1000 gold earned) writes its
+	// event with the claimed row, not the row it moves on to.
+	[Fact]
+	public void AClaimedAchievementsEventNamesTheClaimedRow()
+	{
+		Host.Lobby();
+		PlayerData.Instance.AddGoldenByGame(1000);
+		UIScene.UI.ShowBox(UIControl.BoxType.Achievement);
+		EngineHost.RunSeconds(0.5f);
+		Transform rows = UIScene.UI.Achievement.GetComponent<NewAchievementDataManage>().TiaoZhanItemContainer.GetChild(0);
+		Transform claim = Assert.Single(rows.Cast<Transform>(), r => r.FindChild("GetAwardBtn").gameObject.activeSelf);
+		claim.FindChild("GetAwardBtn").GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(0.5f);
+
+		var row = Assert.Single(cn.bmob.tools.BmobTables.Load().Rows("Event"), r => r["Type"] == "Achievement_Get");
+		Assert.Equal("AchievementID-21", row["Attr"]);
 		Assert.Empty(Debug.Errors);
 	}
 
