@@ -6,7 +6,7 @@ using Xunit;
 // the guided build's free spot, the transport enemy (its landing tilt, its kill and its pool) and
 // the upgrade lesson's flag. Later slips: the skill box's rows past 9, the revive's
 // shop handler, the gold shop's event keys, a mail without an award, the local mode's input, an
-// own tank's shot on an enemy and the claimed achievement's event.
+// own tank's shot on an enemy, the claimed achievement's event and a first hard win's level.
 public class SlipTests
 {
 	// A main base with the repair skill (slot 6, 5 HP every 5 s) set up at the start and again by a
@@ -218,6 +218,24 @@ public class SlipTests
 
 		var row = Assert.Single(cn.bmob.tools.BmobTables.Load().Rows("Event"), r => r["Type"] == "Achievement_Get");
 		Assert.Equal("AchievementID-21", row["Attr"]);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// Hard levels open out of order: a first hard win at level 8 keeps its stars and its win on
+	// level 8, not on level 2.
+	[Fact]
+	public void AFirstHardWinIsKeptOnItsOwnLevel()
+	{
+		Host.Fight(8, before: ui => PlayerData.Instance.GameModel = PlayerData.PlayGameModel.Difficult);
+		FightField.StartFight();
+		GameControl.Instance.EndGame(true);
+		EngineHost.RunSeconds(2.6f);
+
+		PlayerData.PlayGameModel hard = PlayerData.PlayGameModel.Difficult;
+		Assert.True(PlayerData.Instance.GetGameLevelStarByLevel(8, hard) > 0);
+		Assert.Equal(0, PlayerData.Instance.GetGameLevelStarByLevel(2, hard));
+		Assert.Equal(1, PlayerData.Instance.GetGameLevelPlayWinTimesByLevel(8, hard));
+		Assert.Equal(0, PlayerData.Instance.GetGameLevelPlayWinTimesByLevel(2, hard));
 		Assert.Empty(Debug.Errors);
 	}
 
