@@ -1,10 +1,12 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // The slips of issue 10 that no other job test reaches: the main base's heal skill after a revive,
 // the guided build's free spot, the transport enemy (its landing tilt, its kill and its pool) and
 // the upgrade lesson's flag. Later slips: the skill box's rows past 9, the revive's
-// shop handler, the gold shop's event keys, a mail without an award and the local mode's input.
+// shop handler, the gold shop's event keys, a mail without an award, the local mode's input, an
+// own tank's shot on an enemy, the claimed achievement's event and a first hard win's level.
 public class SlipTests
 {
 	// A main base with the repair skill (slot 6, 5 HP every 5 s) set up at the start and again by a
@@ -175,6 +177,65 @@ public class SlipTests
 		EMailItem left = Assert.Single(mail.NoticeItemList);
 		Assert.Equal("见面礼", left.Title.text);
 		Assert.Contains("Em5hT2xV", cn.bmob.tools.BmobTables.Load().Rows("_User")[0]["EMailGet"]);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// Level 9 with the tank base built from the choose list: a tank's shot on an enemy takes the
+	// tank's damage off its HP, as on an own unit.
+	[Fact]
+	public void AnOwnTanksShotTakesAnEnemysHp()
+	{
+		Host.Fight(9, before: ui => PlayerData.Instance.SetSelectedBaseIds(new[] { 101101, 102101, 103101, 104100, 105100 }));
+		FightField.StartFight();
+		FightScene.Builds.Positions.transform.GetChild(0).GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(0.6f);
+		FightScene.Builds.BaseChooseList.GetChild(1).GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(12f);
+		Weapon tank = FightScene.Builds.BaseList.transform.GetChild(0).GetComponent<WeaponFactory>().WeaponList[0];
+		EnemyWeapon enemy = FightField.Enemy(211101, tank.transform.position + new Vector3(0, 120, 0));
+		float hp = enemy.DamageCal.Hp;
+		for (int frame = 0; frame < 100 && enemy.DamageCal.Hp == hp; frame++)
+			EngineHost.RunFrames(1);
+
+		Assert.Equal(112101, tank.Id);
+		Assert.Equal(hp - tank.Heads.GetChild(0).GetComponent<WeaponAttack>().Damage, enemy.DamageCal.Hp);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// The lobby's challenge row claimed at its first level (row 21, 1000 gold earned) writes its
+	// event with the claimed row, not the row it moves on to.
+	[Fact]
+	public void AClaimedAchievementsEventNamesTheClaimedRow()
+	{
+		Host.Lobby();
+		PlayerData.Instance.AddGoldenByGame(1000);
+		UIScene.UI.ShowBox(UIControl.BoxType.Achievement);
+		EngineHost.RunSeconds(0.5f);
+		Transform rows = UIScene.UI.Achievement.GetComponent<NewAchievementDataManage>().TiaoZhanItemContainer.GetChild(0);
+		Transform claim = Assert.Single(rows.Cast<Transform>(), r => r.FindChild("GetAwardBtn").gameObject.activeSelf);
+		claim.FindChild("GetAwardBtn").GetComponent<tk2dUIItem>().HostPress();
+		EngineHost.RunSeconds(0.5f);
+
+		var row = Assert.Single(cn.bmob.tools.BmobTables.Load().Rows("Event"), r => r["Type"] == "Achievement_Get");
+		Assert.Equal("AchievementID-21", row["Attr"]);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// Hard levels open out of order: a first hard win at level 8 keeps its stars and its win on
+	// level 8, not on level 2.
+	[Fact]
+	public void AFirstHardWinIsKeptOnItsOwnLevel()
+	{
+		Host.Fight(8, before: ui => PlayerData.Instance.GameModel = PlayerData.PlayGameModel.Difficult);
+		FightField.StartFight();
+		GameControl.Instance.EndGame(true);
+		EngineHost.RunSeconds(2.6f);
+
+		PlayerData.PlayGameModel hard = PlayerData.PlayGameModel.Difficult;
+		Assert.True(PlayerData.Instance.GetGameLevelStarByLevel(8, hard) > 0);
+		Assert.Equal(0, PlayerData.Instance.GetGameLevelStarByLevel(2, hard));
+		Assert.Equal(1, PlayerData.Instance.GetGameLevelPlayWinTimesByLevel(8, hard));
+		Assert.Equal(0, PlayerData.Instance.GetGameLevelPlayWinTimesByLevel(2, hard));
 		Assert.Empty(Debug.Errors);
 	}
 
