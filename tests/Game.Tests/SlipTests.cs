@@ -211,6 +211,7 @@ public class SlipTests
 		PlayerData.Instance.AddGoldenByGame(1000);
 		UIScene.UI.ShowBox(UIControl.BoxType.Achievement);
 		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("", Program.Tap("TitleTwo"));
 		Transform rows = UIScene.UI.Achievement.GetComponent<NewAchievementDataManage>().TiaoZhanItemContainer.GetChild(0);
 		Transform claim = Assert.Single(rows.Cast<Transform>(), r => r.FindChild("GetAwardBtn").gameObject.activeSelf);
 		claim.FindChild("GetAwardBtn").GetComponent<tk2dUIItem>().HostPress();
