@@ -27,6 +27,9 @@ public static class FightScene
 		EngineHost.AddPrefab("Audio/AudioController", EngineHost.NewPrefab("AudioController").AddComponent<AudioController>().gameObject);
 		EngineHost.AddPrefab("FightScene/UI/JewelShopItem", JewelShopItem());
 		EngineHost.AddPrefab("Public/TutorialPrefab", TutorialPrefab());
+		EngineHost.AddPrefab("FightScene/Selected_Material", new Material());
+		EngineHost.AddPrefab("FightScene/Enemy_Selected_Material", new Material());
+		EngineHost.Place(Add<PublicSceneObject>("PublicSceneObject").gameObject);
 
 		tk2dCamera view = LayCamera();
 		Map = Add<MapMoveManager>("GameMap");
@@ -38,6 +41,11 @@ public static class FightScene
 		EngineHost.Place(Map.gameObject);
 		EngineHost.Place(Obj("GameControl").AddComponent<GameControl>().gameObject);
 		LayPositions();
+		// The field's border: an enemy whose path leaves it is recycled.
+		GameObject border = Obj("Border");
+		Shape(border, 700).isTrigger = true;
+		border.AddComponent<EnemyBorderRecycle>();
+		EngineHost.Place(border);
 		PlanePatrolRoad road = Add<PlanePatrolRoad>("PlanePatrolRoad");
 		road.TransPoint = Points("Patrol", road.transform, 4, 100);
 		EngineHost.Place(road.gameObject);
@@ -48,7 +56,9 @@ public static class FightScene
 		LayBuilds();
 		EnemyControl waves = LayStart();
 
-		EngineHost.Place(Add<tk2dUICamera>("UICamera").gameObject);
+		tk2dUICamera uiCamera = Add<tk2dUICamera>("UICamera");
+		uiCamera.raycastLayerMask = 512;
+		EngineHost.Place(uiCamera.gameObject);
 		EngineHost.Place(Obj("MapScaleCollider"));
 		UI = LayHud();
 		waves.StoryDialog = UI.StoryDialog;
@@ -68,7 +78,7 @@ public static class FightScene
 		lines.CirclePointPanel = Obj("CirclePointPanel", cam.transform).transform;
 		lines.CircleColor = new Color[] { Color.white, Color.white, Color.white, Color.white };
 		cam.AddComponent<HurtEffect>().HurtEffectObj = Obj("Hurt", cam.transform);
-		cam.AddComponent<tk2dUICamera>();
+		cam.AddComponent<tk2dUICamera>().raycastLayerMask = 4096;
 		EngineHost.Place(cam);
 		return view;
 	}
@@ -176,13 +186,13 @@ public static class FightScene
 		list.AddComponent<CreatBaseItemManage>();
 		for (int i = 0; i < 5; i++)
 		{
-			GameObject item = Obj("BaseItem0" + i, list.transform);
+			GameObject item = Obj("BaseItem0" + (i + 1), list.transform);
 			CreatBaseItem c = item.AddComponent<CreatBaseItem>();
 			c.CostMine = Add<tk2dTextMesh>("CostMine", item.transform);
 			c.BaseItem = Add<tk2dSprite>("BaseItem", item.transform);
 			c.BaseItem.gameObject.AddComponent<BoxCollider>();
 			c.Lock = Add<tk2dSprite>("Lock", item.transform);
-			Button(item, item, "OnClick", "OnDown");
+			Button(c.BaseItem.gameObject, item, "OnClick", "OnDown");
 			item.SetActive(false);
 		}
 
@@ -283,7 +293,7 @@ public static class FightScene
 		hud.AllKill = HudButton("AllKill", hud.transform, hud.gameObject, "AllKillOnClick").gameObject.AddComponent<tk2dSprite>();
 		hud.AllKillCostNum = Add<tk2dTextMesh>("Cost", hud.AllKill.transform);
 		hud.Pause = HudButton("Pause", hud.transform, hud.gameObject, "PauseOnClick").transform;
-		hud.MapScale = Obj("MapScale", hud.transform).transform;
+		hud.MapScale = HudButton("MapScale", hud.transform, hud.gameObject, "MapScaleOnClick").transform;
 		hud.SelfCar = Obj("SelfCar", hud.transform).transform;
 		hud.SelfTank = Obj("SelfTank", hud.transform).transform;
 		hud.SelfPlane = Obj("SelfPlane", hud.transform).transform;
@@ -305,6 +315,7 @@ public static class FightScene
 		pause.MainMenu.AddComponent<tk2dSprite>();
 		Add<tk2dSprite>("Word", pause.MainMenu.transform);
 		HudButton("Close", pause.transform, pause.gameObject, "PauseCloseOnClick");
+		HudButton("ReplayGame", pause.transform, pause.gameObject, "ReplayGameOnClick");
 
 		GameJewelShopDataManage shop = Add<GameJewelShopDataManage>("JewelShop", root);
 		ui.JewelShop = shop.gameObject;
@@ -364,7 +375,7 @@ public static class FightScene
 		score.BottomBtn = Obj("BottomBtn", score.transform).transform;
 		foreach (string button in new[] { "NextLevel", "ReplayGame", "MainMenu", "UpgradeWeapon" })
 			HudButton(button, score.BottomBtn, score.gameObject, button + "OnClick");
-		score.SpeedUpBox = Add<BoxCollider>("SpeedUpBox", score.transform);
+		score.SpeedUpBox = HudButton("SpeedUpBox", score.transform, score.gameObject, "SpeedUp").GetComponent<BoxCollider>();
 		WinDataManage win = score.winData = Add<WinDataManage>("Win", score.transform);
 		win.TipSprite = Add<tk2dSprite>("Tip", win.transform);
 		win.GoldenNum = LoadingScene.Text("GoldenNum", win.transform).gameObject;
@@ -412,6 +423,9 @@ public static class FightScene
 		item.ShopType = Add<tk2dSprite>("ShopType", item.transform);
 		item.Num = LoadingScene.Text("Num", item.transform).gameObject;
 		item.CostNum = LoadingScene.Text("CostNum", item.transform).gameObject;
+		item.gameObject.AddComponent<BoxCollider>();
+		Button(item.gameObject, item.gameObject, "JewelShopItemOnClick", "");
+		LoadingScene.Layer(item.gameObject, 10);
 		return item.gameObject;
 	}
 
@@ -482,6 +496,8 @@ public static class FightScene
 		w.Shape = go.AddComponent<WeaponShape>();
 		w.Shape.WeaponSprite = go.AddComponent<tk2dSprite>();
 		w.Shape.AnimController = go.AddComponent<tk2dSpriteAnimator>();
+		w.Shape.SelectedEffectSprite = Add<tk2dSprite>("Selected", go.transform).gameObject;
+		w.Shape.SelectedEffectSprite.AddComponent<MeshRenderer>();
 		w.WeaponBlood = Obj("Blood", go.transform);
 		SelfWeaponDamageCal cal = go.AddComponent<SelfWeaponDamageCal>();
 		cal.MyWeapon = w;
@@ -550,7 +566,7 @@ public static class FightScene
 	static EnemyWeapon EnemyBody(GameObject go, Func<GameObject, WeaponMove> move)
 	{
 		go.tag = "EnemyWeapon";
-		Shape(go, 30);
+		Shape(go, 30).isTrigger = true;
 		EnemyWeapon w = go.AddComponent<EnemyWeapon>();
 		if (move != null)
 		{
@@ -587,7 +603,7 @@ public static class FightScene
 	// An enemy car: the body with one gun.
 	static Transform Enemy(string name)
 	{
-		EnemyWeapon w = EnemyBody<EnemyStraightMove>(name);
+		EnemyWeapon w = EnemyBody<EnemyWeaponMove>(name);
 		Gun<EnemyWeaponScope>(w, "Head0");
 		return w.transform;
 	}
@@ -627,6 +643,7 @@ public static class FightScene
 		Add<tk2dSprite>("Shadow", ship.transform);
 		boss.EnemyPlaneBoss = ship.transform;
 		boss.BossWeapon = ship;
+		ship.Move = boss.Move;
 		boss.BossSprite = new[] { ship.Shape.WeaponSprite };
 
 		boss.Children = Obj("Children", go.transform).transform;
@@ -676,6 +693,8 @@ public static class FightScene
 		cal.WeaponBlood = mine.WeaponBlood;
 		cal.Bloodtk2dClippedSprite = Add<tk2dClippedSprite>("Bar", mine.WeaponBlood.transform);
 		mine.DamageCal = cal;
+		Button(go, go, "OnClick", "OnDown");
+		LoadingScene.Layer(go, 12);
 		return go.transform;
 	}
 
@@ -697,6 +716,8 @@ public static class FightScene
 		cal.WeaponBlood = sup.WeaponBlood;
 		cal.Bloodtk2dClippedSprite = Add<tk2dClippedSprite>("Bar", sup.WeaponBlood.transform);
 		sup.DamageCal = cal;
+		Button(go, go, "OnClick", "OnDown");
+		LoadingScene.Layer(go, 12);
 		return go.transform;
 	}
 

@@ -69,7 +69,7 @@ public class FightTests
 		EngineHost.RunSeconds(0.6f);
 		CreatBaseItem carItem = FightScene.Builds.BaseChooseList.GetChild(0).GetComponent<CreatBaseItem>();
 		Assert.Equal("50", carItem.CostMine.text);
-		carItem.GetComponent<tk2dUIItem>().HostPress();
+		carItem.BaseItem.GetComponent<tk2dUIItem>().HostPress();
 		EngineHost.RunSeconds(0.2f);
 
 		Base built = FightScene.Builds.BaseList.transform.GetChild(0).GetComponent<Base>();
@@ -91,12 +91,42 @@ public class FightTests
 		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
 	}
 
+	// Built through the menu, a cannon fires by itself at an enemy in its reach; an item short
+	// of ore takes no tap.
+	[Fact]
+	public void BuiltCannonFiresByItselfAndAnItemShortOfOreDoesNotBuild()
+	{
+		Host.Fight(8);
+		FightField.StartFight();
+		Assert.Equal("", Program.Tap("Position01"));
+		EngineHost.RunSeconds(0.6f);
+		Assert.Equal("", Program.Tap("BaseItem05/BaseItem"));
+		EngineHost.RunSeconds(0.2f);
+		Base cannon = FightScene.Builds.BaseList.transform.GetChild(0).GetComponent<Base>();
+		Assert.Equal(5, IDTool.GetWeaponType(cannon.BaseId));
+		Assert.Equal(50, GameControl.Instance.GetCurMine());
+
+		GameControl.Instance.ReduceCurMine(10);
+		Assert.Equal("", Program.Tap("Position02"));
+		EngineHost.RunSeconds(0.6f);
+		Assert.Equal("(the tap does nothing: the button is off) ", Program.Tap("BaseItem01/BaseItem"));
+		EngineHost.RunSeconds(0.2f);
+		Assert.Equal(40, GameControl.Instance.GetCurMine());
+		Assert.True(FightScene.Builds.Positions.transform.GetChild(1).gameObject.activeSelf);
+
+		EnemyWeapon enemy = FightField.Enemy(211101, cannon.transform.position + new Vector3(-200, 0, 0));
+		for (int frame = 0; frame < 200 && GameObject.Find("CannonExplosion(Clone)001") == null; frame++)
+			EngineHost.RunFrames(1);
+		Assert.True(Vector3.Distance(GameObject.Find("CannonExplosion(Clone)001").transform.position, enemy.transform.position) < 60);
+		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
+	}
+
 	[Fact]
 	public void PlaneShotsAreCutByTheDamageTableAndTheKillPaysItsGold()
 	{
 		Host.Fight(1, door: true);
-		EnemyWeapon enemy = FightField.Enemy(211101, new Vector3(0, 150, 0));
-		Weapon plane = FightField.Unit(113101, new Vector3(0, 0, 0));
+		EnemyWeapon enemy = FightField.Enemy(211101, new Vector3(400, 150, 0));
+		Weapon plane = FightField.Unit(113101, new Vector3(400, 0, 0));
 
 		// The enemy is in the plane gun's reach; its shots fly out and meet it.
 		float damage = plane.Heads.GetChild(0).GetComponent<WeaponAttack>().Damage;
@@ -166,6 +196,32 @@ public class FightTests
 		Assert.Null(factory.TargetMineSup);
 		for (int i = 0; i < factory.CurWeaponMaxCount; i++)
 			Assert.True(Vector3.Distance(factory.WeaponList[i].Move.FormatGuidPoint.position, factory.WeaponList[i].Move.GuidPoint) < 1);
+		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
+	}
+
+	// A car launched along a path halts for an own unit in its reach; once the unit is gone it
+	// goes on along its path, not back to its formation's slot.
+	[Fact]
+	public void PathLaunchedCarGoesOnAlongItsPathWhenItsTargetDies()
+	{
+		Host.Fight(11, door: true);
+		EnemyFormation formation = PathologicalGames.PoolManager.Pools["WeaponPool"].Spawn("EnemyFormation").GetComponent<EnemyFormation>();
+		formation.transform.position = new Vector3(600, 700, 0);
+		formation.StartCoroutine(formation.CreateWeaponFormation(1));
+		EngineHost.RunFrames(2);
+		EnemyWeapon car = formation.WeaponList[0];
+		formation.LaunchByPath(new List<Vector3> { new Vector3(600, 600, 0), new Vector3(600, 100, 0), new Vector3(600, -400, 0) });
+		Weapon unit = FightField.Unit(111101, new Vector3(600, 250, 0));
+		WeaponScope scope = car.Heads.GetChild(0).GetComponent<WeaponScope>();
+		for (int frame = 0; frame < 1500 && scope.Target != unit.gameObject; frame++)
+			EngineHost.RunFrames(1);
+		Assert.Same(unit.gameObject, scope.Target);
+
+		unit.Recycle(true);
+		EngineHost.RunSeconds(1);
+		float y = car.transform.position.y;
+		EngineHost.RunSeconds(2);
+		Assert.True(car.transform.position.y < y - 20, y + " " + car.transform.position);
 		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
 	}
 
@@ -242,10 +298,10 @@ public static class FightField
 	public static Weapon Unit(int id, Vector3 pos)
 	{
 		GameObject go = Host.Obj("Unit");
-		go.transform.position = pos;
 		Weapon w = FightScene.Body<Weapon, WeaponMove>(go);
 		w.Heads = Host.Obj("Heads", go.transform).transform;
 		FightScene.Gun<SelfWeaponScope>(w, "Head0");
+		go.transform.position = pos;
 		EngineHost.Place(go);
 		GameObject formation = Host.Obj("UnitFormation");
 		w.Move.Formation = formation.AddComponent<WeaponFormation>();

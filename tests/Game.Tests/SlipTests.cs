@@ -42,7 +42,7 @@ public class SlipTests
 		Transform spots = FightScene.Builds.Positions.transform;
 		spots.GetChild(0).GetComponent<tk2dUIItem>().HostPress();
 		EngineHost.RunSeconds(0.6f);
-		FightScene.Builds.BaseChooseList.GetChild(0).GetComponent<tk2dUIItem>().HostPress();
+		FightScene.Builds.BaseChooseList.GetChild(0).FindChild("BaseItem").GetComponent<tk2dUIItem>().HostPress();
 		EngineHost.RunSeconds(0.2f);
 		Assert.False(spots.GetChild(0).gameObject.activeSelf);
 
