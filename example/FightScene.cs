@@ -321,6 +321,9 @@ public static class FightScene
 		ui.JewelShop = shop.gameObject;
 		shop.JewelShopItemContainer = Obj("Items", shop.transform).transform;
 		HudButton("Close", shop.transform, shop.gameObject, "CloseJewelShop");
+		// The spinner that holds the input while a row's payment is asked for.
+		ui.WaitLoadingObj = Add<WaitLoading>("WaitLoading", root);
+		ui.WaitLoadingObj.Front = Obj("Front", ui.WaitLoadingObj.transform).transform;
 
 		RebornControl reborn = Add<RebornControl>("RebornBox", root);
 		ui.RebornBox = reborn.gameObject;
@@ -340,7 +343,7 @@ public static class FightScene
 		LoadingScene.Layer(ui.gameObject, 9);
 		foreach (GameObject box in new[] { ui.PauseBox, ui.JewelShop, ui.RebornBox, ui.ScoreBox, ui.StoryDialog })
 			LoadingScene.Layer(box, 10);
-		foreach (GameObject box in new[] { ui.PauseBox, ui.JewelShop, ui.RebornBox, ui.ScoreBox })
+		foreach (GameObject box in new[] { ui.PauseBox, ui.JewelShop, ui.RebornBox, ui.ScoreBox, ui.WaitLoadingObj.gameObject })
 			box.SetActive(false);
 		return ui;
 	}
