@@ -189,7 +189,7 @@ public class SlipTests
 		FightField.StartFight();
 		FightScene.Builds.Positions.transform.GetChild(0).GetComponent<tk2dUIItem>().HostPress();
 		EngineHost.RunSeconds(0.6f);
-		FightScene.Builds.BaseChooseList.GetChild(1).GetComponent<tk2dUIItem>().HostPress();
+		FightScene.Builds.BaseChooseList.GetChild(1).FindChild("BaseItem").GetComponent<tk2dUIItem>().HostPress();
 		EngineHost.RunSeconds(12f);
 		Weapon tank = FightScene.Builds.BaseList.transform.GetChild(0).GetComponent<WeaponFactory>().WeaponList[0];
 		EnemyWeapon enemy = FightField.Enemy(211101, tank.transform.position + new Vector3(0, 120, 0));
