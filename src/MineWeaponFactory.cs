@@ -38,6 +38,13 @@ public class MineWeaponFactory : IWeaponFactory
         StartCoroutine("IEFindMineSup");
     }
 
+    override public void DestoryAllWeapon()
+    {
+        // The search stops with the units it sends; SetData starts it again on a rebuilt base.
+        StopCoroutine("IEFindMineSup");
+        base.DestoryAllWeapon();
+    }
+
     override public void Upgrade(int nextLevelBaseId)
     {
         // The old count marks where the newly unlocked units start in WeaponList.

@@ -6,7 +6,8 @@ using Xunit;
 // the guided build's free spot, the transport enemy (its landing tilt, its kill and its pool) and
 // the upgrade lesson's flag. Later slips: the skill box's rows past 9, the revive's
 // shop handler, the gold shop's event keys, a mail without an award, the local mode's input, an
-// own tank's shot on an enemy, the claimed achievement's event and a first hard win's level.
+// own tank's shot on an enemy, the fallen main base's miners, the claimed achievement's event and a
+// first hard win's level.
 public class SlipTests
 {
 	// A main base with the repair skill (slot 6, 5 HP every 5 s) set up at the start and again by a
@@ -199,6 +200,18 @@ public class SlipTests
 
 		Assert.Equal(112101, tank.Id);
 		Assert.Equal(hp - tank.Heads.GetChild(0).GetComponent<WeaponAttack>().Damage, enemy.DamageCal.Hp);
+		Assert.Empty(Debug.Errors);
+	}
+
+	// The main base's fall takes its miners with it: their search for deposits stops with them.
+	[Fact]
+	public void AFallenMainBasesMinersStopSearching()
+	{
+		Host.Fight(10);
+		FightField.StartFight();
+		FightScene.MainBase.Destory();
+		EngineHost.RunSeconds(3f);
+
 		Assert.Empty(Debug.Errors);
 	}
 
