@@ -127,6 +127,13 @@ public static class Program
 			line += ", wave " + fight.GetCurWave() + "/" + fight.GetWaveCount() + ", ore " + fight.GetCurMine();
 			if (mainBase != null)
 				line += ", main base HP " + mainBase.DamageCal.Hp;
+			// The marks of a tap on the map: where the chosen units were sent (its particle plays once,
+			// so it is told once) and where a cannon's shot lands.
+			foreach (ParticleSystem mark in FightScene.Map.ClickEffect.GetComponentsInChildren<ParticleSystem>(true))
+				if (mark.isPlaying) { line += ", units sent to " + Point(mark.transform.position); mark.Stop(); }
+			foreach (Transform mark in UnityEngine.Object.FindObjectsOfType<Transform>())
+				if (mark.name.StartsWith("CannonTarget") && mark.gameObject.activeInHierarchy)
+					line += ", cannon shot at " + Point(mark.position);
 			if (fight.IsGameEnd)
 			{
 				ScoreDataManage score = UnityEngine.Object.FindObjectOfType<ScoreDataManage>();
@@ -143,6 +150,8 @@ public static class Program
 			line += ", tutorial: \"" + tutorial.Dialogue.Text.text + "\" at " + Pointed(tutorial.ClickBox.transform.position);
 		return line;
 	}
+
+	static string Point(Vector3 p) { return "(" + Mathf.RoundToInt(p.x) + ", " + Mathf.RoundToInt(p.y) + ")"; }
 
 	// The shown button under the tutorial's click box: the HUD's (layer 9) before the map's (layer 12).
 	static string Pointed(Vector3 position)
