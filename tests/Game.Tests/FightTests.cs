@@ -275,6 +275,9 @@ public static class FightField
 		e.transform.position = pos;
 		e.SetData(id);
 		e.DamageCal.Selfid = id;
+		// Its order is to hold this spot: when its target leaves, it drives back there.
+		e.Move.FormatGuidPoint = Host.Obj("Guide").transform;
+		e.Move.FormatGuidPoint.position = pos;
 		return e;
 	}
 
