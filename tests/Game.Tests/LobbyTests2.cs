@@ -64,9 +64,7 @@ public class LobbyTests2
 		Assert.Contains(AudioController.HostPlaying, a => a.IsMusic && a.audioID == "Background");
 
 		// The back key leaves for the level map.
-		Input.SetKey(KeyCode.Escape, true);
-		EngineHost.RunFrames(1);
-		Input.SetKey(KeyCode.Escape, false);
+		Program.BackKey();
 		EngineHost.RunSeconds(0.5f);
 		Assert.False(UIScene.UI.SettingBox.activeSelf);
 		Assert.True(UIScene.UI.LevelSelectBox.activeSelf);

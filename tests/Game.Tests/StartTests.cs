@@ -70,8 +70,7 @@ public class StartTests
 	public void TheBackKeyInTheLobbyAsksToQuit()
 	{
 		Host.Lobby();
-		EngineHost.Place(Host.Add<PublicSceneObject>("PublicSceneObject").gameObject);
-		Input.SetKey(KeyCode.Escape, true);
+		Program.BackKey();
 		EngineHost.RunSeconds(1f);
 		Assert.True(UIScene.UI.QuitGameBox.activeSelf);
 	}
