@@ -9,7 +9,7 @@ using UnityEngine;
 // device up or logs it in through the cloud stand-in; `-- local` runs the local mode, where the expiry
 // check decides. The player's taps follow the mode: a name taps the shown object of that name (`name@x,y`
 // with the finger at that screen point), `Escape` presses the back key, a number lets that many seconds
-// pass; after each step one line tells what the screen shows.
+// pass; after each step one line tells what the screen shows. At the end the game is closed.
 public static class Program
 {
 	public static void Main(string[] args)
@@ -50,8 +50,20 @@ public static class Program
 				break;
 			}
 		}
+		Close();
 		foreach (object error in Debug.Errors)
 			Console.WriteLine("error: " + error);
+	}
+
+	// The game's close, as the engine closes it on quit: each live behaviour gets OnDisable, where
+	// PublicSceneObject saves the profile and sends it to the cloud. The loaded scene closes before the
+	// objects kept across loads (the cloud's, its connecting dialog), the latest objects first.
+	public static void Close()
+	{
+		Transform[] all = UnityEngine.Object.FindObjectsOfType<Transform>();
+		Array.Reverse(all);
+		foreach (Transform root in all)
+			if (root.parent == null) root.gameObject.SetActive(false);
 	}
 
 	// Lays out the scene the game loads.

@@ -66,6 +66,27 @@ public class StartTests
 		Assert.True(PlayerData.Instance.GetAppHasLimit());
 	}
 
+	// README's second and third runs: an upgrade made just before the run's end is saved when the
+	// example closes the game, and the next start loads it.
+	[Fact]
+	public void AnUpgradeJustBeforeTheRunsEndIsLoadedAtTheNextStart()
+	{
+		Host.Lobby();
+		string device = Application.persistentDataPath;
+		EngineHost.RunSeconds(1f);
+		Assert.Equal("", Program.Tap("Equitment"));
+		EngineHost.RunSeconds(1f);
+		Assert.Equal("", Program.Tap("UpGradeBtn"));
+		Assert.Equal(800, PlayerData.Instance.GetGolden());
+		Program.Close();
+
+		Host.Start();
+		Application.persistentDataPath = device;
+		Launch();
+		Assert.Equal(800, PlayerData.Instance.GetGolden());
+		Assert.Empty(Debug.Errors);
+	}
+
 	[Fact]
 	public void TheBackKeyInTheLobbyAsksToQuit()
 	{
