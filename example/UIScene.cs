@@ -113,14 +113,15 @@ public static class UIScene
 		Lottery(UI.LotteryBox.GetComponent<LotteryDataManage>(), UI.GiftBox.GetComponent<GiftDataManage>());
 
 		// Only the level map is up when the scene opens; boxes, boards and the detail box wait, as do
-		// the package's confirm bar and box.
+		// the package's confirm bar and box and the wait spinner.
 		Boxes = new[] { UI.JewelShop, UI.GoldenShop, UI.Achievement, UI.SettingBox, UI.AwardBox,
 			UI.SkillBox, UI.SignInBox, UI.UpgradeBox, UI.QuitGameBox, UI.PleaseWaitBox, UI.StartGameBox, UI.LotteryBox,
 			UI.PackageBox, UI.GiftBox, UI.LockBox, UI.UpgradeNeedBox, UI.ObjectDetailScript.gameObject };
 		foreach (GameObject box in Boxes)
 			box.SetActive(false);
 		foreach (GameObject box in new[] { UI.LevelSelectBoxBoard, UI.UIBoxBoard, UI.DialogBoxBoard, UI.NewDialogBoxBoard,
-			UI.GiftEffectBox, shared[typeof(LevelLockBoard)].gameObject, package.SurePart.gameObject, package.SureBox.gameObject })
+			UI.GiftEffectBox, shared[typeof(LevelLockBoard)].gameObject, package.SurePart.gameObject, package.SureBox.gameObject,
+			UI.WaitLoadingObj.gameObject })
 			box.SetActive(false);
 		// The dialogs, the detail box and the energy confirm box take taps on the dialog layer.
 		foreach (GameObject box in new[] { UI.JewelShop, UI.GoldenShop, UI.SignInBox, UI.QuitGameBox, UI.PleaseWaitBox,
