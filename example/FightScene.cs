@@ -59,8 +59,16 @@ public static class FightScene
 		tk2dUICamera uiCamera = Add<tk2dUICamera>("UICamera");
 		uiCamera.raycastLayerMask = 512;
 		EngineHost.Place(uiCamera.gameObject);
-		EngineHost.Place(Obj("MapScaleCollider"));
+		// The overview's cover on the map: a press there pans the camera to it and zooms back in.
+		MapScaleClick scale = Add<MapScaleClick>("MapScaleCollider");
+		scale.MapMoveManagerScript = Map;
+		scale.gameObject.AddComponent<BoxCollider>();
+		Button(scale.gameObject, scale.gameObject, "", "OnDown");
+		LoadingScene.Layer(scale.gameObject, 12);
+		Map.MapScaleObj = scale.gameObject;
+		EngineHost.Place(scale.gameObject);
 		UI = LayHud();
+		scale.GameUIDataManageScript = UI.GameUIbox.GetComponent<GameUIDataManage>();
 		waves.StoryDialog = UI.StoryDialog;
 		if (before != null) before(UI);
 		EngineHost.Place(UI.gameObject);
@@ -332,7 +340,10 @@ public static class FightScene
 		reborn.Sure = HudButton("Sure", reborn.transform, reborn.gameObject, "SureRebornOnClick").collider;
 		HudButton("Cancel", reborn.transform, reborn.gameObject, "CancleRebornOnClick");
 
-		StoryDialog story = HudButton("StoryDialog", root, null, "DialogOnClick").gameObject.AddComponent<StoryDialog>();
+		// The story dialog takes taps once a line has slid in (StoryDialog turns its collider on).
+		tk2dUIItem dialog = HudButton("StoryDialog", root, null, "DialogOnClick");
+		dialog.collider.enabled = false;
+		StoryDialog story = dialog.gameObject.AddComponent<StoryDialog>();
 		ui.StoryDialog = story.gameObject;
 		story.SelfActor = Actor("SelfActor", story.transform, new Vector3(-1000, -390, 0));
 		story.EnemyActor = Actor("EnemyActor", story.transform, new Vector3(1000, -390, 0));
@@ -442,6 +453,8 @@ public static class FightScene
 		Obj("Hand", Add<Animator>("Animation", parts.Finger.transform).transform);
 		parts.ClickBox = HudButton("ClickBox", go.transform, null, "OnClick").gameObject;
 		parts.ClickBox.AddComponent<TutorialClickBox>();
+		// It takes taps once its lesson has started (Tutorial turns its collider on).
+		parts.ClickBox.collider.enabled = false;
 		parts.BackBox = Obj("BackBox", go.transform);
 		parts.FocusBox = Obj("FocusBox", go.transform);
 		parts.Dialogue = Add<TutorialDialogue>("Dialogue", go.transform);

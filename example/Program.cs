@@ -12,6 +12,8 @@ using UnityEngine;
 // pass; after each step one line tells what the screen shows. At the end the game is closed.
 public static class Program
 {
+	static bool overview;
+
 	public static void Main(string[] args)
 	{
 		int first = args.Length > 0 && (args[0] == "local" || args[0] == "online") ? 1 : 0;
@@ -146,6 +148,12 @@ public static class Program
 			foreach (Transform mark in UnityEngine.Object.FindObjectsOfType<Transform>())
 				if (mark.name.StartsWith("CannonTarget") && mark.gameObject.activeInHierarchy)
 					line += ", cannon shot at " + Point(mark.position);
+			// The overview (MapScale), then, once, where the map zoomed back in.
+			if (FightScene.Map.MapScaleObj.activeSelf)
+				line += ", map zoomed out";
+			else if (overview)
+				line += ", map zoomed in at " + Point(FightScene.Map.Tk2dCamera.transform.position);
+			overview = FightScene.Map.MapScaleObj.activeSelf;
 			if (fight.IsGameEnd)
 			{
 				ScoreDataManage score = UnityEngine.Object.FindObjectOfType<ScoreDataManage>();

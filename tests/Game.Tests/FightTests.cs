@@ -173,6 +173,23 @@ public class FightTests
 		Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors));
 	}
 
+	// In the overview (MapScale), a press on the map pans the camera to its point and zooms back in.
+	[Fact]
+	public void APressOnTheOverviewZoomsBackInAtItsPoint()
+	{
+		Host.Fight(8);
+		tk2dCamera view = FightScene.Map.Tk2dCamera;
+		Assert.Equal("", Program.Tap("MapScale"));
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(0.5f, view.ZoomFactor);
+		Assert.Equal("", Program.Tap("MapScaleCollider@600,300"));
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(1f, view.ZoomFactor);
+		Assert.Equal(new Vector3(240, -340, -10), view.transform.position);
+		Assert.Null(GameObject.Find("MapScaleCollider"));
+		Assert.Empty(Debug.Errors);
+	}
+
 	[Fact]
 	public void MinersCarryOreHomeUntilTheDepositIsGone()
 	{

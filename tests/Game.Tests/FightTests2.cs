@@ -205,6 +205,31 @@ public class FightTests2
 		}
 	}
 
+	// The dialog layer that the pause box opens reaches the story dialog; with no line shown (level 12
+	// has no story) the dialog takes no tap.
+	[Fact]
+	public void StoryDialogTakesNoTapBeforeALineIsShown()
+	{
+		Host.Fight(12);
+		EngineHost.RunSeconds(1f);
+		Assert.Equal("", Program.Tap("Pause"));
+		Assert.Equal("(the tap does nothing: the button is off) ", Program.Tap("StoryDialog"));
+		Assert.Empty(Debug.Errors);
+	}
+
+	// A lesson's click box is up 1.5 s before its lesson starts; it takes no tap until then.
+	[Fact]
+	public void LessonsClickBoxTakesNoTapBeforeItsLessonStarts()
+	{
+		Host.Fight(5);
+		while (GameObject.Find("ClickBox") == null)
+			EngineHost.RunFrames(1);
+		Assert.Equal("(the tap does nothing: the button is off) ", Program.Tap("ClickBox"));
+		EngineHost.RunSeconds(2.5f);
+		Assert.Equal("", Program.Tap("ClickBox"));
+		Assert.Empty(Debug.Errors);
+	}
+
 	[Fact]
 	public void FightTutorialOnTheEighthWaveLeadsToAFreeNuke()
 	{
