@@ -195,13 +195,16 @@ public static class UIScene
 		}
 	}
 
-	// The upgrade box: weapon buttons "WeaponItem01".."05", the main base panel with its button
+	// The upgrade box: weapon buttons "WeaponItem01".."05" in a row, the main base panel with its button
 	// "MainBaseUpGradeBtn", the weapon panel with "UpGradeBtn" and the arrows "LeftBtn"/"RightBtn"
-	// through the weapons of a kind; heads, stars and shadowed gains.
+	// through the weapons of a kind; heads, stars and shadowed gains. The lessons' buttons stand off
+	// the level map's column (x 0).
 	static void UpgradeBox(UpgradeDataManage upgrade)
 	{
+		int x = -360;
 		foreach (Transform t in Kids(upgrade.Weapon.ItemContainer, 5, i => "WeaponItem0" + (i + 1), typeof(BoxCollider), typeof(WeaponItem)))
 		{
+			t.position = new Vector3(x += 150, 150, 0);
 			Button(t.gameObject, "WeaponItemClick");
 			Kids(t.GetComponent<WeaponItem>().Heads, 3, i => "Head" + i, typeof(tk2dSprite));
 		}
@@ -209,7 +212,7 @@ public static class UIScene
 		Kids(main.Heads, 3, i => "Head" + i, typeof(tk2dSprite));
 		Kids(main.StarsFont, 5, i => "Star" + i, typeof(tk2dSprite));
 		main.MainBase.gameObject.AddComponent<Shake>();
-		Button(LoadingScene.Child("MainBaseUpGradeBtn", main.transform).gameObject, "MainBaseUpgradeOnClick", main.gameObject);
+		Button(LoadingScene.Child("MainBaseUpGradeBtn", main.transform).gameObject, "MainBaseUpgradeOnClick", main.gameObject).transform.position = new Vector3(250, -200, 0);
 		UpgradeInfo info = upgrade.UpgradeInfoBox;
 		foreach (GameObject t in new[] { info.BaseHPEffectText, info.FighterPowerEffectText, info.FighterSpeedEffectText })
 			Shadow(t);
@@ -217,7 +220,7 @@ public static class UIScene
 		Kids(info.StarsFont, 5, i => "Star" + i);
 		Kids(info.ShengjieWeaponStars, 5, i => "Star" + i);
 		info.Base.gameObject.AddComponent<Shake>();
-		Button(LoadingScene.Child("UpGradeBtn", info.transform).gameObject, "BaseUpgradeOnClick", info.gameObject);
+		Button(LoadingScene.Child("UpGradeBtn", info.transform).gameObject, "BaseUpgradeOnClick", info.gameObject).transform.position = new Vector3(250, -150, 0);
 		Button(info.LeftBtn, "LeftBtnOnClick", info.gameObject);
 		Button(info.RightBtn, "RightBtnOnClick", info.gameObject);
 	}
@@ -258,7 +261,7 @@ public static class UIScene
 		}
 		Button(box.HardBtn, "HardBtnOnClick", UI.StartGameBox);
 		Button(box.CommonBtn, "CommonBtnOnClick", UI.StartGameBox);
-		Menu(UI.StartGameBox.transform, "StartGame", "StartGame").transform.localPosition = new Vector3(0, -200, 0);
+		Menu(UI.StartGameBox.transform, "StartGame", "StartGame").transform.localPosition = new Vector3(200, -200, 0);
 	}
 
 	// The buttons that leave or close a box, the shops' "+" on the money bar, the setting and
@@ -331,7 +334,7 @@ public static class UIScene
 		foreach (Transform stars in new[] { box.CurStars, box.ShengjieWeaponStars, box.WreckageStars, box.WreckageToBaseStars })
 			Kids(stars, 5, i => "Star" + i);
 		Button(box.UpgradeBtn, "UpgradeOnClick", box.gameObject);
-		Button(box.EquipBtn, "EquipOnClick", box.gameObject);
+		Button(box.EquipBtn, "EquipOnClick", box.gameObject).transform.position = new Vector3(150, -250, 0);
 		Button(box.GetEnergyBtn, "GetEnergyOnClick", box.gameObject);
 		Button(LoadingScene.Child("BackBtn", box.Box).gameObject, "BackOnClick", box.gameObject);
 	}
