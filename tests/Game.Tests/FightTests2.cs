@@ -222,7 +222,7 @@ public class FightTests2
 	public void LessonsClickBoxTakesNoTapBeforeItsLessonStarts()
 	{
 		Host.Fight(5);
-		while (GameObject.Find("ClickBox") == null)
+		for (int i = 0; i < 500 && GameObject.Find("ClickBox") == null; i++)
 			EngineHost.RunFrames(1);
 		Assert.Equal("(the tap does nothing: the button is off) ", Program.Tap("ClickBox"));
 		EngineHost.RunSeconds(2.5f);
