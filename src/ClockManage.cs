@@ -69,6 +69,7 @@ public class ClockManage : MonoBehaviour
         {
             // Remaining seconds. Example: 3 min 20 s elapsed gives 600 - 200 = 400.
             waitTime = DeltaTime * 60 - (ts.Minutes * 60 + ts.Seconds);
+            StopCoroutine("RunningClock");
             StartCoroutine("RunningClock");
             return false;
         }
