@@ -9,6 +9,10 @@ public class CreatBaseItemManage : MonoBehaviour
     /// </summary>
     int[] LevelCreateTypeTimes;
     /// <summary>
+    /// 该关允许的基地类型
+    /// </summary>
+    int[] levelCreateTypes;
+    /// <summary>
     /// 可选基地每个类型已被创建的数量
     /// </summary>
     int[] BaseTypeCreateTimes = new int[6];
@@ -17,6 +21,7 @@ public class CreatBaseItemManage : MonoBehaviour
     {
         int[] LevelCreateType = LevelData.Instance.GetLevelCreateType(GameControl.Instance.GetCurLevel());
         LevelCreateTypeTimes = LevelData.Instance.GetLevelCreateTypeTimes(GameControl.Instance.GetCurLevel());
+        levelCreateTypes = LevelCreateType;
 
         int childCount = transform.childCount;
         creatBaseItems = new CreatBaseItem[childCount];
@@ -98,7 +103,7 @@ public class CreatBaseItemManage : MonoBehaviour
         {
             if (LevelCreateTypeTimes[i] < 0)
                 continue;
-            if (BaseTypeCreateTimes[i] < LevelCreateTypeTimes[i])
+            if (BaseTypeCreateTimes[i] < LevelCreateTypeTimes[i] && IsTypeAllowed(i + 1))
             {
                 for (int j = 0; j < creatBaseItems.Length; j++)
                 {
@@ -139,5 +144,17 @@ public class CreatBaseItemManage : MonoBehaviour
     void OnDisable()
     {
         GameControl.ChangeMineCount -= ChangeMine;
+    }
+
+    private bool IsTypeAllowed(int type)
+    {
+        if (null == levelCreateTypes)
+            return false;
+        for (int j = 0; j < levelCreateTypes.Length; j++)
+        {
+            if (levelCreateTypes[j] == type)
+                return true;
+        }
+        return false;
     }
 }
