@@ -13,7 +13,7 @@ public class DataTool : MonoBehaviour {
         int NumberInStep = IDTool.GetNumberInStep(Id);
         int FirstLevelId = IDTool.GetStepId(Id);
 
-        float num = (float)((1.0 / NumberInStep) * (Id - FirstLevelId + 1) * percent);
+        float num = (float)((1.0 / NumberInStep) * (Id - FirstLevelId + 1));
 
         float returnPerent = percent * num;
         return returnPerent;
