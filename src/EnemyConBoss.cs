@@ -296,7 +296,7 @@ public class EnemyConBoss : EnemyWeapon {
         EnemyPlaneBoss.gameObject.SetActive(true);
     }
     /// <summary>
-    /// Puts the object back in the pool only when it is inactive. KillEnemyCount goes up on every
+    /// Puts the object back in the pool only when it is active. KillEnemyCount goes up on every
     /// call, so calling this twice counts the kill twice.
     /// </summary>
     public override void Recycle(bool IsDestory = false) {
@@ -312,7 +312,7 @@ public class EnemyConBoss : EnemyWeapon {
         GameControl.Instance.KillEnemyCount++;
         EnemyPlaneBoss.gameObject.SetActive(false);
         ExplosionPool.Instances.PlaceExplosion(transform.position, ExplosionPool.Instances.GetNameById(BossWeapon.Id), BossWeapon.Id);
-        if (!gameObject.activeSelf)
+        if (gameObject.activeSelf)
         {
             PathologicalGames.PoolManager.Pools["WeaponPool"].Despawn(transform);
         }
