@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class EnemyFormationData : IData
@@ -28,7 +29,7 @@ public class EnemyFormationData : IData
     /// </summary>
     public float GetInterval(int ID)
     {
-        return Single.Parse(GetProperty("Interval", ID));
+        return Single.Parse(GetProperty("Interval", ID), CultureInfo.InvariantCulture);
     }
     public string GetFormation(int ID)
     {
