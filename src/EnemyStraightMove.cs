@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EnemyStraightMove : EnemyWeaponMove
 {
-    public virtual void MoveToFormatGuidPoint()
+    public override void MoveToFormatGuidPoint()
     {
         //尝试转移到目标点
         MoveToGuidPoint(FormatGuidPoint.position, null);//点移动
