@@ -31,6 +31,7 @@ public class EnemyWeapon : Weapon
         {
             // First-level enemies get 20% of their table HP.
             DamageCal.Hp *= 0.2f;
+            DamageCal.Maxhp *= 0.2f;
         }
         Id = weaponId;
         
