@@ -76,6 +76,7 @@ public class EnemyWeaponScope : WeaponScope
     {
         TargetLevel = int.MaxValue; //先重置等级
         int NowIndex = 0;
+        int NowId = BeWeaponId;
         Target = null; //重置为空
         // i advances only when nothing was removed, so RemoveAt never skips an entry. NowIndex
         // stays valid because removals happen only after it.
@@ -110,6 +111,7 @@ public class EnemyWeaponScope : WeaponScope
                 {
                     TargetLevel = level;
                     NowIndex = i;
+                    NowId = BeWeaponId;
                 }
                 ++i;
             }
@@ -130,6 +132,7 @@ public class EnemyWeaponScope : WeaponScope
         else
         {
             Target = TargetList[NowIndex];//赋值
+            BeWeaponId = NowId;
 
 
             // A stopped type-2124 unit moves on again unless BeWeaponId is a base.
