@@ -18,6 +18,7 @@ public class HurtEffect : MonoBehaviour {
 
     private float ShakeAmount;
     private float ShakeTime;
+    private Vector3 OriginPos;
 
     private bool IsShowHurt;
     void Start()
@@ -43,6 +44,7 @@ public class HurtEffect : MonoBehaviour {
             return;
         }
         ShakeObject = shakeObj;
+        OriginPos = shakeObj.localPosition;
         ShakeTime = shakeTime;
         ShakeAmount = shakeAmout;
         IsShake = true;
@@ -53,6 +55,11 @@ public class HurtEffect : MonoBehaviour {
     /// </summary>
     public void Stop()
     {
+        if (IsShake)
+        {
+            ShakeObject.localPosition = OriginPos;
+        }
+        ShakeTime = 0;
         IsShake = false;
     }
 
@@ -65,8 +72,8 @@ public class HurtEffect : MonoBehaviour {
                 return;
             if (ShakeTime > 0)
             {
-                // Each frame adds a random offset of at most ShakeAmount to the current position.
-                ShakeObject.localPosition = ShakeObject.localPosition + (Vector3)(Random.insideUnitCircle * ShakeAmount);
+                // Each frame adds a random offset of at most ShakeAmount to the original position.
+                ShakeObject.localPosition = OriginPos + (Vector3)(Random.insideUnitCircle * ShakeAmount);
                 // Counts down in scaled time. With decreaseFactor 1, a 0.5 s shake lasts about 30
                 // frames at 60 fps.
                 ShakeTime -= Time.deltaTime * decreaseFactor;
@@ -75,6 +82,7 @@ public class HurtEffect : MonoBehaviour {
             {
                 ShakeTime = 0;
                 IsShake = false;
+                ShakeObject.localPosition = OriginPos;
             }
         }
     }
