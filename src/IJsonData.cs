@@ -64,6 +64,10 @@ public class IJsonData
         catch (Exception)
         {
             property = OriginalFileJsonData[keyName][secondKeyName];
+            if (!jsonData.ContainsKey(keyName))
+            {
+                jsonData[keyName] = new JsonData();
+            }
             jsonData[keyName][secondKeyName] = property;
         }
         return property;
