@@ -96,12 +96,19 @@ public class JsonRecordCopy
 
     public static void CopyJsonItem(String key)
     {
-        // A key missing from OldJson makes the LitJson indexer throw. The copy stops there, and
-        // the keys before it have already been replaced.
+        // A key missing from OldJson is skipped, so the new file keeps its own value.
+        if (!OldJson.ContainsKey(key))
+        {
+            return;
+        }
         NewJson[key] = OldJson[key];
     }
     public static void CopyJsonItem(String key, String childkey)
     {
+        if (!OldJson.ContainsKey(key) || !OldJson[key].ContainsKey(childkey))
+        {
+            return;
+        }
         NewJson[key][childkey] = OldJson[key][childkey];
     }
 }
