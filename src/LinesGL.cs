@@ -104,7 +104,7 @@ public class LinesGL : MonoBehaviour
         {
             // The current selection is saved so that Revert can undo the temporary show-all.
             Tempselect[i] = select[i];
-            if (path_lists[i].Count != 0)
+            if (path_lists[i].Count > 1)
             {
                 SetSelect(i, true);
             }
