@@ -334,7 +334,7 @@ public class MainBaseInfo : MonoBehaviour {
 			}
 			
 			NextAttackHP = AttackerData.Instance.GetHP(AttackerId+1);	
-			NextAttackAttack = AttackerData.Instance.GetAttack(AttackerId+1);
+			NextAttackAttack = this.AddSkillAttackerPower(AttackerData.Instance.GetAttack(AttackerId+1));
 			NextAttackSpeed = AttackerData.Instance.GetAttackSpeed(AttackerId+1);
 			NextMaxAttackerNum = BaseData.Instance.GetAttackerNum(BaseId+1);
 			
@@ -371,7 +371,7 @@ public class MainBaseInfo : MonoBehaviour {
 			if(CurLevel>=MaxLevel){
 				return;
 			}
-			NextNumMiningVol = MiningData.Instance.GetMineVol(MiningId+1)*BaseData.Instance.GetMiningNum(BaseId+1);
+			NextNumMiningVol = AddSkillMiningVolume(MiningData.Instance.GetMineVol(MiningId+1)*BaseData.Instance.GetMiningNum(BaseId+1));
 		}
 		int realNextMiningVolume = (int)Mathf.Round(NextNumMiningVol);
         addMiningVolume = realNextMiningVolume - realMiningVolume;
@@ -403,6 +403,11 @@ public class MainBaseInfo : MonoBehaviour {
 	
 	private void SetCostData()
 	{
+		if(CurLevel >= MaxLevel){
+			MaxLevelPart.SetActive(true);
+			NoMaxLevelPart.SetActive(false);
+			return;
+		}
 		MaxLevelPart.SetActive(false);
 		NoMaxLevelPart.SetActive(true);
 		// Cost is read for BaseId+1, the level being bought. Type 0 is gold, anything else is
