@@ -58,7 +58,7 @@ public class Mine : MonoBehaviour
             SelectedEffectSprite.GetComponent<MeshRenderer>().material = LighMaterial;
        }
         // The selection highlight starts hidden, and OnClick shows it.
-        SelectedEffectSprite.SetActive(false);
+        if (SelectedEffectSprite != null) SelectedEffectSprite.SetActive(false);
         DamageCal.SetData(Id, 0f);
 
         // The health bar sits 10 units above the sprite's top edge. A sprite 60 high puts it at y
