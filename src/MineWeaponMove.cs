@@ -87,11 +87,20 @@ public class MineWeaponMove : WeaponMove
                 OffsetY *= Random.value > 0.5 ? 1 : -1;
                 Vector3 OffsetV3 = new Vector3(OffsetX, OffsetY, 0);
                 MoveToGuidPoint(Target.position, null);
+                // MoveToGuidPoint stops this loop, so the next pass is scheduled afresh.
+                StartCoroutine(IEAimLater(Target));
+                yield break;
             }
 
             yield return new WaitForSeconds(1);
 
         }
+    }
+
+    private IEnumerator IEAimLater(Transform Target)
+    {
+        yield return new WaitForSeconds(1);
+        StartCoroutine(IEMoveTo(Target));
     }
 
     public override void MovoToAttacker(Transform AttackerTrans)
