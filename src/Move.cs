@@ -165,6 +165,7 @@ public class Move : MonoBehaviour
                 // after index 5 the unit heads back to index 0.
                 GuidPointIndex = (GuidPointIndex + 1) % MovePath.Count;
                 GuidPoint = MovePath[GuidPointIndex];
+                yield return null;
             }
         }
     }
