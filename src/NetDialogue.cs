@@ -196,6 +196,7 @@ public class NetDialogue : MonoBehaviour
             if (UIMaskRecord == 0 && GameMaskRecord == 0)
             {
                 UIMaskRecord = UICamera.raycastLayerMask;
+                GameCamera = null;
             }
 
             int layer = 32768;
@@ -215,22 +216,13 @@ public class NetDialogue : MonoBehaviour
             return;
         }
 
-        string SceneName = Application.loadedLevelName;
-        if (SceneName == "FightScene")
+        if (UICamera != null)
         {
-            UICamera = GameObject.Find("UICamera").GetComponent<tk2dUICamera>();
-            GameCamera = GameObject.Find("tk2dCamera").GetComponent<tk2dUICamera>();
-
             UICamera.AssignRaycastLayerMask(UIMaskRecord);
-            GameCamera.AssignRaycastLayerMask(GameMaskRecord);
-
         }
-        else
+        if (GameCamera != null)
         {
-            UICamera = GameObject.Find("tk2dCamera").GetComponent<tk2dUICamera>();
-
-            UICamera.AssignRaycastLayerMask(UIMaskRecord);
-
+            GameCamera.AssignRaycastLayerMask(GameMaskRecord);
         }
         UIMaskRecord = 0;
         GameMaskRecord = 0;
