@@ -555,7 +555,8 @@ public class NewAchievementDataManage : MonoBehaviour
 	/// </summary>
 	void ChangeAchievement(int checkTypeIndexTemp)
 	{
-		InitBottomPartData((NewAchievementCheckType)checkTypeIndexTemp);
+		if((NewAchievementCheckType)checkTypeIndexTemp == CheckType)
+			InitBottomPartData((NewAchievementCheckType)checkTypeIndexTemp);
 	}
 
 
