@@ -314,7 +314,7 @@ public class ObjectDetailBox : MonoBehaviour
     /// </summary>
     private void SetUpgradeCondition()
     {
-        if (IDTool.GetCurLevel(ObjectId + 1) >= MaxLevel)
+        if (IDTool.GetCurLevel(ObjectId) >= MaxLevel)
         {
             ConditionMaxLevelPart.SetActive(true);
             ConditionNoMaxLevelPart.SetActive(false);

@@ -1069,7 +1069,7 @@ public class UpgradeInfo : MonoBehaviour
     /// </summary>
     private void SetUpgradeCondition()
     {
-        if (IDTool.GetCurLevel(BaseId + 1) >= MaxLevel)
+        if (IDTool.GetCurLevel(BaseId) >= MaxLevel)
         {
             ConditionMaxLevelPart.SetActive(true);
             ConditionNoMaxLevelPart.SetActive(false);
