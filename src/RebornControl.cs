@@ -118,6 +118,7 @@ public class RebornControl : MonoBehaviour {
             GameControl.ChangePlayerJewel -= GameUIControlScript.ChangeJewelForReborn;
             PlayerData.Instance.ReduceJewel(rebornPrice);
             GameControl.Instance.Reborn();
+            PublicSceneObject.IsReceiveAndroidBackKeyEvent = true;
             ExplosionPool.Instances.PlaceExplosionNotRecycle(Vector3.zero, "AllKillExplosion");
             CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Player_Reborn, "Cost", rebornPrice.ToString(), "Level", GameControl.Instance.GetCurLevel() + "", "Wave", GameControl.Instance.GetCurWave() + "");
 
