@@ -304,12 +304,11 @@ public class SelectLevelDataManage : MonoBehaviour
 
             EnemyItem itemDatas = item.GetComponent<EnemyItem>();
 
-            // Types[num] only matches smallEnemy[i] when every small enemy comes before every
-            // middle one in Types.
-            string bodySprite = AttackerData.Instance.GetAttackerBodySpriteName(Types[num]);
+            // smallEnemy[i] is read, so the order of small and middle enemies in Types does not matter.
+            string bodySprite = AttackerData.Instance.GetAttackerBodySpriteName(smallEnemy[i]);
             itemDatas.SetBodySprite(bodySprite);
 
-            if (IDTool.GetWeaponType(Types[i]) == 3)//空中攻击机
+            if (IDTool.GetWeaponType(smallEnemy[i]) == 3)//空中攻击机
             {
                 itemDatas.SetGunSprite("enemy_plane_circle", Vector3.zero);
                 itemDatas.HideLeftGun();
@@ -319,7 +318,7 @@ public class SelectLevelDataManage : MonoBehaviour
             }
             else
             {
-                itemDatas.SetGunSprite(AttackerData.Instance.GetAttackerHeadSpriteName(Types[num]), AttackerData.Instance.GetGunPos(Types[num])[0]);
+                itemDatas.SetGunSprite(AttackerData.Instance.GetAttackerHeadSpriteName(smallEnemy[i]), AttackerData.Instance.GetGunPos(smallEnemy[i])[0]);
                 itemDatas.HideLeftGun();
                 itemDatas.HideRightGun();
                 itemDatas.ShowBodyRunEffect(bodySprite);
@@ -352,9 +351,8 @@ public class SelectLevelDataManage : MonoBehaviour
             }
             else
             {
-                // Here Types[num] is read, not NomalEnemy[i], so this relies on the same ordering
-                // of Types.
-                itemDatas.SetGunSprite(AttackerData.Instance.GetAttackerHeadSpriteName(Types[num]), AttackerData.Instance.GetGunPos(Types[num])[0]);
+                // Here NomalEnemy[i] is read, so this does not rely on the ordering of Types.
+                itemDatas.SetGunSprite(AttackerData.Instance.GetAttackerHeadSpriteName(NomalEnemy[i]), AttackerData.Instance.GetGunPos(NomalEnemy[i])[0]);
                 itemDatas.HideLeftGun();
                 itemDatas.HideRightGun();
                 itemDatas.ShowBodyRunEffect(bodySprite);
