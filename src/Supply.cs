@@ -39,8 +39,8 @@ public class Supply : MonoBehaviour
 
             SelectedEffectSprite.GetComponent<MeshRenderer>().material = LighMaterial;
         }
-        // Runs even when SelectedEffectSprite is unset.
-        SelectedEffectSprite.SetActive(false);
+        // Runs only when SelectedEffectSprite is set.
+        if (SelectedEffectSprite != null) SelectedEffectSprite.SetActive(false);
         MyMove.MoveSpeed = 50;
         // The shadow is offset 12 to the right and down, and Update keeps it there as the crate
         // moves and turns.
