@@ -81,7 +81,7 @@ public class WeaponDectect
     /// </summary>
     public int Dectect(int my_id, int other_id)
     {
-        if (my_id <= 0 || my_id > 300000 || other_id < 0 || other_id > 300000)
+        if (my_id <= 0 || my_id > 300000 || other_id <= 0 || other_id > 300000)
             return F;
         if (IDTool.IsSelf(my_id))
         {
