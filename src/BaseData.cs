@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Turret base table. Most getters read the step row. The upgrade-cost getters also pick one entry
@@ -104,13 +105,13 @@ public class BaseData : StepDataRule
     /// <returns></returns>
     public float GetCostMine(int baseId)
     {
-        return Single.Parse(GetProperty("CostMine", IDTool.GetStepId(baseId)));
+        return Single.Parse(GetProperty("CostMine", IDTool.GetStepId(baseId)), CultureInfo.InvariantCulture);
     }
     public float GetNextStepCostMine(int baseId)
     {
         // Unlike GetCostMine, this reads the row of the next step (IDTool.GetNextStepId), not the
         // current one.
-        return Single.Parse(GetProperty("CostMine", IDTool.GetNextStepId(baseId)));
+        return Single.Parse(GetProperty("CostMine", IDTool.GetNextStepId(baseId)), CultureInfo.InvariantCulture);
     }
     /// <summary>
     /// 获取面板增加载量
@@ -119,7 +120,7 @@ public class BaseData : StepDataRule
     /// <returns></returns>
     public float GetCarryMine(int baseId)
     {
-        return Single.Parse(GetProperty("CarryMine", IDTool.GetStepId(baseId)));
+        return Single.Parse(GetProperty("CarryMine", IDTool.GetStepId(baseId)), CultureInfo.InvariantCulture);
     }
     /// <summary>
     /// 回收得到的矿石
@@ -128,7 +129,7 @@ public class BaseData : StepDataRule
     /// <returns></returns>
     public float GetRcycleGetMine(int baseId)
     {
-        return Single.Parse(GetProperty("RcycleGetMine", IDTool.GetStepId(baseId)));
+        return Single.Parse(GetProperty("RcycleGetMine", IDTool.GetStepId(baseId)), CultureInfo.InvariantCulture);
     }
     /// <summary>
     /// 获取body精灵的名称

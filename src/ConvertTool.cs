@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class ConvertTool
@@ -17,7 +18,7 @@ public class ConvertTool
         {
             if (strs[i].Trim() == "")
                 throw new FormatException("empty item in \"" + str + "\"");
-            array[i] = (T)Convert.ChangeType(strs[i].Trim(), typeof(T));
+            array[i] = (T)Convert.ChangeType(strs[i].Trim(), typeof(T), CultureInfo.InvariantCulture);
         }
         return array;
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class EnemyWeapon : Weapon
 {
@@ -18,7 +19,7 @@ public class EnemyWeapon : Weapon
             Shield.SetActive(true);
             weaponId = IDTool.GetNotShieldID(weaponId);
             // The scale is stored as text, and float.Parse throws if it is not a number.
-            Shield.transform.localScale = Vector3.one * float.Parse(AttackerData.Instance.GetShiedScale(weaponId));
+            Shield.transform.localScale = Vector3.one * float.Parse(AttackerData.Instance.GetShiedScale(weaponId), CultureInfo.InvariantCulture);
             HaveShield = true;
         }
         else

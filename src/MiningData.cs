@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Globalization;
 /// <summary>
 /// Mining table. Name and sprite getters use the step row. GetMineBodySpriteName, GetMaxMineVol and
 /// GetAddHpValue need the exact row id.
@@ -64,7 +65,7 @@ public class MiningData : StepDataRule
     }
     private float GetMineVolGV(int StepId)
     {
-        return Single.Parse(GetProperty("MineVolGV", StepId));
+        return Single.Parse(GetProperty("MineVolGV", StepId), CultureInfo.InvariantCulture);
     }
     public int GetMineVol(int Id)
     {

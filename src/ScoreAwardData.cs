@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 public class ScoreAwardData : IData
 {
@@ -50,7 +51,7 @@ public class ScoreAwardData : IData
     /// </summary>
     public float GetKillRate(int Level)
     {
-        return float.Parse(GetProperty("KillRate", Level));
+        return float.Parse(GetProperty("KillRate", Level), CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -58,7 +59,7 @@ public class ScoreAwardData : IData
     /// </summary>
     public float GetMainBaseBloodRate(int Level)
     {
-        return float.Parse(GetProperty("MainBaseBloodRate", Level));
+        return float.Parse(GetProperty("MainBaseBloodRate", Level), CultureInfo.InvariantCulture);
     }
 
 	/// <summary>

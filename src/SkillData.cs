@@ -1,5 +1,6 @@
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 
 /// <summary>
 /// Singleton over the skill table. Rows are addressed by step id, not by the full skill id.
@@ -58,7 +59,7 @@ public class SkillData : IData {
     public float GetPropertyOrig(int ID)
     {
         int stepId = IDTool.GetStepId(ID);
-        return float.Parse(GetProperty("PropertyOrig", stepId));
+        return float.Parse(GetProperty("PropertyOrig", stepId), CultureInfo.InvariantCulture);
     }
     /// <summary>
     /// This method and the next two take a step id that is already converted, unlike the getters
@@ -66,7 +67,7 @@ public class SkillData : IData {
     /// </summary>
     public float GetPropertyGV(int stepId)
     {
-        return float.Parse(GetProperty("PropertyGV", stepId));
+        return float.Parse(GetProperty("PropertyGV", stepId), CultureInfo.InvariantCulture);
     }
     public int GetGoldenOrig(int stepId)
     {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 
 /// <summary>
 /// 本类是记录数据单个键值对的取值设置规则，各大数据类以继承该类属性，以实现通用的功能.
@@ -46,11 +47,11 @@ public class StepDataRule : IData {
 
     protected float GetHPOrig(int stepId)
     {
-        return float.Parse(GetProperty("HPOrig", stepId));
+        return float.Parse(GetProperty("HPOrig", stepId), CultureInfo.InvariantCulture);
     }
     protected float GetHPGV(int stepId)
     {
-        return float.Parse(GetProperty("HPGV", stepId));
+        return float.Parse(GetProperty("HPGV", stepId), CultureInfo.InvariantCulture);
     }
     protected int GetHPGVOrig(int stepId)
     {
@@ -85,15 +86,15 @@ public class StepDataRule : IData {
 
     private float GetAttackOrig(int StepId)
     {
-        return float.Parse(GetProperty("AttackOrig", StepId));
+        return float.Parse(GetProperty("AttackOrig", StepId), CultureInfo.InvariantCulture);
     }
     private float GetAttackGV(int StepId)
     {
-        return float.Parse(GetProperty("AttackGV", StepId));
+        return float.Parse(GetProperty("AttackGV", StepId), CultureInfo.InvariantCulture);
     }
     private float GetAttackGVOrig(int StepId)
     {
-        return float.Parse(GetProperty("AttackGVOrig", StepId));
+        return float.Parse(GetProperty("AttackGVOrig", StepId), CultureInfo.InvariantCulture);
     }
 
     public float GetAttackRange(int Id)
@@ -120,15 +121,15 @@ public class StepDataRule : IData {
 
     private float GetAttackRangeOrig(int StepId)
     {
-        return float.Parse(GetProperty("AttackRangeOrig", StepId));
+        return float.Parse(GetProperty("AttackRangeOrig", StepId), CultureInfo.InvariantCulture);
     }
     private float GetAttackRangeGV(int StepId)
     {
-        return float.Parse(GetProperty("AttackRangeGV", StepId));
+        return float.Parse(GetProperty("AttackRangeGV", StepId), CultureInfo.InvariantCulture);
     }
     private float GetAttackRangeGVOrig(int StepId)
     {
-        return float.Parse(GetProperty("AttackRangeGVOrig", StepId));
+        return float.Parse(GetProperty("AttackRangeGVOrig", StepId), CultureInfo.InvariantCulture);
     }
 
     public float GetAttackSpeed(int Id)
@@ -154,15 +155,15 @@ public class StepDataRule : IData {
     }
     private float GetAttackSpeedOrig(int StepId)
     {
-        return float.Parse(GetProperty("AttackSpeedOrig", StepId));
+        return float.Parse(GetProperty("AttackSpeedOrig", StepId), CultureInfo.InvariantCulture);
     }
     private float GetAttackSpeedGV(int StepId)
     {
-        return float.Parse(GetProperty("AttackSpeedGV", StepId));
+        return float.Parse(GetProperty("AttackSpeedGV", StepId), CultureInfo.InvariantCulture);
     }
     private float GetAttackSpeedGVOrig(int StepId)
     {
-        return float.Parse(GetProperty("AttackSpeedGVOrig", StepId));
+        return float.Parse(GetProperty("AttackSpeedGVOrig", StepId), CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -193,11 +194,11 @@ public class StepDataRule : IData {
     }
     private float GetCDTimeOrig(int StepId)
     {
-        return float.Parse(GetProperty("CDTimeOrig", StepId));
+        return float.Parse(GetProperty("CDTimeOrig", StepId), CultureInfo.InvariantCulture);
     }
     private float GetCDTimeGV(int StepId)
     {
-        return float.Parse(GetProperty("CDTimeGV", StepId));
+        return float.Parse(GetProperty("CDTimeGV", StepId), CultureInfo.InvariantCulture);
     }
 
 
@@ -230,15 +231,15 @@ public class StepDataRule : IData {
 
     protected float GetMoveSpeedOrig(int stepId)
     {
-        return float.Parse(GetProperty("MoveSpeedOrig", stepId));
+        return float.Parse(GetProperty("MoveSpeedOrig", stepId), CultureInfo.InvariantCulture);
     }
     protected float GetMoveSpeedGV(int stepId)
     {
-        return float.Parse(GetProperty("MoveSpeedGV", stepId));
+        return float.Parse(GetProperty("MoveSpeedGV", stepId), CultureInfo.InvariantCulture);
     }
     protected float GetMoveSpeedGVOrig(int stepId)
     {
-        return float.Parse(GetProperty("MoveSpeedGVOrig", stepId));
+        return float.Parse(GetProperty("MoveSpeedGVOrig", stepId), CultureInfo.InvariantCulture);
     }
 
 
@@ -263,11 +264,11 @@ public class StepDataRule : IData {
 
     private float GetRebornTimeOrig(int StepId)
     {
-        return float.Parse(GetProperty("RebornTimeOrig", StepId));
+        return float.Parse(GetProperty("RebornTimeOrig", StepId), CultureInfo.InvariantCulture);
     }
     private float GetRebornTimeGV(int StepId)
     {
-        return float.Parse(GetProperty("RebornTimeGV", StepId));
+        return float.Parse(GetProperty("RebornTimeGV", StepId), CultureInfo.InvariantCulture);
     }
 
 
@@ -293,11 +294,11 @@ public class StepDataRule : IData {
 
     private float GetMiningTimeOrig(int StepId)
     {
-        return float.Parse(GetProperty("MiningTimeOrig", StepId));
+        return float.Parse(GetProperty("MiningTimeOrig", StepId), CultureInfo.InvariantCulture);
     }
     private float GetMiningTimeGV(int StepId)
     {
-        return float.Parse(GetProperty("MiningTimeGV", StepId));
+        return float.Parse(GetProperty("MiningTimeGV", StepId), CultureInfo.InvariantCulture);
     }
 
 

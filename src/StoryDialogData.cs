@@ -1,3 +1,4 @@
+using System.Globalization;
 public class StoryDialogData : IData
 {
     private float TempDelayTime;
@@ -52,7 +53,7 @@ public class StoryDialogData : IData
         {
             return 0;
         }
-        TempDelayTime = float.Parse(GetProperty("DelayTime", id));
+        TempDelayTime = float.Parse(GetProperty("DelayTime", id), CultureInfo.InvariantCulture);
         return TempDelayTime;
     }
 

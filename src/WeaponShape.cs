@@ -1,5 +1,6 @@
 using UnityEngine;
 using PathologicalGames;
+using System.Globalization;
 
 public class WeaponShape : MonoBehaviour {
 
@@ -72,7 +73,7 @@ public class WeaponShape : MonoBehaviour {
 		    }
 		
 			// The scale comes from data as a string; it must parse as a float or SetShape throws.
-			float scale = float.Parse(AttackerData.Instance.GetSpriteScale(WeaponId));
+			float scale = float.Parse(AttackerData.Instance.GetSpriteScale(WeaponId), CultureInfo.InvariantCulture);
 			WeaponSprite.scale = new Vector3(1,1,1) * scale;
 			if(SelectedEffectSprite != null)
 			{
@@ -129,7 +130,7 @@ public class WeaponShape : MonoBehaviour {
             Heads.GetChild(i).localPosition = gunPos[i];
 			if(null != Heads.GetChild(i).GetComponent<tk2dSprite>())
 			{
-				float scale = float.Parse(AttackerData.Instance.GetSpriteScale(WeaponId));
+				float scale = float.Parse(AttackerData.Instance.GetSpriteScale(WeaponId), CultureInfo.InvariantCulture);
 
 				Heads.GetChild(i).GetComponent<tk2dSprite>().SetSprite(gunSpriteName);
 				Heads.GetChild(i).GetComponent<tk2dSprite>().scale = new Vector3(1,1,1) * scale;
