@@ -49,6 +49,8 @@ public class FightTests2
 		Assert.Equal(110, PlayerData.Instance.GetJewel());
 		Assert.Equal(0, GameControl.Instance.ClickExplosionTimes);
 
+		Transform camera = GameObject.Find("tk2dCamera").transform;
+		Vector3 cameraSpot = camera.localPosition;
 		Press(hud.AllKill.gameObject);
 		Assert.Equal(90, PlayerData.Instance.GetJewel());
 		EngineHost.RunSeconds(0.6f);
@@ -68,6 +70,14 @@ public class FightTests2
 		Assert.Equal("70", ui.JewelShowCount.GetComponent<tk2dTextMesh>().text);
 		Assert.Equal(1, GameControl.Instance.GetRebornTimes());
 		Assert.False(ui.RebornBox.activeSelf);
+
+		// Back in play, the back key pauses again; the nukes' shakes leave the camera where it was.
+		Program.BackKey();
+		Assert.True(ui.PauseBox.activeSelf);
+		EngineHost.RunSeconds(0.5f);
+		Press(ui.PauseBox.transform.FindChild("Close").gameObject);
+		EngineHost.RunSeconds(5);
+		Assert.Equal(cameraSpot, camera.localPosition);
 		Assert.Empty(Debug.Errors);
 	}
 
