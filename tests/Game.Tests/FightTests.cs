@@ -47,6 +47,8 @@ public class FightTests
 		EngineHost.RunSeconds(0.1f);
 		EnemyWeapon first = FightField.Enemies()[0];
 		float full = first.DamageCal.Hp;
+		// A first-level enemy has a fifth of its table HP, and its bar shows it full.
+		Assert.Equal(first.DamageCal.Maxhp, full);
 		for (int frame = 0; frame < 1500 && first.DamageCal.Hp == full; frame++)
 			EngineHost.RunFrames(1);
 
