@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Lobby jobs of issue 6: achievement groups, the paged lists, the button pulse and the text layer.
+// The lobby's own classes at work: achievement groups, the paged lists, the button pulse and the text layer.
 public class LobbyClassesTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The lobby's jobs 1-4 (issue 11), each run from the player's tap through the lobby UIScene lays out.
+// The lobby's level select, upgrades, package and wreckage, each run from the player's tap through the lobby UIScene lays out.
 public class LobbyTests
 {
 	static Transform Child(Component c, string name) { return c.transform.FindChild(name); }

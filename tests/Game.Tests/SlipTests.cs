@@ -2,12 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The slips of issue 10 that no other job test reaches: the main base's heal skill after a revive,
-// the guided build's free spot, the transport enemy (its landing tilt, its kill and its pool) and
-// the upgrade lesson's flag. Later slips: the skill box's rows past 9, the revive's
-// shop handler, the gold shop's event keys, a mail without an award, the local mode's input, an
-// own tank's shot on an enemy, the fallen main base's miners, the claimed achievement's event and a
-// first hard win's level.
+// Mended slips that no other job test reaches: the main base's heal skill after a revive, the
+// guided build's free spot, the transport enemy (its landing tilt, its kill and its pool), the
+// upgrade lesson's flag, the skill box's rows past 9, the revive's shop handler, the gold shop's
+// event keys, a mail without an award, the local mode's input, an own tank's shot on an enemy, the
+// fallen main base's miners, the claimed achievement's event and a first hard win's level.
 public class SlipTests
 {
 	// A main base with the repair skill (slot 6, 5 HP every 5 s) set up at the start and again by a
@@ -103,9 +102,9 @@ public class SlipTests
 	[Fact]
 	public void ALockedRowPastNineHidesTheOtherRowsTip()
 	{
-		SkillDataManage skills = LobbyTests2.SkillBox(new[] { 105, 200, 300, 400, 500, 600, 700, 800, 900, 1000, 1105, 1200 });
-		SkillItem first = LobbyTests2.Row(skills, 0).GetComponent<SkillItem>();
-		SkillItem tenth = LobbyTests2.Row(skills, 10).GetComponent<SkillItem>();
+		SkillDataManage skills = LobbyMenuTests.SkillBox(new[] { 105, 200, 300, 400, 500, 600, 700, 800, 900, 1000, 1105, 1200 });
+		SkillItem first = LobbyMenuTests.Row(skills, 0).GetComponent<SkillItem>();
+		SkillItem tenth = LobbyMenuTests.Row(skills, 10).GetComponent<SkillItem>();
 
 		first.transform.FindChild("SkillUpgradeBtn").GetComponent<tk2dUIItem>().HostPress();
 		EngineHost.RunSeconds(0.6f);
@@ -127,7 +126,7 @@ public class SlipTests
 		PlayerData.Instance.SetJewel(10);
 		GameControl.Instance.MainBaseEndExplosion();
 		EngineHost.RunSeconds(0.5f);
-		FightTests2.Press(ui.RebornBox.GetComponent<RebornControl>().Sure.gameObject);
+		FightHudStoryAndLessonTests.Press(ui.RebornBox.GetComponent<RebornControl>().Sure.gameObject);
 		EngineHost.RunSeconds(0.5f);
 		Assert.True(ui.JewelShop.activeSelf);
 		PlayerData.Instance.AddJewelByBuy(20);
@@ -135,10 +134,10 @@ public class SlipTests
 		Assert.Equal(1, GameControl.Instance.GetRebornTimes());
 		Assert.Equal(10, PlayerData.Instance.GetJewel());
 
-		FightTests2.Press(ui.GameUIbox.GetComponent<GameUIDataManage>().AllKill.gameObject);
+		FightHudStoryAndLessonTests.Press(ui.GameUIbox.GetComponent<GameUIDataManage>().AllKill.gameObject);
 		EngineHost.RunSeconds(0.5f);
 		Assert.True(ui.JewelShop.activeSelf);
-		FightTests2.Press(ui.JewelShop.transform.FindChild("Close").gameObject);
+		FightHudStoryAndLessonTests.Press(ui.JewelShop.transform.FindChild("Close").gameObject);
 		EngineHost.RunSeconds(0.5f);
 
 		Assert.False(ui.JewelShop.activeSelf);

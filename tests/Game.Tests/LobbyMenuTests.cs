@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Lobby jobs of issue 11: skills, achievements, daily sign-in, mail and notices, settings and audio.
-public class LobbyTests2
+// The lobby's menu boxes: skills, achievements, daily sign-in, mail and notices, settings and audio.
+public class LobbyMenuTests
 {
 	[Fact]
 	public void ASkillRowIsUpgradedForGoldAndALockedStepTopShowsItsUnlockLevel()

@@ -3,9 +3,9 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Fight jobs of issue 11: nuke, speed-up, pause and revive; the end of a fight; the story dialog;
+// The fight's HUD: nuke, speed-up, pause and revive; the end of a fight; the story dialog;
 // the lobby and fight tutorials.
-public class FightTests2
+public class FightHudStoryAndLessonTests
 {
 	internal static void Press(GameObject button)
 	{
