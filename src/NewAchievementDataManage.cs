@@ -556,7 +556,7 @@ public class NewAchievementDataManage : MonoBehaviour
 	void ChangeAchievement(int checkTypeIndexTemp)
 	{
 		if((NewAchievementCheckType)checkTypeIndexTemp == CheckType)
-			InitBottomPartData((NewAchievementCheckType)checkTypeIndexTemp);
+			InitBottomPartData(CheckType);
 	}
 
 

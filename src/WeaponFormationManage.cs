@@ -156,11 +156,11 @@ public class WeaponFormationManage
 	{
 		switch (IDTool.GetWeaponType(formation.Factory.WeaponID))
 		{
-			case 2:
+			case TypeDefine.WEAPON_TYPE_TANK:
 				return FormationType.TankFormation;
-			case 3:
+			case TypeDefine.WEAPON_TYPE_PLANE:
 				return FormationType.PlaneFormation;
-			case 4:
+			case TypeDefine.WEAPON_TYPE_BUILDING:
 				return FormationType.MineCarFormation;
 			default:
 				return FormationType.CarFormation;

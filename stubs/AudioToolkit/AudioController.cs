@@ -22,7 +22,7 @@ public class AudioController : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				instance = (AudioController)FindObjectOfType(typeof(AudioController));
+				instance = FindObjectOfType<AudioController>();
 			}
 			return instance;
 		}
