@@ -49,8 +49,8 @@ public static class UIScene
 	};
 
 	// One object of these serves every field of its type (the lock board the panels share).
-	static readonly Type[] Shared = { typeof(LevelLockBoard), typeof(UpgradeInfo) };
-	static Dictionary<Type, Component> shared = new Dictionary<Type, Component>();
+	static readonly Type[] SharedTypes = { typeof(LevelLockBoard), typeof(UpgradeInfo) };
+	static Dictionary<Type, Component> sharedParts = new Dictionary<Type, Component>();
 
 	// Scene names that differ from the field that holds the object.
 	static readonly Dictionary<string, string> Names = new Dictionary<string, string>
@@ -70,7 +70,7 @@ public static class UIScene
 		EngineHost.Place(cam);
 
 		Prefabs();
-		shared.Clear();
+		sharedParts.Clear();
 		UI = Wire(EngineHost.NewPrefab("UIControl").AddComponent<UIControl>());
 		Menus();
 		LevelMap();
@@ -78,7 +78,7 @@ public static class UIScene
 		UpgradeBox(UI.UpgradeBox.GetComponent<UpgradeDataManage>());
 		DetailBox(UI.ObjectDetailScript);
 		// The lock board the panels share shows over whichever of them is up.
-		shared[typeof(LevelLockBoard)].transform.parent = UI.transform;
+		sharedParts[typeof(LevelLockBoard)].transform.parent = UI.transform;
 		PackageDataManage package = UI.PackageBox.GetComponent<PackageDataManage>();
 		LoadingScene.Child("GetEneryWord", package.GetEnergySprite.transform).gameObject.AddComponent<tk2dSprite>();
 		package.GetEnergySprite.gameObject.AddComponent<BoxCollider>();
@@ -93,12 +93,12 @@ public static class UIScene
 			Scroll(list);
 		Button(achieve.GetAwardBtn, "GetBottomAwardOnClick", achieve.gameObject);
 		// The achievement tabs: each title on its tab button, the first tab's list shown.
-		foreach (var tab in new[] { ("TitleOne", achieve.TitleOneText, "TitleOneOnClick"), ("TitleTwo", achieve.TitleTwoText, "TitleTwoOnClick") })
+		foreach (var (name, title, click) in new[] { ("TitleOne", achieve.TitleOneText, "TitleOneOnClick"), ("TitleTwo", achieve.TitleTwoText, "TitleTwoOnClick") })
 		{
-			Transform btn = Kids(UI.Achievement.transform, tab.Item1);
+			Transform btn = Kids(UI.Achievement.transform, name);
 			btn.gameObject.AddComponent<BoxCollider>();
-			Button(btn.gameObject, tab.Item3, UI.Achievement);
-			tab.Item2.transform.parent = btn;
+			Button(btn.gameObject, click, UI.Achievement);
+			title.transform.parent = btn;
 		}
 		achieve.TitleOneText.transform.parent.collider.enabled = false;
 		achieve.TiaoZhanItemContainer.gameObject.SetActive(false);
@@ -120,7 +120,7 @@ public static class UIScene
 		foreach (GameObject box in Boxes)
 			box.SetActive(false);
 		foreach (GameObject box in new[] { UI.LevelSelectBoxBoard, UI.UIBoxBoard, UI.DialogBoxBoard, UI.NewDialogBoxBoard,
-			UI.GiftEffectBox, shared[typeof(LevelLockBoard)].gameObject, package.SurePart.gameObject, package.SureBox.gameObject,
+			UI.GiftEffectBox, sharedParts[typeof(LevelLockBoard)].gameObject, package.SurePart.gameObject, package.SureBox.gameObject,
 			UI.WaitLoadingObj.gameObject })
 			box.SetActive(false);
 		// The dialogs, the detail box and the energy confirm box take taps on the dialog layer.
@@ -184,14 +184,14 @@ public static class UIScene
 		FunctionDataManage badges = UI.LevelSelectBox.GetComponent<FunctionDataManage>();
 		badges.PackageNotePoint.transform.parent = bar.FindChild("Package");
 		int row = 0;
-		foreach (var b in new[] { ("AchievementBtn", "AcheivementClick", badges.AchievementNotePoint),
+		foreach (var (name, click, badge) in new[] { ("AchievementBtn", "AcheivementClick", badges.AchievementNotePoint),
 			("AwardBtn", "AwardClick", badges.AwardNotePoint), ("SkillBtn", "SkillClick", badges.SkillNotePoint) })
 		{
-			Transform spot = LoadingScene.Child(b.Item1, UI.LevelSelectBox.transform);
+			Transform spot = LoadingScene.Child(name, UI.LevelSelectBox.transform);
 			spot.position = new Vector3(400, 200 - 100 * row++, 0);
-			ButtonControl btn = Menu(spot, "Button", b.Item2);
+			ButtonControl btn = Menu(spot, "Button", click);
 			btn.gameObject.AddComponent<PingPongEffect>();
-			b.Item3.transform.parent = btn.transform;
+			badge.transform.parent = btn.transform;
 		}
 	}
 
@@ -270,13 +270,13 @@ public static class UIScene
 	static void Leaving()
 	{
 		Button(Kids(UI.BackBtn.transform, "BackButton").gameObject, "Click", UI.BackBtn.gameObject);
-		foreach (var b in new[] { (UI.BackBtn.gameObject, "SettingButton", "SettingClick"), (UI.SettingBox, "CloseBtn", "SettingCloseClick"),
+		foreach (var (box, name, click) in new[] { (UI.BackBtn.gameObject, "SettingButton", "SettingClick"), (UI.SettingBox, "CloseBtn", "SettingCloseClick"),
 			(UI.LockBox, "SureBtn", "LockBoxSureClick"), (UI.StartGameBox, "CloseBtn", "StartGameCloseClick"),
 			(UI.QuitGameBox, "SureBtn", "QuitGameSureClick"), (UI.QuitGameBox, "CancelBtn", "QuitGameCancelClick"),
 			(UI.PleaseWaitBox, "SureBtn", "PleaseWaitSureClick"), (UI.LevelSelectBox, "SignInBtn", "SignInClick"),
 			(UI.MoneyBox, "GoldenPlus", "GoldenPlusClick"), (UI.MoneyBox, "JewelPlus", "JewelPlusClick"),
 			(UI.GoldenShop, "CloseBtn", "GoldenCloseClick"), (UI.JewelShop, "CloseBtn", "JewelCloseClick") })
-			Menu(b.Item1.transform, b.Item2, b.Item3);
+			Menu(box.transform, name, click);
 		// Along the top the back and setting buttons on the left, the shops' "+" on the right; sign-in
 		// under the level box's menu buttons.
 		UI.BackBtn.transform.position = new Vector3(-420, 280, 0);
@@ -302,9 +302,9 @@ public static class UIScene
 		package.Left = wreckage.Left = box.LeftBtn;
 		package.Right = wreckage.Right = box.RightBtn;
 		box.LeftBtn.SetActive(false);
-		foreach (var b in new[] { (box.ToPackage, "ChangeToPackageOnClick"), (box.ToWreckage, "ChangeToWreckageOnClick"),
+		foreach (var (button, click) in new[] { (box.ToPackage, "ChangeToPackageOnClick"), (box.ToWreckage, "ChangeToWreckageOnClick"),
 			(box.LeftBtn, "LeftBtnOnClick"), (box.RightBtn, "RightBtnOnClick"), (package.Back.gameObject, "BackOnClick") })
-			Button(b.Item1, b.Item2, box.gameObject);
+			Button(button, click, box.gameObject);
 		box.ToPackage.AddComponent<BoxCollider>().enabled = false;
 		box.ToWreckage.AddComponent<BoxCollider>();
 		Button(LoadingScene.Child("CancleBtn", package.SureBox.transform).gameObject, "CancleOnClick", package.SureBox.gameObject);
@@ -314,15 +314,15 @@ public static class UIScene
 	// (OneGift/GiftItem0, TenGift/GiftItem0..9, five stars each), "AgainBtn" and "BackBtn".
 	static void Lottery(LotteryDataManage lottery, GiftDataManage gift)
 	{
-		foreach (var b in new (MonoBehaviour, string, float)[] { (lottery.GoldenLottery, "GoldenLotteryOnClick", -300),
+		foreach (var (draw, click, x) in new (MonoBehaviour, string, float)[] { (lottery.GoldenLottery, "GoldenLotteryOnClick", -300),
 			(lottery.JewelLottery, "JewelLotteryOnClick", 0), (lottery.TenJewelLottery, "TenJewelLotteryOnClick", 300) })
 		{
-			b.Item1.transform.localPosition = new Vector3(b.Item3, 0, 0);
-			Button(LoadingScene.Child("BuyBtn", b.Item1.transform).gameObject, b.Item2, b.Item1.gameObject).transform.localPosition = new Vector3(0, -150, 0);
+			draw.transform.localPosition = new Vector3(x, 0, 0);
+			Button(LoadingScene.Child("BuyBtn", draw.transform).gameObject, click, draw.gameObject).transform.localPosition = new Vector3(0, -150, 0);
 		}
 		Button(LoadingScene.Child("BackBtn", lottery.transform).gameObject, "BackOnClick", lottery.gameObject);
-		foreach (var slots in new[] { (gift.OneGift, 1), (gift.TenGift, 10) })
-			foreach (Transform t in Kids(slots.Item1.transform, slots.Item2, i => "GiftItem" + i, typeof(GiftItemData)))
+		foreach (var (box, count) in new[] { (gift.OneGift, 1), (gift.TenGift, 10) })
+			foreach (Transform t in Kids(box.transform, count, i => "GiftItem" + i, typeof(GiftItemData)))
 				Kids(t.GetComponent<GiftItemData>().StarTran, 5, i => "Star" + i);
 		Button(LoadingScene.Child("AgainBtn", gift.transform).gameObject, "AgainOnClick", gift.gameObject);
 		Button(LoadingScene.Child("BackBtn", gift.transform).gameObject, "BackOnClick", gift.gameObject);
@@ -373,7 +373,7 @@ public static class UIScene
 	{
 		if (type != typeof(GameObject) && type != typeof(Transform) && !typeof(Component).IsAssignableFrom(type)) return null;
 		if (type.IsAbstract) return null;
-		if (shared.ContainsKey(type)) return shared[type];
+		if (sharedParts.ContainsKey(type)) return sharedParts[type];
 		GameObject go = LoadingScene.Child(name, parent).gameObject;
 		// Plain objects may be texts (read through GetComponent<TextMesh>), so every one can be.
 		if (type == typeof(TextMesh) || type == typeof(GameObject) || type == typeof(Transform))
@@ -386,7 +386,7 @@ public static class UIScene
 		if (type == typeof(Transform)) return go.transform;
 		if (type == typeof(TextMesh)) return go.GetComponent<TextMesh>();
 		if (comp == null || comp.GetType() != type) comp = go.AddComponent(type);
-		if (Array.IndexOf(Shared, type) >= 0) shared[type] = comp;
+		if (Array.IndexOf(SharedTypes, type) >= 0) sharedParts[type] = comp;
 		if (type.Assembly == typeof(UIControl).Assembly) Wire(comp);
 		return comp;
 	}

@@ -25,7 +25,7 @@ namespace UnityEngine
 		static List<KeyValuePair<string, AsyncOperation>> loads = new List<KeyValuePair<string, AsyncOperation>>();
 		static List<int> loadFrames = new List<int>();
 		static Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
-		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static HashSet<(Collider a, Collider b)> touching = new HashSet<(Collider a, Collider b)>();
 		static bool inFrame;
 
 		// ---- host API ----
@@ -107,7 +107,7 @@ namespace UnityEngine
 			List<Collider> all = new List<Collider>();
 			foreach (Collider c in Object.FindObjectsOfType<Collider>()) if (c.enabled) all.Add(c);
 			HashSet<Collider> live = new HashSet<Collider>(all);
-			touching.RemoveWhere(p => !live.Contains(p.Item1) || !live.Contains(p.Item2));
+			touching.RemoveWhere(p => !live.Contains(p.a) || !live.Contains(p.b));
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
