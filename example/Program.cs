@@ -12,12 +12,12 @@ using UnityEngine;
 // pass; after each step one line tells what the screen shows. At the end the game is closed.
 public static class Program
 {
-	static bool overview;
+	static bool wasZoomedOut;
 
 	public static void Main(string[] args)
 	{
-		int first = args.Length > 0 && (args[0] == "local" || args[0] == "online") ? 1 : 0;
-		PlayerData.IsUsingLocal = first == 1 && args[0] == "local";
+		int firstStep = args.Length > 0 && (args[0] == "local" || args[0] == "online") ? 1 : 0;
+		PlayerData.IsUsingLocal = firstStep == 1 && args[0] == "local";
 		Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "save");
 		SystemInfo.deviceUniqueIdentifier = "example-device";
 
@@ -35,17 +35,17 @@ public static class Program
 		else
 			Console.WriteLine("account: " + (!BmobUnityNet.Instance.IsLogin ? "not logged in" : known ? "logged in (known device)" : "signed up (new device), then logged in"));
 		Console.WriteLine("start: " + Screen());
-		for (int i = first; i < args.Length; i++)
+		for (int i = firstStep; i < args.Length; i++)
 		{
 			float seconds;
-			string done = "";
+			string note = "";
 			if (float.TryParse(args[i], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
 				EngineHost.RunSeconds(seconds);
 			else if (args[i] == "Escape")
 				BackKey();
 			else
-				done = Tap(args[i]);
-			Console.WriteLine(args[i] + ": " + done + Screen());
+				note = Tap(args[i]);
+			Console.WriteLine(args[i] + ": " + note + Screen());
 			if (Application.HostQuit)
 			{
 				Console.WriteLine("the game quit" + (Application.HostOpenedURL != null ? " after opening " + Application.HostOpenedURL : ""));
@@ -90,7 +90,7 @@ public static class Program
 			name = name.Substring(0, at);
 		}
 		string[] path = name.Split('/');
-		string said = "(no shown object of that name) ";
+		string note = "(no shown object of that name) ";
 		foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
 		{
 			Transform t = item.transform;
@@ -100,13 +100,13 @@ public static class Program
 			bool reached = false;
 			foreach (tk2dUICamera camera in UnityEngine.Object.FindObjectsOfType<tk2dUICamera>())
 				if ((camera.raycastLayerMask & (1 << item.gameObject.layer)) != 0) reached = true;
-			if (!reached) { said = "(the tap does nothing: the input is held elsewhere) "; continue; }
-			if (item.collider != null && !item.collider.enabled) { said = "(the tap does nothing: the button is off) "; continue; }
+			if (!reached) { note = "(the tap does nothing: the input is held elsewhere) "; continue; }
+			if (item.collider != null && !item.collider.enabled) { note = "(the tap does nothing: the button is off) "; continue; }
 			item.HostPress();
 			EngineHost.RunFrames(1);
 			return "";
 		}
-		return said;
+		return note;
 	}
 
 	// Android's back button: the Escape key down for one frame, then up.
@@ -151,9 +151,9 @@ public static class Program
 			// The overview (MapScale), then, once, where the map zoomed back in.
 			if (FightScene.Map.MapScaleObj.activeSelf)
 				line += ", map zoomed out";
-			else if (overview)
+			else if (wasZoomedOut)
 				line += ", map zoomed in at " + Point(FightScene.Map.Tk2dCamera.transform.position);
-			overview = FightScene.Map.MapScaleObj.activeSelf;
+			wasZoomedOut = FightScene.Map.MapScaleObj.activeSelf;
 			if (fight.IsGameEnd)
 			{
 				ScoreDataManage score = UnityEngine.Object.FindObjectOfType<ScoreDataManage>();
