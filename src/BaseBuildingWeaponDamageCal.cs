@@ -116,18 +116,18 @@ public class BaseBuildingWeaponDamageCal : WeaponDamageCal {
 		{
 			// Fills at most five entries; more than five gun children would overrun the fixed-size
 			// array.
-			this.Headsprite[i] = ((Transform)Guns.GetChild(i)).GetComponent<tk2dSprite>();
+			this.Headsprite[i] = Guns.GetChild(i).GetComponent<tk2dSprite>();
 		}
 		
 		if(IDTool.GetWeaponType(Id) == 6)
 		{
 			// Weapon type 6 takes its head sprite name from child 4 and type 5 from child 0, so
 			// those children must exist.
-			this.HeadSpriteName = ((Transform)Guns.GetChild(4)).GetComponent<tk2dSprite>().CurrentSprite.name;
+			this.HeadSpriteName = Guns.GetChild(4).GetComponent<tk2dSprite>().CurrentSprite.name;
 		}
 		else if(IDTool.GetWeaponType(Id) == 5)
 		{
-			this.HeadSpriteName = ((Transform)Guns.GetChild(0)).GetComponent<tk2dSprite>().CurrentSprite.name;
+			this.HeadSpriteName = Guns.GetChild(0).GetComponent<tk2dSprite>().CurrentSprite.name;
 		}
 		
 		this.AddSkillAttribute();

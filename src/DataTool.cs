@@ -15,7 +15,6 @@ public class DataTool : MonoBehaviour {
 
         float num = (float)((1.0 / NumberInStep) * (Id - FirstLevelId + 1));
 
-        float returnPerent = percent * num;
-        return returnPerent;
+        return percent * num;
     }
 }

@@ -48,7 +48,7 @@ public class EnemyWeaponDamageCal : WeaponDamageCal {
 		// Dropping below half Hp removes the shield once; HaveShield stops it from repeating.
 		if(this.Hp < this.Maxhp*0.5)
 		{
-			Weapon MyWeaponScript = ((GameObject)gameObject).GetComponent<Weapon>();
+			Weapon MyWeaponScript = gameObject.GetComponent<Weapon>();
 			if(MyWeaponScript.HaveShield)
 			{
 				MyWeaponScript.HaveShield = false;
@@ -79,11 +79,11 @@ public class EnemyWeaponDamageCal : WeaponDamageCal {
 	{
 		if(this.transform.IsChildOf(EnemyBossChildren))
 		{
-			EnemyWeapon tempEnemyWeaponScript = ((Transform)transform).GetComponent<EnemyWeapon>();
+			EnemyWeapon tempEnemyWeaponScript = transform.GetComponent<EnemyWeapon>();
 			tempEnemyWeaponScript.IsDead = true;
 			tempEnemyWeaponScript.IsComBossChild = false;
 			tempEnemyWeaponScript.StopAllAction();
-			((Transform)transform).gameObject.SetActive(false);
+			transform.gameObject.SetActive(false);
 			ExplosionPool.Instances.PlaceExplosion(this.transform.position, ExplosionPool.Instances.GetNameById(tempEnemyWeaponScript.Id), tempEnemyWeaponScript.Id);
 			
 			for(int i = 0; i < EnemyBossChildren.childCount; i++)
@@ -96,26 +96,26 @@ public class EnemyWeaponDamageCal : WeaponDamageCal {
 			
 			// The activeSelf check stops the boss from being despawned and counted twice when
 			// parts die in the same frame.
-			if(((Transform)EnemyBoss.parent).gameObject.activeSelf)
+			if(EnemyBoss.parent.gameObject.activeSelf)
 			{
 				PathologicalGames.PoolManager.Pools["WeaponPool"].Despawn(EnemyBoss.parent);
 				GameControl.Instance.KillEnemyCount += 1;
-				((Transform)EnemyBoss.parent).GetComponent<EnemyMarkMove>().Recycle();
+				EnemyBoss.parent.GetComponent<EnemyMarkMove>().Recycle();
 			}
 		}
 		else 
 		{
 			// Killing the core part removes the whole boss at once, whatever state the children
 			// are in.
-			if(((Transform)EnemyBoss.parent).gameObject.activeSelf)
+			if(EnemyBoss.parent.gameObject.activeSelf)
 			{
 				PathologicalGames.PoolManager.Pools["WeaponPool"].Despawn(EnemyBoss.parent);
 				
-				EnemyWeapon tempEnemyWeaponScript = ((Transform)transform).GetComponent<EnemyWeapon>();
+				EnemyWeapon tempEnemyWeaponScript = transform.GetComponent<EnemyWeapon>();
 				tempEnemyWeaponScript.StopAllAction();
-				((Transform)EnemyBoss.parent).GetComponent<EnemyMarkMove>().Recycle();
+				EnemyBoss.parent.GetComponent<EnemyMarkMove>().Recycle();
 				GameControl.Instance.KillEnemyCount++;
-				((Transform)transform).gameObject.SetActive(false);
+				transform.gameObject.SetActive(false);
 			
 				ExplosionPool.Instances.PlaceExplosion(this.transform.position, ExplosionPool.Instances.GetNameById(tempEnemyWeaponScript.Id), tempEnemyWeaponScript.Id);
 			}
@@ -161,7 +161,7 @@ public class EnemyWeaponDamageCal : WeaponDamageCal {
 			}else{
 				AccumulateTime = 0;
 				StartTinming = false;
-				((Transform)Bloodtk2dClippedSprite.transform.parent).gameObject.SetActive(false);
+				Bloodtk2dClippedSprite.transform.parent.gameObject.SetActive(false);
 			}
 		}
 	}

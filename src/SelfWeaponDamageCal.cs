@@ -69,7 +69,7 @@ public class SelfWeaponDamageCal : WeaponDamageCal {
 			}else{
 				AccumulateTime = 0;
 				StartTinming = false;
-				((Transform)Bloodtk2dClippedSprite.transform.parent).gameObject.SetActive(false);
+				Bloodtk2dClippedSprite.transform.parent.gameObject.SetActive(false);
 			}
 		}
 	}

@@ -63,7 +63,7 @@ public class SupplyDamageCal : WeaponDamageCal {
 				{
 					AccumulateTime = 0;
 					StartTinming = false;
-					((Transform)Bloodtk2dClippedSprite.transform.parent).gameObject.SetActive(false);
+					Bloodtk2dClippedSprite.transform.parent.gameObject.SetActive(false);
 				}
 			}
 	}

@@ -866,9 +866,7 @@ public class UpgradeInfo : MonoBehaviour
     /// </summary>
     private float Round(float value)
     {
-        float newValue = value * 1000f;
-        int newValue2 = Mathf.RoundToInt(newValue);
-        return (float)newValue2 / 1000f;
+        return Mathf.RoundToInt(value * 1000f) / 1000f;
     }
     #endregion
 

@@ -87,10 +87,10 @@ public class WeaponDectect
         {
             if (IDTool.IsSelf(other_id))
                 return F;
-            int i = (int)my_id / 1000;
+            int i = my_id / 1000;
             int j = IDTool.GetTotalType(other_id);
             if (!EnemyNum.Contains(j))
-                j = (int)other_id / 1000;
+                j = other_id / 1000;
             // Throws if a key is found in neither map, because the Hashtable lookup gives null and
             // the int cast fails.
             return SelfAttackRelate[(int)EnemyNum[j], (int)SelfNum[i]];
@@ -99,10 +99,10 @@ public class WeaponDectect
         if (IDTool.IsEnemy(other_id))
             return F;
 
-        int a = (int)other_id / 1000;
+        int a = other_id / 1000;
         int b = IDTool.GetTotalType(my_id);
         if (!EnemyNum.Contains(b))
-            b = (int)my_id / 1000;
+            b = my_id / 1000;
 
         return EnemyAttackRelate[(int)EnemyNum[b], (int)SelfNum[a]];
 
