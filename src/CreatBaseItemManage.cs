@@ -103,7 +103,8 @@ public class CreatBaseItemManage : MonoBehaviour
         {
             if (LevelCreateTypeTimes[i] < 0)
                 continue;
-            if (BaseTypeCreateTimes[i] < LevelCreateTypeTimes[i] && IsTypeAllowed(i + 1))
+            if (BaseTypeCreateTimes[i] < LevelCreateTypeTimes[i]
+                && null != levelCreateTypes && System.Array.IndexOf(levelCreateTypes, i + 1) >= 0)
             {
                 for (int j = 0; j < creatBaseItems.Length; j++)
                 {
@@ -144,17 +145,5 @@ public class CreatBaseItemManage : MonoBehaviour
     void OnDisable()
     {
         GameControl.ChangeMineCount -= ChangeMine;
-    }
-
-    private bool IsTypeAllowed(int type)
-    {
-        if (null == levelCreateTypes)
-            return false;
-        for (int j = 0; j < levelCreateTypes.Length; j++)
-        {
-            if (levelCreateTypes[j] == type)
-                return true;
-        }
-        return false;
     }
 }
