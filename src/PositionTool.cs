@@ -290,8 +290,6 @@ public class PositionTool{
 					break;
 				}
 				break;
-			// With sNum 3 and more than one boss only mNum 1 and 2 are listed, so mNum 3 yields an
-			// empty list.
 			case 3:
 				switch(mNum){
 				case 1:
@@ -306,6 +304,14 @@ public class PositionTool{
 					list.Add (new Vector3 (-170,0,0));
 					list.Add (new Vector3 (-100,0,0));
 					list.Add (new Vector3 (-20,0,0));
+					break;
+				case 3:
+					list.Add (new Vector3 (-290,0,0));
+					list.Add (new Vector3 (-250,0,0));
+					list.Add (new Vector3 (-205,0,0));
+					list.Add (new Vector3 (-150,0,0));
+					list.Add (new Vector3 (-85,0,0));
+					list.Add (new Vector3 (-15,0,0));
 					break;
 				}
 				break;

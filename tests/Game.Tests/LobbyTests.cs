@@ -63,6 +63,8 @@ public class LobbyTests
 		Assert.Equal(0, Lit(box.StarsLight));
 		Assert.True(box.HardBtn.transform.GetChild(1).gameObject.activeSelf);
 		Assert.False(box.CommonBtn.transform.GetChild(1).gameObject.activeSelf);
+		// The enemy row has a slot for each of three small and three medium enemies beside two bosses.
+		Assert.Equal(6, PositionTool.GetPositionList(3, 3, 2).Count);
 		NoErrors();
 	}
 
