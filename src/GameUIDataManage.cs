@@ -268,6 +268,7 @@ public class GameUIDataManage : MonoBehaviour
         else
         {
             GameControl.ChangePlayerJewel -= ChangeJewelForAllKill;
+            GameControl.JewelShopClose -= AllKillCloseJewelShop;
             GameUIControlScript.HideJewelShop();
 
             PlayerData.Instance.ReduceJewel(allKillPrice);
