@@ -267,9 +267,7 @@ public class GameUIDataManage : MonoBehaviour
         }
         else
         {
-            GameControl.ChangePlayerJewel -= ChangeJewelForAllKill;
-            GameControl.JewelShopClose -= AllKillCloseJewelShop;
-            GameUIControlScript.HideJewelShop();
+            AllKillCloseJewelShop();
 
             PlayerData.Instance.ReduceJewel(allKillPrice);
 
